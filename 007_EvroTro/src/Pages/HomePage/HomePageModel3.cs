@@ -1,0 +1,452 @@
+using EvroTro.Enums;
+using EvroTro.Helpers;
+using EvroTro.Interfaces;
+using EvroTro.InAppPurchase;
+using EvroTro.Pages.Expressions;
+using EvroTro.Pages.Game;
+using EvroTro.Pages.Game.Games;
+using EvroTro.Pages.HomePage.BottomTabs.ContentPages.Maintab;
+using EvroTro.Pages.HomePage.BottomTabs.ContentPages.VideoLibraryTab;
+using EvroTro.Pages.NotificationRequestPages;
+using EvroTro.Pages.Packages;
+using EvroTro.Pages.Popups;
+using EvroTro.Pages.SentencePractice;
+using EvroTro.Pages.SentencePractice.VideoLibraryTab;
+using EvroTro.Pages.WeChat;
+using EvroTro.Pages.Wizard;
+using EvroTro.Services.Data;
+using EvroTro.Services.Data.Models;
+using EvroTro.Services.Network;
+using EvroTro.ViewModels;
+using EvroTro.Services.VoiceSpeaker;
+using EvroTro.Helpers.MetricsTags;
+using Plugin.StoreReview;
+using Newtonsoft.Json;
+using Plugin.Settings;
+using Plugin.Settings.Abstractions;
+using Rg.Plugins.Popup;
+using Rg.Plugins.Popup.Extensions;
+using Xamarin.Forms;
+using Reactive.Bindings;
+using Reactive.Bindings.Extensions;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net.Http;
+using EvroTro.Pages.WebNavigation;
+using System.Reactive.Linq;
+using System.Reactive.Threading.Tasks;
+using EvroTro.Pages.Popups.WebViewPopupPage;
+using EvroTro.Pages.EvaluationView;
+using EvroTro.Logic;
+using EvroTro.Resx;
+using EvroTro.Services.Auth;
+using EvroTro.Pages.Popups.AwesomeMessagePopup;
+
+namespace EvroTro.Pages.HomePage
+{
+    public partial class HomePageModel3 : PageModelBase
+    {
+        #region ReactiveProperty
+
+        /// <summary>
+        /// DistinctUntilChanged drops repeated equal values. RaiseLatestValueOnSubscribe sends the
+        /// current value to each new subscriber, so bindings get the state at once.
+        /// </summary>
+        private readonly ReactiveProperty<bool> _isRefreshing =
+            new ReactiveProperty<bool>(initialValue: false, mode: ReactivePropertyMode.DistinctUntilChanged | ReactivePropertyMode.RaiseLatestValueOnSubscribe);
+
+        private readonly ReactiveProperty<bool> _isPracticePageVisible =
+            new ReactiveProperty<bool>(initialValue: false, mode: ReactivePropertyMode.DistinctUntilChanged | ReactivePropertyMode.RaiseLatestValueOnSubscribe);
+
+        private readonly ReactiveProperty<bool> _isCommunityPageVisible =
+            new ReactiveProperty<bool>(initialValue: false, mode: ReactivePropertyMode.DistinctUntilChanged | ReactivePropertyMode.RaiseLatestValueOnSubscribe);
+
+        private readonly ReactiveProperty<bool> _isCompactMainPageVisible =
+            new ReactiveProperty<bool>(initialValue: false, mode: ReactivePropertyMode.DistinctUntilChanged | ReactivePropertyMode.RaiseLatestValueOnSubscribe);
+
+        /// <summary>
+        /// These default-constructed properties start false. Only the explicitly configured ones
+        /// above state their mode.
+        /// </summary>
+        private readonly ReactiveProperty<bool> _isMiniGameTabSelected = new ReactiveProperty<bool>();
+        private readonly ReactiveProperty<bool> _isGameTabSelected = new ReactiveProperty<bool>();
+        private readonly ReactiveProperty<bool> _isMeSelected = new ReactiveProperty<bool>();
+        private readonly ReactiveProperty<bool> _isVideoLibraryTabSelected = new ReactiveProperty<bool>();
+        private readonly AsyncReactiveCommand _onRefreshingCommand = new AsyncReactiveCommand();
+        private readonly ReactiveProperty<bool> _isEnableParentCommand = new ReactiveProperty<bool>(initialValue: false, mode: ReactivePropertyMode.DistinctUntilChanged | ReactivePropertyMode.RaiseLatestValueOnSubscribe);
+        private readonly ReactiveProperty<bool> _isChineseLearningLanguageSelected = new ReactiveProperty<bool>();
+        private readonly AsyncReactiveCommand<EnumLanguage> _selectEnglishLearningLanguageCommand = new AsyncReactiveCommand<EnumLanguage>();
+        private readonly AsyncReactiveCommand<EnumLanguage> _selectChineseLearningLanguageCommand = new AsyncReactiveCommand<EnumLanguage>();
+        private readonly AsyncReactiveCommand<EnumLanguage> _selectKoreanLearningLanguageCommand = new AsyncReactiveCommand<EnumLanguage>();
+        private readonly AsyncReactiveCommand<LanguageLevelPackageViewModel> _navigateToLanguagePackagesCommand = new AsyncReactiveCommand<LanguageLevelPackageViewModel>();
+        private readonly AsyncReactiveCommand<Minigame> _navigateToMiniGameCommand = new AsyncReactiveCommand<Minigame>();
+
+        private readonly AsyncReactiveCommand<string> _navigateToMiniGameMainPageCommand =
+            new AsyncReactiveCommand<string>();
+
+        private readonly ReactiveProperty<IEnumerable<LanguageLevelPackageViewModel>> _packages = new ReactiveProperty<IEnumerable<LanguageLevelPackageViewModel>>();
+        /// <summary>
+        /// This PracticeActiveTab state is kept apart from the HomePage2Tab value in
+        /// CurrentPresentedTab. It starts at Main, so IsPracticeMainActive is true until it
+        /// changes.
+        /// </summary>
+        private readonly ReactiveProperty<PracticeActiveTab> _currentPresentedTab = new ReactiveProperty<PracticeActiveTab>(initialValue: PracticeActiveTab.Main, mode: ReactivePropertyMode.DistinctUntilChanged | ReactivePropertyMode.RaiseLatestValueOnSubscribe);
+        private readonly ReactiveProperty<string> _btnChineseLanguageImageSource = new ReactiveProperty<string>();
+
+        private readonly ReactiveProperty<string> _btnChineseLanguageTabBarIcon =
+            new ReactiveProperty<string>();
+
+        private readonly ReactiveProperty<string> _btnEnglishLanguageTabBarIcon =
+            new ReactiveProperty<string>();
+
+        private readonly ReactiveProperty<string> _btnKoreanLanguageTabBarIcon =
+            new ReactiveProperty<string>();
+
+        private readonly ReactiveProperty<string> _txtChineseLanguageLearningSummaryText = new ReactiveProperty<string>();
+        private readonly ReactiveProperty<string> _txtEnglishLanguageLearningSummaryText = new ReactiveProperty<string>();
+        private readonly ReactiveProperty<string> _txtGameSummaryText = new ReactiveProperty<string>();
+
+        private readonly ReactiveProperty<IEnumerable<VideoLibrary>> _filteredVideoLibrary1 =
+            new ReactiveProperty<IEnumerable<VideoLibrary>>();
+
+        private readonly ReactiveProperty<IEnumerable<VideoLibrary>> _filteredVideoLibrary2 =
+            new ReactiveProperty<IEnumerable<VideoLibrary>>();
+
+        private readonly ReactiveProperty<IEnumerable<VideoLibrary>> _filteredVideoLibrary3 =
+            new ReactiveProperty<IEnumerable<VideoLibrary>>();
+
+        private readonly ReactiveProperty<IEnumerable<VideoLibrary>> _filteredShortsVideoLibrary =
+            new ReactiveProperty<IEnumerable<VideoLibrary>>();
+
+        private readonly ReactiveProperty<IEnumerable<VideoLibrary>> _travelVideoLibrary =
+            new ReactiveProperty<IEnumerable<VideoLibrary>>();
+
+        private readonly ReactiveProperty<IEnumerable<VideoLibrary>> _songForEnglishLesson =
+            new ReactiveProperty<IEnumerable<VideoLibrary>>();
+
+        private readonly ReactiveProperty<IEnumerable<VideoLibrary>> _personalAdvancement =
+            new ReactiveProperty<IEnumerable<VideoLibrary>>();
+
+        private readonly ReactiveProperty<IEnumerable<VideoLibrary>> _course =
+            new ReactiveProperty<IEnumerable<VideoLibrary>>();
+
+        private readonly ReactiveProperty<IEnumerable<VideoLibrary>> _englishVoiceActingVideoLibrary =
+            new ReactiveProperty<IEnumerable<VideoLibrary>>();
+
+        private readonly ReactiveProperty<IEnumerable<VideoLibrary>> _englishGrammar =
+            new ReactiveProperty<IEnumerable<VideoLibrary>>();
+
+        private readonly ReactiveProperty<IEnumerable<VideoLibrary>> _englishPronunciation =
+            new ReactiveProperty<IEnumerable<VideoLibrary>>();
+
+        private readonly ReactiveProperty<IEnumerable<VideoLibrary>> _learnFromMovie =
+            new ReactiveProperty<IEnumerable<VideoLibrary>>();
+
+        private readonly AsyncReactiveCommand<VideoLibrary> _openVideoUrlCommand = new AsyncReactiveCommand<VideoLibrary>();
+
+        private readonly AsyncReactiveCommand<string> _openVideoUrlMainPageCommand =
+            new AsyncReactiveCommand<string>();
+
+        private readonly AsyncReactiveCommand<string> _goToVideoCategoryViewCommand = new AsyncReactiveCommand<string>();
+
+        private readonly ReactiveProperty<bool> _isChineseFunctionSetVisible =
+            new ReactiveProperty<bool>(initialValue: false, mode: ReactivePropertyMode.DistinctUntilChanged | ReactivePropertyMode.RaiseLatestValueOnSubscribe);
+
+        private readonly ReactiveProperty<bool> _isEnglishFunctionSetVisible =
+            new ReactiveProperty<bool>(initialValue: false, mode: ReactivePropertyMode.DistinctUntilChanged | ReactivePropertyMode.RaiseLatestValueOnSubscribe);
+
+        private readonly ReactiveProperty<bool> _isKoreanFunctionSetVisible =
+            new ReactiveProperty<bool>(initialValue: false, mode: ReactivePropertyMode.DistinctUntilChanged | ReactivePropertyMode.RaiseLatestValueOnSubscribe);
+
+        private readonly ReactiveProperty<bool> _isGameFunctionSetVisible =
+            new ReactiveProperty<bool>(initialValue: false, mode: ReactivePropertyMode.DistinctUntilChanged | ReactivePropertyMode.RaiseLatestValueOnSubscribe);
+
+        private readonly ReactiveProperty<bool> _isTreatmentVisible =
+            new ReactiveProperty<bool>(initialValue: false, mode: ReactivePropertyMode.DistinctUntilChanged | ReactivePropertyMode.RaiseLatestValueOnSubscribe);
+
+        private readonly ReactiveProperty<bool> _isChildProtectionVisible =
+            new ReactiveProperty<bool>(initialValue: false, mode: ReactivePropertyMode.DistinctUntilChanged | ReactivePropertyMode.RaiseLatestValueOnSubscribe);
+
+        private readonly ReactiveProperty<bool> _isCBTVisible =
+            new ReactiveProperty<bool>(initialValue: false, mode: ReactivePropertyMode.DistinctUntilChanged | ReactivePropertyMode.RaiseLatestValueOnSubscribe);
+
+        private readonly ReactiveProperty<bool> _isHolisticViewOfMentalHealthVisible =
+            new ReactiveProperty<bool>(initialValue: false, mode: ReactivePropertyMode.DistinctUntilChanged | ReactivePropertyMode.RaiseLatestValueOnSubscribe);
+
+        private readonly ReactiveProperty<bool> _isStressAndHealthEffectVisible =
+            new ReactiveProperty<bool>(initialValue: false, mode: ReactivePropertyMode.DistinctUntilChanged | ReactivePropertyMode.RaiseLatestValueOnSubscribe);
+
+        /// <summary>
+        /// One instance is kept for the page model's lifetime and shared by each video library page
+        /// opened from the main page.
+        /// </summary>
+        private VideoLibraryPageFunction _videoLibraryPageFunction = new VideoLibraryPageFunction();
+
+        private readonly ReactiveProperty<IEnumerable<Minigame>> _newlyDevelopedMiniGames =
+            new ReactiveProperty<IEnumerable<Minigame>>();
+
+        private readonly ReactiveProperty<IEnumerable<Minigame>> _excellentPracticeGames =
+            new ReactiveProperty<IEnumerable<Minigame>>();
+
+        private readonly ReactiveProperty<bool> _isWizardTipsVisible = new ReactiveProperty<bool>();
+
+        private readonly AsyncReactiveCommand<string> _navigateToGamePageWithPackageMainPageCommand =
+            new AsyncReactiveCommand<string>();
+
+        private readonly AsyncReactiveCommand _navigateToIPAPageMainPageCommand = new AsyncReactiveCommand();
+
+        #endregion ReactiveProperty
+
+        #region Properties
+
+        private readonly IEvroTroApi _evroTroApi;
+
+        private readonly IUserData _userData;
+        private readonly IPackagesData _packagesData;
+        private readonly IInAppPurchase _inAppPurchase;
+        public readonly IWeixin _weixin;
+
+        private readonly string _referrer;
+
+        private readonly INotificationManager _notificationManager;
+
+        private readonly ReadOnlyReactiveProperty<bool> _isPracticeMainActive;
+
+        private readonly ReadOnlyReactiveProperty<bool> _isMainTabActive;
+
+        private readonly ReadOnlyReactiveProperty<bool> _isMiniGameTabActive;
+        private readonly ReadOnlyReactiveProperty<bool> _isGameTabActive;
+        private readonly ReadOnlyReactiveProperty<bool> _isMeActive;
+        private readonly ReadOnlyReactiveProperty<bool> _isVideoLibraryTabActive;
+
+        private readonly AsyncReactiveCommand _mainTabCommand;
+        private readonly AsyncReactiveCommand _meTabCommand;
+        private readonly AsyncReactiveCommand _gameTabCommand;
+        private readonly AsyncReactiveCommand _videoLibraryTabCommand;
+        private readonly AsyncReactiveCommand _miniGameTabCommand;
+
+        public ReadOnlyReactiveProperty<bool> IsPracticeMainActive
+        {
+            get { return _isPracticeMainActive; }
+        }
+
+        public ReadOnlyReactiveProperty<bool> IsMainTabActive
+        {
+            get { return _isMainTabActive; }
+        }
+
+        public ReadOnlyReactiveProperty<bool> IsMeActive
+        {
+            get { return _isMeActive; }
+        }
+
+        public ReadOnlyReactiveProperty<bool> IsGameTabActive
+        {
+            get { return _isGameTabActive; }
+        }
+
+        public ReadOnlyReactiveProperty<bool> IsVideoLibraryTabActive
+        {
+            get { return _isVideoLibraryTabActive; }
+        }
+
+        public ReadOnlyReactiveProperty<bool> IsMiniGameTabActive
+        {
+            get { return _isMiniGameTabActive; }
+        }
+
+        #endregion Properties
+
+        #region PublicProperties
+
+        public ReactiveProperty<bool> IsRefreshing
+        {
+            get { return _isRefreshing; }
+        }
+
+        public ReactiveProperty<bool> IsChineseLearningLanguageSelected
+        {
+            get { return _isChineseLearningLanguageSelected; }
+        }
+
+        #endregion PublicProperties
+
+        #region PrivateMethod
+
+        /// <summary>
+        /// Order matters here. CurrentPresentedTab must be assigned before the Is*Active
+        /// projections below read it, and those projections must exist before the tab commands that
+        /// take them as CanExecute sources.
+        /// </summary>
+        public HomePageModel3(IEvroTroApi evroTroApi, IUserData userData, IPackagesData packagesData, IVersionInfo versionInfo, IWeixin weixin, IInAppPurchase inAppPurchase, INotificationManager notificationManager)
+        {
+            _evroTroApi = evroTroApi;
+            _userData = userData;
+            _packagesData = packagesData;
+            // The referrer is read once from the version info and kept for the page model's
+            // lifetime.
+            _referrer = versionInfo.GetVersionInfo();
+            _weixin = weixin;
+            _inAppPurchase = inAppPurchase;
+            _notificationManager = notificationManager;
+
+            // IsPracticeMainActive follows the separate PracticeActiveTab state, not
+            // CurrentPresentedTab. It is true only while that state is Main, which is its starting
+            // value.
+            _isPracticeMainActive = _currentPresentedTab.Select(e => e == PracticeActiveTab.Main)
+                .ToReadOnlyReactiveProperty();
+
+            // The market decides the starting tab. For the Chinese market the page opens on
+            // Main_Compact and shows the compact main page; elsewhere it opens on Practice and
+            // shows the practice page. The main tab counts as active only for Main_Me or Main2_Me,
+            // never for these starting tabs.
+            if (Settings.IsChineseMarket)
+            {
+                CurrentPresentedTab = new ReactiveProperty<HomePage2Tab>(initialValue: HomePage2Tab.Main_Compact, mode: ReactivePropertyMode.DistinctUntilChanged | ReactivePropertyMode.RaiseLatestValueOnSubscribe);
+                _isMainTabActive = CurrentPresentedTab.Select(e => e == HomePage2Tab.Main_Me)
+                    .ToReadOnlyReactiveProperty();
+
+                // Only one main layout is made visible at start: compact for the Chinese market,
+                // practice otherwise.
+                IsCompactMainPageVisible.Value = true;
+            }
+            else
+            {
+                CurrentPresentedTab = new ReactiveProperty<HomePage2Tab>(initialValue: HomePage2Tab.Practice, mode: ReactivePropertyMode.DistinctUntilChanged | ReactivePropertyMode.RaiseLatestValueOnSubscribe);
+                _isMainTabActive = CurrentPresentedTab.Select(e => e == HomePage2Tab.Main2_Me)
+                                        .ToReadOnlyReactiveProperty();
+
+                // The practice page is the first visible layout outside the Chinese market.
+                IsPracticePageVisible.Value = true;
+            }
+
+            // The Me, video library and mini game projections are the same for both markets. Only
+            // the main tab mapping depends on the market.
+            _isMeActive = CurrentPresentedTab.Select(e => e == HomePage2Tab.Me)
+                .ToReadOnlyReactiveProperty();
+
+            // The game tab is active only for Game_Compact, and that value exists only in the tab
+            // set used for the Chinese market.
+            _isGameTabActive = CurrentPresentedTab.Select(e => e == HomePage2Tab.Game_Compact)
+                .ToReadOnlyReactiveProperty();
+
+            _isVideoLibraryTabActive = CurrentPresentedTab.Select(e => e == HomePage2Tab.VideoLibrary)
+                .ToReadOnlyReactiveProperty();
+
+            _isMiniGameTabActive = CurrentPresentedTab.Select(e => e == HomePage2Tab.MiniGame)
+                .ToReadOnlyReactiveProperty();
+
+            // This is set only after the market-dependent tab state is in place.
+            IsEnableParentCommand.Value = true;
+
+            // Each tab command can run only while its own tab is not active, so tapping the tab
+            // already shown does nothing. Because the source property raises its latest value on
+            // subscribe, the command's CanExecute matches the starting tab from the moment it is
+            // built.
+            _mainTabCommand = new AsyncReactiveCommand(
+                IsMainTabActive.Inverse());
+
+            _meTabCommand = new AsyncReactiveCommand(IsMeActive.Inverse());
+
+            _gameTabCommand = new AsyncReactiveCommand(IsGameTabActive.Inverse());
+
+            _videoLibraryTabCommand = new AsyncReactiveCommand(IsVideoLibraryTabActive.Inverse());
+
+            _miniGameTabCommand = new AsyncReactiveCommand(IsMiniGameTabActive.Inverse());
+
+            // The English, Chinese and Korean commands all share one handler. The EnumLanguage
+            // parameter, not the command used, tells it which language was picked.
+            SelectEnglishLearningLanguageCommand.Subscribe(SelectLearningLanguage)
+                .AddTo(Disposables);
+
+            SelectChineseLearningLanguageCommand.Subscribe(SelectLearningLanguage)
+                .AddTo(Disposables);
+
+            SelectKoreanLearningLanguageCommand.Subscribe(SelectLearningLanguage)
+                .AddTo(Disposables);
+
+            NavigateToLanguagePackagesCommand.Subscribe(NavigateToLanguagePackages)
+                .AddTo(Disposables);
+
+            NavigateToMiniGameCommand.Subscribe(NavigateToMiniGame)
+                .AddTo(Disposables);
+
+            // The main-page variant passes a string rather than a Minigame, so a different
+            // overload of NavigateToMiniGame handles it.
+            NavigateToMiniGameMainPageCommand.Subscribe(NavigateToMiniGame)
+                .AddTo(Disposables);
+
+            OpenVideoUrlCommand.Subscribe(OpenVideoUrl)
+                .AddTo(Disposables);
+
+            // A category view is built from the category string alone. Videos opened from the main
+            // page also get the shared _videoLibraryPageFunction.
+            GoToVideoCategoryViewCommand.Subscribe(async e =>
+            {
+                var vlibrary = new VideoLibraryPage(e);
+                await CoreMethods.PushPageModel<VideoLibraryPageModel>(vlibrary);
+            })
+                .AddTo(Disposables);
+
+            // The premium offer is always shown through the shared popup, which is given the user
+            // data and purchase service it needs.
+            PurchaseVIPCommand.Subscribe(async () =>
+            {
+                await HurrySaleVipPopupPage.SharedPopup(_userData, _inAppPurchase);
+            })
+                .AddTo(Disposables);
+
+            OpenVideoUrlMainPageCommand.Subscribe(async e =>
+            {
+                // Every page on the modal stack is closed before the video library is pushed, so
+                // it opens on the main navigation and not behind a popup. The foreach casts each
+                // modal page to PageBase, so a modal page of any other type throws
+                // InvalidCastException.
+                foreach (PageBase page in Navigation.ModalStack)
+                {
+                    await page.ClosePopUpPage();
+                }
+
+                // The same _videoLibraryPageFunction instance goes to every video library page
+                // opened from the main page.
+                var vlibrary = new VideoLibraryPage(_videoLibraryPageFunction, e);
+
+                await CoreMethods.PushPageModel<VideoLibraryPageModel>(vlibrary);
+            })
+                .AddTo(Disposables);
+
+            NavigateToGamePageWithPackageMainPageCommand.Subscribe(NavigateToGamePageWithPackage)
+                .AddTo(Disposables);
+
+            NavigateToIPAPageMainPageCommand.Subscribe(async () =>
+            {
+                // When IPA is not available, the command returns without navigating and shows
+                // nothing to the user.
+                if (Common.IsIPAAvailability())
+                {
+                    await CoreMethods.PushPageModel<IPSpeechPageModel>();
+                }
+            })
+                .AddTo(Disposables);
+
+            // When a sentence is removed, the whole home page is reloaded through InitializeAsync.
+            // This subscription is keyed to this instance and is not disposed through Disposables.
+            MessagingCenter.Subscribe<string>(this, MessageBroadCastParameters.REMOVE_SENTENCE,
+                async (notification) =>
+                {
+                    await InitializeAsync();
+                });
+
+            MessagingCenter.Subscribe<string>(this, MessageBroadCastParameters.GAME_COMPLETE,
+                async (notification) => { });
+
+            // The Chinese language button image goes through the China-version lookup, so both
+            // markets share a single resource key.
+            _btnChineseLanguageImageSource.Value =
+                Common.ImageSourceForChinaVersion(AppResources.btnChineseLanguage);
+        }
+
+        #endregion PrivateMethod
+    }
+}

@@ -1,0 +1,17 @@
+#pragma warning disable RECS0165 // Asynchronous methods should return a Task instead of void
+namespace EvroTro.Pages.PopUpPage
+{
+	[Xamarin.Forms.Xaml.XamlCompilation(Xamarin.Forms.Xaml.XamlCompilationOptions.Compile)]
+	[Xamarin.Forms.Xaml.XamlFilePath("Pages\\PopUpPage\\FinishPackagePage.xaml")]
+	public partial class FinishPackagePage : Rg.Plugins.Popup.Pages.PopupPage
+	{
+		/// <summary>
+		/// Only loads the XAML; the close tap is bound through the page's binding context, so that
+		/// must supply the command.
+		/// </summary>
+		public FinishPackagePage()
+		{
+			InitializeComponent();
+		}
+	}
+}

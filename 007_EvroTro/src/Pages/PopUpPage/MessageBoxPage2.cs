@@ -1,0 +1,20 @@
+#pragma warning disable RECS0165 // Asynchronous methods should return a Task instead of void
+namespace EvroTro.Pages.PopUpPage
+{
+	[Xamarin.Forms.Xaml.XamlFilePath("Pages\\PopUpPage\\MessageBoxPage2.xaml")]
+	public partial class MessageBoxPage2 : Rg.Plugins.Popup.Pages.PopupPage
+	{
+		public MessageBoxPage2()
+		{
+			InitializeComponent();
+		}
+
+		/// <summary>
+		/// Returning true swallows the hardware back press; only code can dismiss this popup.
+		/// </summary>
+		protected override bool OnBackButtonPressed()
+		{
+			return true;
+		}
+	}
+}

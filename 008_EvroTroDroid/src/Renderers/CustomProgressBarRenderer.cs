@@ -1,0 +1,36 @@
+using Xamarin.Forms;
+using Xamarin.Forms.Platform.Android;
+using EvroTro.Droid;
+using EvroTro.Views;
+using Android.Content;
+using Android.Graphics.Drawables;
+
+namespace EvroTro.Droid.Renderers
+{
+    /// <summary>
+    /// Element is cast to CustomProgressBar, so this renderer only fits that view type.
+    /// </summary>
+    public class CustomProgressBarRenderer : ProgressBarRenderer
+    {
+        protected override void OnElementChanged(ElementChangedEventArgs<ProgressBar> e)
+        {
+            base.OnElementChanged(e);
+
+            if (e.NewElement != null)
+            {
+                var progress = (CustomProgressBar)Element;
+
+                // TintColor is applied both as a PorterDuff SrcOut filter on the progress drawable
+                // and as the progress tint list.
+                Control.ProgressDrawable.SetColorFilter(Xamarin.Forms.Platform.Android.ColorExtensions.ToAndroid(progress.TintColor), Android.Graphics.PorterDuff.Mode.SrcOut);
+                Control.ProgressTintList = Android.Content.Res.ColorStateList.ValueOf(Xamarin.Forms.Platform.Android.ColorExtensions.ToAndroid(progress.TintColor));
+
+                // BackgroundColor sets both the view background tint and the track behind the
+                // progress.
+                Control.BackgroundTintList = Android.Content.Res.ColorStateList.ValueOf(Xamarin.Forms.Platform.Android.ColorExtensions.ToAndroid(progress.BackgroundColor));
+                Control.ProgressBackgroundTintList = Android.Content.Res.ColorStateList.ValueOf(Xamarin.Forms.Platform.Android.ColorExtensions.ToAndroid(progress.BackgroundColor));
+
+            }
+        }
+    }
+}
