@@ -1,5 +1,4 @@
 using Newtonsoft.Json;
-using EvroTro.Common.Extensions;
 
 namespace EvroTro.Services.Network.Models
 {

@@ -1,4 +1,3 @@
-using EvroTro.Common.Extensions;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;

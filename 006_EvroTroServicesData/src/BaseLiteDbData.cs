@@ -11,7 +11,7 @@ namespace EvroTro.Services.Data
         /// </summary>
         public ConnectionString ProfileConnection => new ConnectionString(AppConstants.ProfileDatabaseName)
         {
-            Async = true
+            Connection = ConnectionType.Shared
         };
 
         /// <summary>
@@ -19,7 +19,7 @@ namespace EvroTro.Services.Data
         /// </summary>
         public ConnectionString PackageConnection => new ConnectionString(AppConstants.PackagesDatabaseName)
         {
-            Async = true
+            Connection = ConnectionType.Shared
         };
     }
 }

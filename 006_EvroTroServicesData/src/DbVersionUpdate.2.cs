@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using EvroTro.Services.Data.Interfaces;
 using EvroTro.Services.Data.Models;
 using Xamarin.Forms.Internals;
 
@@ -14,7 +13,7 @@ namespace EvroTro.Services.Data
         /// in order and the first matching set wins. No Id appears in two sets, so each package
         /// gets exactly one level.
         /// </summary>
-        private IEnumerable<Package> InitDbPackages(IEnumerable<Package> packages, IEnumerable<WordStarCount> starCounts)
+        private IEnumerable<Package> UpdatePackagesVIPV1(IEnumerable<Package> packages, IEnumerable<WordStarCount> starCounts)
         {
             foreach (var package in packages)
             {
@@ -29,7 +28,7 @@ namespace EvroTro.Services.Data
                     // Star counts store the package Id as a string, so the match is on
                     // Id.ToString(). The whole starCounts sequence is scanned again for every
                     // package that matches.
-                    var wordStarCount = starCounts.Where(starCount => starCount.PackageId == package.Id.ToString());
+                    var wordStarCount = starCounts.Where(starCount => starCount.PackageId == package.Id);
                     if (wordStarCount.Any())
                     {
                         foreach (var starCount in wordStarCount)
@@ -46,7 +45,7 @@ namespace EvroTro.Services.Data
                     package.PackagesSequence = new[] { 100202, 100203, 100204, 100205, 100206 }.IndexOf(package.Id) + 1;
                     package.IsVip = false;
                     package.Level = 2;
-                    var wordStarCount = starCounts.Where(starCount => starCount.PackageId == package.Id.ToString());
+                    var wordStarCount = starCounts.Where(starCount => starCount.PackageId == package.Id);
                     if (wordStarCount.Any())
                     {
                         foreach (var starCount in wordStarCount)
@@ -61,7 +60,7 @@ namespace EvroTro.Services.Data
                     package.PackagesSequence = new[] { 46, 48, 50, 68, 70, 214, 216, 217 }.IndexOf(package.Id) + 1;
                     package.IsVip = true;
                     package.Level = 3;
-                    var wordStarCount = starCounts.Where(starCount => starCount.PackageId == package.Id.ToString());
+                    var wordStarCount = starCounts.Where(starCount => starCount.PackageId == package.Id);
                     if (wordStarCount.Any())
                     {
                         foreach (var starCount in wordStarCount)
@@ -76,7 +75,7 @@ namespace EvroTro.Services.Data
                     package.PackagesSequence = new[] { 218, 233, 395, 396, 414, 416, 417, 418 }.IndexOf(package.Id) + 1;
                     package.IsVip = true;
                     package.Level = 4;
-                    var wordStarCount = starCounts.Where(starCount => starCount.PackageId == package.Id.ToString());
+                    var wordStarCount = starCounts.Where(starCount => starCount.PackageId == package.Id);
                     if (wordStarCount.Any())
                     {
                         foreach (var starCount in wordStarCount)
@@ -91,7 +90,7 @@ namespace EvroTro.Services.Data
                     package.PackagesSequence = new[] { 425, 464, 478, 482, 493, 506, 507, 508, 510 }.IndexOf(package.Id) + 1;
                     package.IsVip = true;
                     package.Level = 5;
-                    var wordStarCount = starCounts.Where(starCount => starCount.PackageId == package.Id.ToString());
+                    var wordStarCount = starCounts.Where(starCount => starCount.PackageId == package.Id);
                     if (wordStarCount.Any())
                     {
                         foreach (var starCount in wordStarCount)
@@ -106,7 +105,7 @@ namespace EvroTro.Services.Data
                     package.PackagesSequence = new[] { 100230, 100231, 100232, 100233, 100234 }.IndexOf(package.Id) + 1;
                     package.IsVip = true;
                     package.Level = 8;
-                    var wordStarCount = starCounts.Where(starCount => starCount.PackageId == package.Id.ToString());
+                    var wordStarCount = starCounts.Where(starCount => starCount.PackageId == package.Id);
                     if (wordStarCount.Any())
                     {
                         foreach (var starCount in wordStarCount)
@@ -121,7 +120,7 @@ namespace EvroTro.Services.Data
                     package.PackagesSequence = new[] { 100190, 100281, 100282, 100191, 100283, 100192, 100284, 100285, 100286, 100193 }.IndexOf(package.Id) + 1;
                     package.IsVip = false;
                     package.Level = 100;
-                    var wordStarCount = starCounts.Where(starCount => starCount.PackageId == package.Id.ToString());
+                    var wordStarCount = starCounts.Where(starCount => starCount.PackageId == package.Id);
                     if (wordStarCount.Any())
                     {
                         foreach (var starCount in wordStarCount)

@@ -15,7 +15,7 @@ namespace EvroTro.Services.Data
         /// gets an empty list. A null one throws at the LINQ Contains call before anything is
         /// saved.
         /// </summary>
-        private void updateData(IEnumerable<int> newPackageIds)
+        private void UpdatePackageVer2(IEnumerable<int> newPackageIds)
         {
             // Holds whole Package objects, each with its own phrase array, not single words.
             var words = new List<Package>();
@@ -459,7 +459,7 @@ namespace EvroTro.Services.Data
         /// of the first and renumbers the dialogue of the second. Nothing is saved here; the caller
         /// gets both packages back and must store them itself.
         /// </summary>
-        private IEnumerable<Package> _patchingV1_4_1_Bug_With_Split_Words()
+        private IEnumerable<Package> UpdatePackageVer2()
         {
             var packages = new List<Package>();
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using EvroTro.Core.Services;
 using EvroTro.Services.Data.Models;
 using Xamarin.Forms;
 
@@ -14,7 +13,7 @@ namespace EvroTro.Services.Data
         /// _packagesData in one SavePackages call. Nothing is written before that call, so an
         /// exception anywhere in the list initializer stores none of these packages.
         /// </summary>
-        void InitializeData()
+        void PreparePackageVer3()
         {
             List<Package> packages = new List<Package>
             {

@@ -28,12 +28,12 @@ namespace EvroTro.Services.Data
         {
             using (var db = new LiteDatabase(ProfileConnection))
             {
-                db.Engine.UserVersion = (ushort)4;
+                db.UserVersion = (ushort)4;
             }
 
             using (var packageRepo = new LiteRepository(PackageConnection))
             {
-                packageRepo.Engine.UserVersion = (ushort)6;
+                packageRepo.Database.UserVersion = (ushort)6;
             }
         }
 
@@ -46,7 +46,7 @@ namespace EvroTro.Services.Data
                     // Profile versions run 1 to 4 the same way; each block stamps its version only
                     // after its own writes, so a failure part way leaves the earlier version in
                     // place and the step runs again next time.
-                    if (db.Engine.UserVersion == 1)
+                    if (db.UserVersion == 1)
                     {
                         // Migrate User Profile v1 to v2
                         var userProfileCol = db.GetCollection<UserProfile>();
@@ -58,7 +58,7 @@ namespace EvroTro.Services.Data
                         // The old collection is dropped before the converted profile is saved, so
                         // a failure between the two leaves no profile stored and the version still
                         // at 1.
-                        db.Engine.DropCollection(userProfileCol.Name);
+                        db.DropCollection(userProfileCol.Name);
                         var userProfileV2 = ConvertToV2(userProfile);
                         _userData.SaveProfile(userProfileV2);
                         MessagingCenter.Send<string>("", "");
@@ -66,10 +66,10 @@ namespace EvroTro.Services.Data
                         // this session use the migrated value.
                         AppConstants.EvroTroApiToken = userProfileV2.AccessToken;
 
-                        db.Engine.UserVersion = (ushort)2;
+                        db.UserVersion = (ushort)2;
                     }
 
-                    if (db.Engine.UserVersion == 2)
+                    if (db.UserVersion == 2)
                     {
                         var userProfileColV2 = db.GetCollection<UserProfileV2>();
                         var userProfileV2 = userProfileColV2.FindOne(x => true);
@@ -78,19 +78,19 @@ namespace EvroTro.Services.Data
                         // field can be dropped from storage without changing the model type.
                         var dataJson = LiteDB.BsonMapper.Global.ToDocument(userProfileV2);
                         dataJson.Remove("BindAccountProfileImage");
-                        db.Engine.Update(userProfileColV2.Name, dataJson);
+                        db.GetCollection(userProfileColV2.Name).Update(dataJson);
                         _userData.ReloadUserProfile();
 
-                        db.Engine.UserVersion = (ushort)3;
+                        db.UserVersion = (ushort)3;
                     }
 
-                    if (db.Engine.UserVersion == 3)
+                    if (db.UserVersion == 3)
                     {
                         var userAchievementCol = db.GetCollection<UserAchievementV2>();
                         // Language ids 1 and 3 are the stored English and Chinese achievement
                         // records; either may be absent and is then skipped.
-                        var userAchievementEnglish = userAchievementCol.FindOne(x => x.LanguageId == 1);
-                        var userAchievementChinese = userAchievementCol.FindOne(x => x.LanguageId == 3);
+                        var userAchievementEnglish = userAchievementCol.FindOne(x => x.LanguageId == EnumLanguage.english);
+                        var userAchievementChinese = userAchievementCol.FindOne(x => x.LanguageId == EnumLanguage.chinese);
 
                         if (userAchievementEnglish != null)
                         {
@@ -108,7 +108,7 @@ namespace EvroTro.Services.Data
                             _userData.SaveUserAchievement(userAchievementChinese, EnumLanguage.chinese);
                         }
 
-                        db.Engine.UserVersion = (ushort)4;
+                        db.UserVersion = (ushort)4;
                     }
                 }
 
@@ -117,7 +117,7 @@ namespace EvroTro.Services.Data
                     // Package versions run 0 to 6 in single steps, each guarded by the version the
                     // previous step just wrote, so a database at any earlier version walks every
                     // later step in one call and one already at 6 is left alone.
-                    if (packageRepo.Engine.UserVersion == 0)
+                    if (packageRepo.Database.UserVersion == 0)
                     {
                         // Package Ver->1		
                         var packagesFree = _packagesData.LoadPackages().Where(p => p.PackageType == PackageType.Free);
@@ -129,10 +129,10 @@ namespace EvroTro.Services.Data
                         packageRepo.Upsert(packageUpdatedFree);
                         packageRepo.Upsert(packageUpdatedVIP);
                         _packagesData.ReloadPackages();
-                        packageRepo.Engine.UserVersion = (ushort)1;
+                        packageRepo.Database.UserVersion = (ushort)1;
                     }
 
-                    if (packageRepo.Engine.UserVersion == 1)
+                    if (packageRepo.Database.UserVersion == 1)
                     {
                         // Package Ver->2
                         int[] hardpackageOld = new int[] { 100327, 100328, 100329, 100330, 100337, 100287, 100288, 259, 100207, 100208 };
@@ -145,41 +145,41 @@ namespace EvroTro.Services.Data
 
                         var packageUpdated = UpdatePackageVer2();
                         packageRepo.Upsert(packageUpdated);
-                        packageRepo.Engine.UserVersion = (ushort)2;
+                        packageRepo.Database.UserVersion = (ushort)2;
                     }
 
-                    if (packageRepo.Engine.UserVersion == 2)
+                    if (packageRepo.Database.UserVersion == 2)
                     {
                         // Package v3		
                         PreparePackageVer3();
 
                         var packageUpdated = UpdatePackageVer3();
                         packageRepo.Upsert(packageUpdated);
-                        packageRepo.Engine.UserVersion = (ushort)3;
+                        packageRepo.Database.UserVersion = (ushort)3;
                     }
 
-                    if (packageRepo.Engine.UserVersion == 3)
+                    if (packageRepo.Database.UserVersion == 3)
                     {
                         // Package v4		
                         var packageUpdated = UpdatePackageVer4();
                         packageRepo.Upsert(packageUpdated);
-                        packageRepo.Engine.UserVersion = (ushort)4;
+                        packageRepo.Database.UserVersion = (ushort)4;
                     }
 
-                    if (packageRepo.Engine.UserVersion == 4)
+                    if (packageRepo.Database.UserVersion == 4)
                     {
                         // Package v5		
                         var packageUpdated = UpdatePackageVer5();
                         packageRepo.Upsert(packageUpdated);
-                        packageRepo.Engine.UserVersion = (ushort)5;
+                        packageRepo.Database.UserVersion = (ushort)5;
                     }
 
-                    if (packageRepo.Engine.UserVersion == 5)
+                    if (packageRepo.Database.UserVersion == 5)
                     {
                         // Package v6		
                         var packageUpdated = UpdatePackageVer6();
                         packageRepo.Upsert(packageUpdated);
-                        packageRepo.Engine.UserVersion = (ushort)6;
+                        packageRepo.Database.UserVersion = (ushort)6;
                     }
                 }
             }

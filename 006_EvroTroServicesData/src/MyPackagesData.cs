@@ -55,7 +55,7 @@ namespace EvroTro.Services.Data
                 return db.Query<MyPackage>()
                     .Include(packg => packg.Package)
                     .Include(packg => packg.Package.Creator)
-                    .SingleById(id);
+                    .Where(packg => packg.Id == id).FirstOrDefault();
             }
         }
 
@@ -128,8 +128,8 @@ namespace EvroTro.Services.Data
                 for (var i = 0; i < words.Length; i++)
                 {
                     var word = words[i];                                        
-                    db.FileStorage.Delete(word.OggAudioPath.Replace(AppFileConstants.OggDirectory, string.Empty).Replace(AppFileConstants.MusicType, string.Empty));
-                    db.FileStorage.Delete(word.Mp3AudioPath.Replace(AppFileConstants.OggDirectory, string.Empty).Replace(AppFileConstants.AudioFileEnder, string.Empty));                    
+                    db.Database.FileStorage.Delete(word.OggAudioPath.Replace(AppFileConstants.OggDirectory, string.Empty).Replace(AppFileConstants.MusicType, string.Empty));
+                    db.Database.FileStorage.Delete(word.Mp3AudioPath.Replace(AppFileConstants.OggDirectory, string.Empty).Replace(AppFileConstants.AudioFileEnder, string.Empty));                    
                     File.Delete(Path.Combine(AppConstants.MyDocumentsPath, word.Mp3AudioPath.Replace(AppFileConstants.OggDirectory, string.Empty)));
                 }
 

@@ -42,7 +42,7 @@ namespace EvroTro.Services.Data
             {
                 return db.Query<PackagesCreator>()
                         .Include(creator => creator.Packages)
-                        .SingleById(id);
+                        .Where(creator => creator.Id == id).FirstOrDefault();
             }
         }
 

@@ -141,13 +141,13 @@ namespace EvroTro.Services.Data
                 throw new Exception("Invalid Stream, Name, or Path");
             }
 
-            LiteFileInfo file;
+            LiteFileInfo<string> file;
 
             using (var db = new LiteRepository(PackageConnection))
             {
                 // The file id is name (the GUID), and path is kept as the stored filename. Callers
                 // keep path and later map it back to the id.
-                file = db.FileStorage.Upload(name, path, stream);
+                file = db.Database.FileStorage.Upload(name, path, stream);
             }
 
             // An empty upload is treated as a failure.
@@ -180,7 +180,7 @@ namespace EvroTro.Services.Data
                 // Reverses the naming in SaveAudioFile. Removing the storage prefix and "." +
                 // extention leaves the GUID that was used as the file id.
                 filePath = soundPath.Replace(AppConstants.FileStoragePath, String.Empty).Replace("." + extention, String.Empty);
-                db.FileStorage.Download(filePath, memory);
+                db.Database.FileStorage.Download(filePath, memory);
                 // Rewinds so callers read from the start. The bytes are already copied, so the
                 // stream outlives the database.
                 memory.Seek(0, SeekOrigin.Begin);
@@ -255,7 +255,7 @@ namespace EvroTro.Services.Data
             using (var db = new LiteRepository(PackageConnection))
             {
                 filePath = imgPath.Replace(AppConstants.FileStoragePathImage, String.Empty).Replace("." + extention, String.Empty);
-                db.FileStorage.Download(filePath, memory);
+                db.Database.FileStorage.Download(filePath, memory);
                 memory.Seek(0, SeekOrigin.Begin);
                 return memory;
             }
@@ -273,7 +273,7 @@ namespace EvroTro.Services.Data
                 // For a null path nothing is deleted, but the method still reloads and returns
                 // true.
                 if(uploadImgPath != null)
-                    db.FileStorage.Delete(uploadImgPath.Replace(AppConstants.FileStoragePathImage, String.Empty).Replace(AppConstants.FileStoragePath, String.Empty));
+                    db.Database.FileStorage.Delete(uploadImgPath.Replace(AppConstants.FileStoragePathImage, String.Empty).Replace(AppConstants.FileStoragePath, String.Empty));
             }
             ReloadPackages();
             return true;

@@ -25,7 +25,7 @@ namespace EvroTro.Services.Data
                 using (LiteDatabase db = new LiteDatabase(ProfileConnection))
                 {
 
-                    LiteCollection<UserProfileV2> users = db.GetCollection<UserProfileV2>();
+                    ILiteCollection<UserProfileV2> users = db.GetCollection<UserProfileV2>();
                     // SaveProfile deletes every profile before inserting, so the collection holds
                     // at most one document.
                     _profile = users.FindOne(x => true);
@@ -38,10 +38,10 @@ namespace EvroTro.Services.Data
         {
             using (LiteDatabase db = new LiteDatabase(ProfileConnection))
             {
-                LiteCollection<UserProfileV2> profileCollection = db.GetCollection<UserProfileV2>();
+                ILiteCollection<UserProfileV2> profileCollection = db.GetCollection<UserProfileV2>();
 
                 // Clearing first keeps a single profile. Passing null leaves the collection empty.
-                profileCollection.Delete(x => true);
+                profileCollection.DeleteMany(x => true);
                 if (profile != null)
                 {
                     profileCollection.Upsert(profile);
@@ -60,7 +60,7 @@ namespace EvroTro.Services.Data
             UserAccount user;
             using (LiteDatabase db = new LiteDatabase(ProfileConnection))
             {
-                LiteCollection<UserAccount> users = db.GetCollection<UserAccount>();
+                ILiteCollection<UserAccount> users = db.GetCollection<UserAccount>();
                 // Not cached: every call reads the database.
                 user = users.FindOne(x => true);
             }
@@ -71,9 +71,9 @@ namespace EvroTro.Services.Data
         {
             using (LiteDatabase db = new LiteDatabase(ProfileConnection))
             {
-                LiteCollection<UserAccount> users = db.GetCollection<UserAccount>();
+                ILiteCollection<UserAccount> users = db.GetCollection<UserAccount>();
                 // Keeps at most one account. Passing null removes the stored one.
-                users.Delete(Query.All());
+                users.DeleteAll();
                 if (pAccountInfo != null)
                 {
                     users.Upsert(pAccountInfo);
@@ -104,7 +104,7 @@ namespace EvroTro.Services.Data
         {
             using (LiteDatabase db = new LiteDatabase(ProfileConnection))
             {
-                LiteCollection<UserAchievementV2> achievementCollection = db.GetCollection<UserAchievementV2>();
+                ILiteCollection<UserAchievementV2> achievementCollection = db.GetCollection<UserAchievementV2>();
 
 
                 // Always queries the database. The cached value is overwritten with the match for
@@ -145,7 +145,7 @@ namespace EvroTro.Services.Data
         {
             using (LiteDatabase db = new LiteDatabase(ProfileConnection))
             {
-                LiteCollection<UserAchievementV2> achievementCollection = db.GetCollection<UserAchievementV2>();
+                ILiteCollection<UserAchievementV2> achievementCollection = db.GetCollection<UserAchievementV2>();
                 if (pAchievement != null)
                 {
                     // Keeps one record per language: an existing one is deleted before the new one
@@ -156,7 +156,7 @@ namespace EvroTro.Services.Data
                     }
                     else
                     {
-                        achievementCollection.Delete(x => (int)x.LanguageId == (int)languageId);
+                        achievementCollection.DeleteMany(x => (int)x.LanguageId == (int)languageId);
                         achievementCollection.Upsert(pAchievement);
                     }
                     // The reload runs only for a non-null achievement, but the update message is

@@ -38,6 +38,15 @@ namespace EvroTro.Services.Data.Models
     }
 
     /// <summary>
+    /// Free or VIP, as packages were told apart before package database version 1.
+    /// </summary>
+    public enum PackageType
+    {
+        Free,
+        VIP
+    }
+
+    /// <summary>
     /// Zero-based, so Level1 is stored as 0 and LevelN as N minus 1.
     /// </summary>
     public enum UserLevel

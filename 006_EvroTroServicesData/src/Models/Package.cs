@@ -14,6 +14,7 @@ namespace EvroTro.Services.Data.Models
         public string Description { get; set; }
         public int Level { get; set; }
         public bool IsVip { get; set; }
+        public PackageType PackageType { get; set; }
         public bool IsActive { get; set; }
         public bool IsIPA { get; set; }
         public int DownloadsCount { get; set; }

@@ -1,7 +1,5 @@
 using LiteDB;
-using EvroTro.Models;
 using EvroTro.Core;
-using EvroTro.Essential;
 
 
 namespace EvroTro.Services.Data.Models

@@ -1,4 +1,3 @@
-using EvroTro.Models;
 
 namespace EvroTro.Services.Data.Models
 {

@@ -42,7 +42,7 @@ namespace EvroTro.Services.Network
         {
             // Refit resolves the concrete proxy for IEvroTroApi at run time; the routes and
             // verbs come from the attributes on the interface, not from this class.
-            return RestService.For<IEvroTroApi>(_httpClient);
+            return RestService.For<IEvroTroApi>(_httpClient, new RefitSettings { ContentSerializer = new NewtonsoftJsonContentSerializer() });
         }
     }
 
