@@ -21,14 +21,12 @@ namespace EvroTro
     using System.Globalization;
     using System.Threading.Tasks;
     using global::EvroTro.Core;
-    using global::EvroTro.Vendor;
     using Plugin.Multilingual;
     using Rg.Plugins.Popup.Pages;
     using Services.Network;
     using Services.Network.Models;
 
-    [XamlFilePath("App.xaml")]
-    public partial class App
+    public partial class App : Application
     {
         private Page splashPage;
         private string appVersion = string.Empty;
@@ -147,6 +145,7 @@ namespace EvroTro
             FreshIOC.Container.Register<IPackagesData, PackagesData>().AsSingleton();
             FreshIOC.Container.Register<IMyPackagesData, MyPackagesData>().AsSingleton();
             FreshIOC.Container.Register<IDbVersionUpdate, DbVersionUpdate>().AsSingleton();
+            FreshIOC.Container.Register<IInAppPurchase, InAppPurchase.InAppPurchase>().AsSingleton();
         }
 
         private FreshNavigationContainer GetWelcomePage()
@@ -167,7 +166,7 @@ namespace EvroTro
             var mainPage = new FreshMasterDetailNavigationContainer("MenuAndMainPage");
             mainPage.Master = FreshPageModelResolver.ResolvePageModel<MenuPageModel>();
             mainPage.Detail = new FreshNavigationContainer(FreshPageModelResolver.ResolvePageModel<HomePageModel3>());
-            mainPage.Detail.SetHasNavigationBar(false);
+            NavigationPage.SetHasNavigationBar(mainPage.Detail, false);
             mainPage.IsGestureEnabled = false;
             mainPage.MasterBehavior = MasterBehavior.Popover;
             return mainPage;
@@ -244,7 +243,7 @@ namespace EvroTro
                     var api = FreshIOC.Container.Resolve<IEvroTroApi>();
 
                     var notifyServerVal = new NotifyServerModel();
-                    notifyServerVal.notifyServerTypeId = (int)NotifyServerType.APP_VERSION;
+                    notifyServerVal.notifyServerTypeId = (int)NotifyServerType.OpenApp;
                     notifyServerVal.notifyServerAppVersion = Settings.LastVersion;
                     api.NotifyServer(notifyServerVal);
                 }

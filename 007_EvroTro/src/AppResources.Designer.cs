@@ -4131,5 +4131,473 @@ namespace EvroTro {
                 return ResourceManager.GetString("yourpurchaseissuccess", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to You are offline. .
+        /// </summary>
+        public static string CheckYourInternetConnections {
+            get {
+                return ResourceManager.GetString("CheckYourInternetConnections", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Continue.
+        /// </summary>
+        public static string label_tutorial_continue {
+            get {
+                return ResourceManager.GetString("label_tutorial_continue", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to #5C2D05.
+        /// </summary>
+        public static string messageBoxBGColor {
+            get {
+                return ResourceManager.GetString("messageBoxBGColor", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Create Alipay order failed.
+        /// </summary>
+        public static string msgCreateAlipayOrderFail {
+            get {
+                return ResourceManager.GetString("msgCreateAlipayOrderFail", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to WeChat connection error: .
+        /// </summary>
+        public static string msgWeixinConnectionError {
+            get {
+                return ResourceManager.GetString("msgWeixinConnectionError", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Order creation failed. .
+        /// </summary>
+        public static string orderErrorMessage {
+            get {
+                return ResourceManager.GetString("orderErrorMessage", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Log out, are you sure?.
+        /// </summary>
+        public static string logoutalert {
+            get {
+                return ResourceManager.GetString("logoutalert", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Saving the WeChat binding failed.
+        /// </summary>
+        public static string savewechatbindfailed {
+            get {
+                return ResourceManager.GetString("savewechatbindfailed", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Profile was not updated.
+        /// </summary>
+        public static string profilewasnotupdated {
+            get {
+                return ResourceManager.GetString("profilewasnotupdated", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Something went wrong.
+        /// </summary>
+        public static string somethingwentwrong {
+            get {
+                return ResourceManager.GetString("somethingwentwrong", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Please allow the permission to continue.
+        /// </summary>
+        public static string pleasegopermission {
+            get {
+                return ResourceManager.GetString("pleasegopermission", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Permission required.
+        /// </summary>
+        public static string permissionrequired {
+            get {
+                return ResourceManager.GetString("permissionrequired", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to OK, I know.
+        /// </summary>
+        public static string okknow {
+            get {
+                return ResourceManager.GetString("okknow", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The permission was denied. Please allow it in the app settings.
+        /// </summary>
+        public static string repeatlypopuppermissions {
+            get {
+                return ResourceManager.GetString("repeatlypopuppermissions", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to WeChat binding returned no data.
+        /// </summary>
+        public static string wechatbindnull {
+            get {
+                return ResourceManager.GetString("wechatbindnull", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The server did not answer.
+        /// </summary>
+        public static string apinull {
+            get {
+                return ResourceManager.GetString("apinull", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Do you enjoy the app?.
+        /// </summary>
+        public static string EnjoytheApp {
+            get {
+                return ResourceManager.GetString("EnjoytheApp", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Not really.
+        /// </summary>
+        public static string NotReally {
+            get {
+                return ResourceManager.GetString("NotReally", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Attention.
+        /// </summary>
+        public static string Garvovia {
+            get {
+                return ResourceManager.GetString("Garvovia", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to OK.
+        /// </summary>
+        public static string TextOk {
+            get {
+                return ResourceManager.GetString("TextOk", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Stars.
+        /// </summary>
+        public static string Star {
+            get {
+                return ResourceManager.GetString("Star", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Each word can earn up to three stars: say it well in the Speak game to earn them..
+        /// </summary>
+        public static string WordStarAboutText {
+            get {
+                return ResourceManager.GetString("WordStarAboutText", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Sorry, an error has occurred..
+        /// </summary>
+        public static string SORRY_ANERRORHASOCCURRED {
+            get {
+                return ResourceManager.GetString("SORRY_ANERRORHASOCCURRED", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to ListenCachedImage.
+        /// </summary>
+        public static string ListenCachedImageName {
+            get {
+                return ResourceManager.GetString("ListenCachedImageName", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to NextCachedImage.
+        /// </summary>
+        public static string NextCachedImageName {
+            get {
+                return ResourceManager.GetString("NextCachedImageName", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to PrevCachedImage.
+        /// </summary>
+        public static string PrevCachedImageName {
+            get {
+                return ResourceManager.GetString("PrevCachedImageName", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to {0}/{1}.
+        /// </summary>
+        public static string HEADER_WORD_COUNT {
+            get {
+                return ResourceManager.GetString("HEADER_WORD_COUNT", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to SpeakCachedImage.
+        /// </summary>
+        public static string AdditionalData_SpeakImage {
+            get {
+                return ResourceManager.GetString("AdditionalData_SpeakImage", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to ListenCachedImage.
+        /// </summary>
+        public static string AdditionalData_ListenImage {
+            get {
+                return ResourceManager.GetString("AdditionalData_ListenImage", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to NextCachedImage.
+        /// </summary>
+        public static string AdditionalData_NextImage {
+            get {
+                return ResourceManager.GetString("AdditionalData_NextImage", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to PrevCachedImage.
+        /// </summary>
+        public static string AdditionalData_PreviousImage {
+            get {
+                return ResourceManager.GetString("AdditionalData_PreviousImage", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to PlaybackCachedImage.
+        /// </summary>
+        public static string AdditionalData_PlaybackImage {
+            get {
+                return ResourceManager.GetString("AdditionalData_PlaybackImage", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to TryagainCachedImage.
+        /// </summary>
+        public static string AdditionalData_TryAgainImage {
+            get {
+                return ResourceManager.GetString("AdditionalData_TryAgainImage", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to ResultNextCachedImage.
+        /// </summary>
+        public static string AdditionalData_ResultNextImage {
+            get {
+                return ResourceManager.GetString("AdditionalData_ResultNextImage", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to ResultImage.
+        /// </summary>
+        public static string ResultImageCachedImage {
+            get {
+                return ResourceManager.GetString("ResultImageCachedImage", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to #AD0000.
+        /// </summary>
+        public static string SpeakerHighlighterColorByMs {
+            get {
+                return ResourceManager.GetString("SpeakerHighlighterColorByMs", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to #ffd660.
+        /// </summary>
+        public static string SpeakerHighlighterColorDefault {
+            get {
+                return ResourceManager.GetString("SpeakerHighlighterColorDefault", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Android.
+        /// </summary>
+        public static string StringValue_ANDROID {
+            get {
+                return ResourceManager.GetString("StringValue_ANDROID", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to img_result_1star.
+        /// </summary>
+        public static string img_result_1Star {
+            get {
+                return ResourceManager.GetString("img_result_1Star", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to img_result_2star.
+        /// </summary>
+        public static string img_result_2Star {
+            get {
+                return ResourceManager.GetString("img_result_2Star", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to sond_effect_0star.mp3.
+        /// </summary>
+        public static string sond_effect_0Star {
+            get {
+                return ResourceManager.GetString("sond_effect_0Star", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to sond_effect_1star.mp3.
+        /// </summary>
+        public static string sond_effect_1Star {
+            get {
+                return ResourceManager.GetString("sond_effect_1Star", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to sond_effect_2star.mp3.
+        /// </summary>
+        public static string sond_effect_2Star {
+            get {
+                return ResourceManager.GetString("sond_effect_2Star", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to sond_effect_3star.mp3.
+        /// </summary>
+        public static string sond_effect_3Star {
+            get {
+                return ResourceManager.GetString("sond_effect_3Star", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to In-app purchase failed. .
+        /// </summary>
+        public static string IAPfailed {
+            get {
+                return ResourceManager.GetString("IAPfailed", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Checking the purchase failed. .
+        /// </summary>
+        public static string CheckPurchaseFail {
+            get {
+                return ResourceManager.GetString("CheckPurchaseFail", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The store is not available.
+        /// </summary>
+        public static string AppStoreUnavailable {
+            get {
+                return ResourceManager.GetString("AppStoreUnavailable", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Billing is not available.
+        /// </summary>
+        public static string BillingUnavailable {
+            get {
+                return ResourceManager.GetString("BillingUnavailable", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to This item is not available.
+        /// </summary>
+        public static string ItemUnavailable {
+            get {
+                return ResourceManager.GetString("ItemUnavailable", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Your subscription has been restored.
+        /// </summary>
+        public static string restoresubscriptioncompleted {
+            get {
+                return ResourceManager.GetString("restoresubscriptioncompleted", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Error.
+        /// </summary>
+        public static string errortext {
+            get {
+                return ResourceManager.GetString("errortext", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to yuan.
+        /// </summary>
+        public static string chinaSpecicalCurrency {
+            get {
+                return ResourceManager.GetString("chinaSpecicalCurrency", resourceCulture);
+            }
+        }
     }
 }

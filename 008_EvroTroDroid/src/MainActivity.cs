@@ -104,7 +104,7 @@ namespace EvroTro.Droid
             // The API client is built once and registered as a single instance.
             container.Register<IEvroTroApi>(EvroTroApiFactory.BuildApiService());
             container.Register<IMockDataService>(new Data.Mock.MockDataService());
-            container.Register<Core.ISharing, SharingService>().AsSingleton();
+            container.Register<ISharing, SharingService>().AsSingleton();
             container.Register<Pages.WeChat.IWeixin, WXApi.Weixin>().AsSingleton();
             container.Register<Pages.SettingsPage.IScreenCapture, IScreenCapture_Android>().AsSingleton();
             container.Register<Interfaces.IVersionInfo, VersionInfo>().AsSingleton();

@@ -17,13 +17,23 @@ namespace EvroTro.Services.Data.Models
         PinkFong = 9,
         BabyBus = 10,
         BedTimeStory = 11,
+        EvroTro = 12,
+        Highlights = 13,
+        Testimonials = 14,
+        Tutorials = 15,
+        Vocabulary = 16,
+        Animals = 17,
+        Music = 18,
+        Chinese = 19,
+        DailyLife = 20,
     }
 
     public enum EnumVideoLibrarySource
     {
         Youtube = 1,
         Bilibili = 2,
-        HaoKan = 3
+        HaoKan = 3,
+        Youku = 4
     }
 
     /// <summary>
@@ -35,6 +45,9 @@ namespace EvroTro.Services.Data.Models
         english = 1,
         chinese = 3,
         korean = 2,
+        Thai = 4,
+        EnglisAmerica = 5,
+        EnglisGreatBritain = 6,
     }
 
     /// <summary>
@@ -73,7 +86,8 @@ namespace EvroTro.Services.Data.Models
         IPA = 2,
         Phonics = 3,
         Pinyin = 4,
-        Casual = 5
+        Casual = 5,
+        Trace = 6
     }
 
     /// <summary>

@@ -88,5 +88,15 @@ namespace EvroTro.Services.Data.Models
             get { return game_orientation; }
             set { game_orientation = value; }
         }
+
+        /// <summary>
+        /// Catalogue id of the game; 0 when the catalogue gives none.
+        /// </summary>
+        public int Id { get; set; }
+
+        /// <summary>
+        /// The language level the game belongs to; 0 when it belongs to none.
+        /// </summary>
+        public int LanguageLevelId { get; set; }
     }
 }

@@ -22,6 +22,29 @@ namespace EvroTro.Services.Data.Models
         public string SupportedLanguage { get; set; }
         public string SupportedLanguageTranslation { get; set; }
         public List<Package> Packages { get; set; }
+
+        public PackagesCreator()
+        {
+        }
+
+        /// <summary>
+        /// A creator as the server sends it, to be stored.
+        /// </summary>
+        public PackagesCreator(EvroTro.Services.Network.Models.PackagesCreator creator)
+        {
+            Id = creator.Id;
+            Name = creator.Name;
+            NameTranslation = creator.NameTranslation;
+            AvatarUrl = creator.AvatarUrl;
+            Bio = creator.Bio;
+            BioTranslation = creator.BioTranslation;
+            ImgBackground = creator.ImgBackground;
+            AvatarHighlight = creator.AvatarHighlight;
+            FollowersCount = creator.FollowersCount;
+            CreatorSequence = creator.CreatorSequence;
+            SupportedLanguage = creator.SupportLanguage;
+            SupportedLanguageTranslation = creator.SupportLanguageTranslation;
+        }
     }
 
     /// <summary>
@@ -424,6 +447,16 @@ namespace EvroTro.Services.Data.Models
         {
             get { return this._isUserVip; }
             set { this._isUserVip = value; }
+        }
+
+        /// <summary>
+        /// The store subscription of the user, as the server last confirmed it.
+        /// </summary>
+        private UserVip _userVip = new UserVip();
+        public UserVip UserVip
+        {
+            get { return this._userVip; }
+            set { this._userVip = value; }
         }
         #endregion
     }

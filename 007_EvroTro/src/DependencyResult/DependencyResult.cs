@@ -74,7 +74,7 @@ namespace EvroTro.DependencyResult
                 if (payResultResponseCode != 0)
                 {
                     var transaction = new TransactionFailLogModel();
-                    transaction.payment_gateway_type_id = PaymentGatewayType.WeChatPay;
+                    transaction.payment_gateway_type_id = PaymentGatewayType.WechatPay;
                     transaction.purchase_state = payResultResponseCode.ToString();
                     _api.AddTransactionFailLog(transaction);
                 }

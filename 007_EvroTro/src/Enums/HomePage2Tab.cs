@@ -11,6 +11,13 @@ namespace EvroTro.Enums
         Game,
         VideoLibrary,
         MiniGame,
-        Main_Compact
+        Main_Compact,
+        Main_Me,
+        Main2_Me,
+        Game_Compact,
+        MainMenu,
+        Unknown,
+        Recent,
+        IPA_Main
     }
 }

@@ -229,7 +229,54 @@ namespace EvroTro.Helpers
             get => AppSettings.GetValueOrDefault(IS_ALLOW_NOTIFICATION, true);
             set => AppSettings.AddOrUpdateValue(IS_ALLOW_NOTIFICATION, value);
         }
-       
+
+
+        public static string FORCE_RELOAD_PACKAGES = "forceReloadPackages";
+
+        public static bool ForceReloadPackages {
+            get => AppSettings.GetValueOrDefault(FORCE_RELOAD_PACKAGES, false);
+            set => AppSettings.AddOrUpdateValue(FORCE_RELOAD_PACKAGES, value);
+        }
+
+        /// <summary>
+        /// The store ids of the default packages, comma separated.
+        /// </summary>
+        public static string DefaultPackageStoreIds => string.Join(",", DEFAULT_PACKAGE_IDS);
+
+        public static string CURRENT_PAGE_NAME = "currentPageName";
+
+        public static string CurrentPageName {
+            get => AppSettings.GetValueOrDefault(CURRENT_PAGE_NAME, string.Empty);
+            set => AppSettings.AddOrUpdateValue(CURRENT_PAGE_NAME, value);
+        }
+
+        public static string BAGDES_LIST = "bagdesList";
+
+        /// <summary>
+        /// JSON array of the badge names the user has earned.
+        /// </summary>
+        public static string BagdesList {
+            get => AppSettings.GetValueOrDefault(BAGDES_LIST, "[]");
+            set => AppSettings.AddOrUpdateValue(BAGDES_LIST, value);
+        }
+
+        public static string IS_TOOLBAR_TOGGLED = "isToolbarToggled";
+
+        /// <summary>
+        /// Null until the toolbar has been toggled once.
+        /// </summary>
+        public static bool? IsToolbarToggled {
+            get
+            {
+                var value = AppSettings.GetValueOrDefault(IS_TOOLBAR_TOGGLED, string.Empty);
+                return string.IsNullOrEmpty(value) ? (bool?)null : bool.Parse(value);
+            }
+            set => AppSettings.AddOrUpdateValue(IS_TOOLBAR_TOGGLED, value?.ToString() ?? string.Empty);
+        }
+
+        public static string CultureLanguageEnglish = "en";
+        public static string CultureLanguageMyanmar = "my";
+        public static string CultureLanguageTaungyo = "tco";
 
         #endregion
 

@@ -29,7 +29,7 @@ namespace EvroTro.InAppPurchase
     /// saved profile in step. Every public method connects to the store and disconnects in a
     /// finally block, so each call stands alone.
     /// </summary>
-    public class InAppPurchase : IInAppPurchase
+    public class InAppPurchase : EvroTro.Interfaces.IInAppPurchase
     {
         protected readonly IEvroTroApi _evroTroApi = FreshIOC.Container.Resolve<IEvroTroApi>();
         private readonly IUserData _userData = FreshIOC.Container.Resolve<IUserData>();
@@ -37,7 +37,7 @@ namespace EvroTro.InAppPurchase
         /// Shared by PurchaseItem and ChangeSubscribedItems and overwritten on each call, so two
         /// purchases running at once would read each other's result.
         /// </summary>
-        InAppBillingPurchase _billingPurchase;
+        Plugin.InAppBilling.Abstractions.InAppBillingPurchase _billingPurchase;
 
         readonly ReactiveProperty<UserProfileV2> _Profile = new ReactiveProperty<UserProfileV2>();
         public ReactiveProperty<UserProfileV2> Profile => _Profile;
@@ -152,7 +152,7 @@ namespace EvroTro.InAppPurchase
 
             try
             {
-                var isSuccess = await billing.ConnectAsync(ItemType.Subscription);
+                var isSuccess = await billing.ConnectAsync(Plugin.InAppBilling.Abstractions.ItemType.Subscription);
                 if (!isSuccess)
                 {
                     result = AppResources.IAPfailed;
@@ -245,11 +245,10 @@ namespace EvroTro.InAppPurchase
 
             try
             {
-                // The two monthly ids map to 1. Any other id, including an unknown one, is sent as
-                // 3.
+                // The order names the product being bought.
                 var apiResult = await _evroTroApi.GetNewOrder(new UserOrderModel
                 {
-                    SubscriptionTypeId = productId.Equals(AppConstants.AppleProductId1Month) || productId.Equals(AppConstants.GoogleProductId1Month) ? 1 : 3
+                    ProductId = productId
                 });
 
                 var errorCodeResult = await Common.ApiErrorHandler(apiResult);
@@ -283,7 +282,7 @@ namespace EvroTro.InAppPurchase
                 // which links the store transaction to this order.
                 orderId = apiResult.Data;
 
-                var connected = await billing.ConnectAsync(ItemType.Subscription);
+                var connected = await billing.ConnectAsync(Plugin.InAppBilling.Abstractions.ItemType.Subscription);
 
                 if (!connected)
                 {
@@ -294,7 +293,7 @@ namespace EvroTro.InAppPurchase
                 //try to purchase item
                 try
                 {
-                    var purchase = await billing.PurchaseAsync(productId, ItemType.Subscription, orderId);
+                    var purchase = await billing.PurchaseAsync(productId, Plugin.InAppBilling.Abstractions.ItemType.Subscription, orderId);
                     _billingPurchase = purchase;
 
                     //possibility that a null came through.
@@ -307,13 +306,16 @@ namespace EvroTro.InAppPurchase
                     {
                         // Recorded for any non-null purchase before its state is looked at,
                         // including canceled or failed ones.
-                        var iapPurchaseResult = await _evroTroApi.InsertBillingTransaction(new IAPModel
+                        // The store receipt goes to the server, which answers whether it holds the purchase.
+                        var receipt = new InAppPurchaseVerifyModel
                         {
-                            ReceiptData = _billingPurchase.PurchaseToken,
-                            TransactionId = _billingPurchase.Id,
-                            OrderId = orderId,
-                            PaymentGatewayType = Xamarin.Forms.Device.RuntimePlatform == AppConstants.iOSPlatform ? 3 : 4
-                        });
+                            PurchaseToken = _billingPurchase.PurchaseToken,
+                            ProductId = productId,
+                            PackageName = AppConstants.PackageName
+                        };
+                        var iapPurchaseResult = Xamarin.Forms.Device.RuntimePlatform == AppConstants.iOSPlatform
+                            ? await _evroTroApi.ApplePurchaseVerify(receipt)
+                            : await _evroTroApi.GooglePlayBillingVerify(receipt);
 
                         var checkApiErrorResult = await Common.ApiErrorHandler(iapPurchaseResult);
 
@@ -332,19 +334,19 @@ namespace EvroTro.InAppPurchase
                             return iapPurchaseResult.ErrorMessage;
                     }
 
-                    if (_billingPurchase?.State == PurchaseState.Canceled)
+                    if (_billingPurchase?.State == Plugin.InAppBilling.Abstractions.PurchaseState.Canceled)
                     {
                         result = receiptPurchasedCancel;
                     }
-                    else if (_billingPurchase?.State == PurchaseState.Purchased)
+                    else if (_billingPurchase?.State == Plugin.InAppBilling.Abstractions.PurchaseState.Purchased)
                     {
                         result = purchaseSuccess;
                     }
-                    else if (_billingPurchase?.State == PurchaseState.Failed)
+                    else if (_billingPurchase?.State == Plugin.InAppBilling.Abstractions.PurchaseState.Failed)
                     {
                         result = purchaseError;
                     }
-                    else if (_billingPurchase?.State == PurchaseState.PaymentPending)
+                    else if (_billingPurchase?.State == Plugin.InAppBilling.Abstractions.PurchaseState.PaymentPending)
                     {
                         result = receiptPending;
                     }
@@ -365,7 +367,7 @@ namespace EvroTro.InAppPurchase
                             result = vipPurchaseSuccess;
 
                             var localProfile = _evroTroApi.GetVIPInfo(new RequestModel());
-                            var getProfileResult = await Common.ApiErrorHandler(localProfile);
+                            var getProfileResult = await Common.ApiErrorHandler(await localProfile);
 
                             if (getProfileResult.Equals(ApiErrorCode.TokenInvalid))
                             {
@@ -456,7 +458,7 @@ namespace EvroTro.InAppPurchase
             //must be connected before anything else
             try
             {
-                var isSuccess = await billing.ConnectAsync(ItemType.Subscription);
+                var isSuccess = await billing.ConnectAsync(Plugin.InAppBilling.Abstractions.ItemType.Subscription);
 
                 if (!isSuccess)
                 {
@@ -467,7 +469,7 @@ namespace EvroTro.InAppPurchase
                 }
 
                 //try to purchase item
-                _billingPurchase = await billing.PurchaseAsync(productId, ItemType.Subscription, GeneratePayload());
+                _billingPurchase = await billing.PurchaseAsync(productId, Plugin.InAppBilling.Abstractions.ItemType.Subscription, GeneratePayload());
 
                 if (_billingPurchase == null)
                 {
@@ -567,7 +569,7 @@ namespace EvroTro.InAppPurchase
 
                 try
                 {
-                    var isRestoreSuccess = await billing.ConnectAsync(ItemType.Subscription);
+                    var isRestoreSuccess = await billing.ConnectAsync(Plugin.InAppBilling.Abstractions.ItemType.Subscription);
 
                     if (!isRestoreSuccess)
                     {
@@ -575,7 +577,7 @@ namespace EvroTro.InAppPurchase
                     }
 
                     //check purchases
-                    var purchases = await billing.GetPurchasesAsync(ItemType.Subscription);
+                    var purchases = await billing.GetPurchasesAsync(Plugin.InAppBilling.Abstractions.ItemType.Subscription);
 
                     // Only the newest transaction in Purchased state, by TransactionDateUtc, is
                     // sent. Older ones and other states are ignored.
@@ -583,7 +585,7 @@ namespace EvroTro.InAppPurchase
                     {
                         //check if there are any previous purchases                        
                         var tPurchase = purchases
-                            .Where(p => p.State == PurchaseState.Purchased)
+                            .Where(p => p.State == Plugin.InAppBilling.Abstractions.PurchaseState.Purchased)
                             .OrderByDescending(t => t.TransactionDateUtc)
                             .FirstOrDefault();
 

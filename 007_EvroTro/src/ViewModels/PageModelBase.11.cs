@@ -58,7 +58,7 @@ namespace EvroTro.ViewModels
             {
                 // Only HttpRequestException triggers a retry, bounded by the count 3. Any other
                 // exception falls through to the catch below.
-                await Common.RetryOnExceptionAsync<HttpRequestException>(3, _logger, async () => { packageWords = await _apiPackage.FetchPackageWordsAsync(packageViewModel.Package.Id); });
+                await Common.RetryOnExceptionAsync<HttpRequestException>(3, _retryDelay, async () => { packageWords = await _evroTroApi.GetPackageWords(new PackageIdModel { Id = packageViewModel.Package.Id }); });
                 if (packageWords.Data == null)
                 {
                     if (await ShowMessageBoxPage(AppResources.PackageProblem))
@@ -78,7 +78,7 @@ namespace EvroTro.ViewModels
                 }
                 EvroTroApiResponse<WordsDetailsDownload> WordsApiResponse = new EvroTroApiResponse<WordsDetailsDownload>();
 
-                await Common.RetryOnExceptionAsync<HttpRequestException>(3, _logger, async () => { WordsApiResponse = await _apiPackage.DownloadPackageWordsAsync(_applicationSettings.Account.Id, packageViewModel.Package.Id); });
+                await Common.RetryOnExceptionAsync<HttpRequestException>(3, _retryDelay, async () => { WordsApiResponse = await _evroTroApi.GetDownloadWordsDetails(new PackageIdModel { Id = packageViewModel.Package.Id }); });
                 if (WordsApiResponse.Data == null)
                 {
                     if (await ShowMessageBoxPage(AppResources.PackageProblem))
@@ -107,12 +107,12 @@ namespace EvroTro.ViewModels
                     // each with its word by Id. If two words share an Id, FirstOrDefault takes the
                     // first. The query is deferred and is evaluated once, by the foreach below.
                     var words = WordsApiResponse.Data.WordsDetails.
-                        Where(e => packageWords.Data.Any(p => p.Id == e.WordId)).
+                        Where(e => packageWords.Data.Any(p => p.Id == e.WordsId)).
                         Select(e => new
                         {
-                            Word = packageWords.Data.Where(p => p.Id == e.WordId).FirstOrDefault(),
+                            Word = packageWords.Data.Where(p => p.Id == e.WordsId).FirstOrDefault(),
                             Details = e,
-                            Language = AppSettings.User.Language,
+                            Language = Settings.SelectedLearningLanguageId,
                         });
                     var MyPackageWords = new List<Services.Data.Models.PackageWord>();
                     foreach (var word in words)
@@ -169,7 +169,7 @@ namespace EvroTro.ViewModels
                         getImageTaskName = null;
                     }
                     packageViewModel.Package.Words = MyPackageWords.ToArray();
-                    var myPackage = new MyPackage()
+                    var myPackage = new Services.Data.Models.MyPackage()
                     {
                         Id = packageViewModel.Package.Id,
                         Package = packageViewModel.Package,

@@ -2,17 +2,13 @@ using System;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
-using EvroTro.Pages.FreeTrialPage;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using PelneTro.Services.Navigation;
-using EvroTro.Backend.Services;
 using FreshMvvm;
 using System.Reactive.Linq;
 using EvroTro.Core;
-using EvroTro.Extensions;
 using EvroTro.Helpers;
-using EvroTro.Pages.PaymentPage;
+using EvroTro.Enums;
 using EvroTro.Services.Auth;
 using EvroTro.Services.Data;
 using EvroTro.Services.Data.Models;
@@ -22,29 +18,20 @@ using EvroTro.Services.VoiceRecorder.Abstractions;
 using EvroTro.Services.VoiceSpeaker.Abstractions;
 using Plugin.SimpleAudioPlayer;
 using Acr.UserDialogs;
-using EvroTro.Services.Network.ParamModels;
-using EvroTro.Pages.ChallengePage;
 using System.Reflection;
 using System.IO;
 using Newtonsoft.Json;
 using Plugin.Share;
 using Plugin.Share.Abstractions;
-using EvroTro.Pages.GeneralPage;
-using EvroTro.Pages.RegisterPage;
-using EvroTro.SpeechLocalization;
-using EvroTro.ExtensionMethod;
 using Plugin.StoreReview;
 using Plugin.Multilingual;
-using Language = EvroTro.Services.Network.Models.Language;
 using Plugin.DeviceInfo;
 using Plugin.Connectivity;
 using Lottie.Forms;
 using SkiaSharp;
-using Deployment = EvroTro.Services.Network.Models.Deployment;
 using System.Net.Http;
 using EvroTro.Pages.HomePage;
-using EvroTro.Services.Network.RequestModels;
-using SpeechEvaluationRequestModel = EvroTro.Services.Network.Models.SpeechEvaluationRequestModel;
+using EvroTro.Pages.CreatorPackagesPage;
 
 namespace EvroTro.ViewModels
 {
@@ -52,8 +39,8 @@ namespace EvroTro.ViewModels
     {               
         public void CheckUserTotalStarsEN()
         {
-            var achievement = dkf.LoadUserAchievement((EnumLanguage)Settings.SelectedLearningLanguageId);
-            var userData = dkf.UserAchievementEnglishDeserialize(achievement.UserAchievementData);
+            var achievement = _userData.LoadUserAchievement((EnumLanguage)Settings.SelectedLearningLanguageId);
+            var userData = _userData.UserAchievementEnglishDeserialize(achievement.UserAchievementData);
             var TotalStarCount = userData.UserTotalStarCount;
             // Star ladder: a count in [30, 1950) moves the goal to the next step above it, so 95
             // stars gives 150, and a count equal to a step (60) already targets the next one (90).
@@ -100,14 +87,14 @@ namespace EvroTro.ViewModels
             // The English data goes in the first argument and the Chinese slot is null. The data
             // is re-serialized and saved even when no step matched, so the stored goal is then
             // written back unchanged.
-            achievement.UserAchievementData = dkf.UserAchievementToJson(userData, chineseData: null, languageId: (EnumLanguage)Settings.SelectedLearningLanguageId);
-            dkf.SaveUserAchievement(achievement, (EnumLanguage)Settings.SelectedLearningLanguageId);
+            achievement.UserAchievementData = _userData.UserAchievementToJson(userData, chineseLanguage: null, languageId: (EnumLanguage)Settings.SelectedLearningLanguageId);
+            _userData.SaveUserAchievement(achievement, (EnumLanguage)Settings.SelectedLearningLanguageId);
         }
 
         public void CheckUserTotalStarsZH()
         {
-            var achievement = dkf.LoadUserAchievement((EnumLanguage)Settings.SelectedLearningLanguageId);
-            var userData = dkf.UserAchievementChineseDeserialize(achievement.UserAchievementData);
+            var achievement = _userData.LoadUserAchievement((EnumLanguage)Settings.SelectedLearningLanguageId);
+            var userData = _userData.UserAchievementChineseDeserialize(achievement.UserAchievementData);
             var TotalStarCount = userData.UserTotalStarCount;
             // Same ladder as CheckUserTotalStarsEN. Any change to a step has to be made in both
             // methods, or English and Chinese learners will get different goals.
@@ -152,8 +139,25 @@ namespace EvroTro.ViewModels
 
             // This mirrors the English method: the English slot is null and the Chinese data is
             // passed by name.
-            achievement.UserAchievementData = dkf.UserAchievementToJson(null, chineseData: userData, languageId: (EnumLanguage)Settings.SelectedLearningLanguageId);
-            dkf.SaveUserAchievement(achievement, (EnumLanguage)Settings.SelectedLearningLanguageId);
+            achievement.UserAchievementData = _userData.UserAchievementToJson(null, chineseLanguage: userData, languageId: (EnumLanguage)Settings.SelectedLearningLanguageId);
+            _userData.SaveUserAchievement(achievement, (EnumLanguage)Settings.SelectedLearningLanguageId);
+        }
+
+        /// <summary>
+        /// Loads the learner's achievement record for the language into userAchievement, and its
+        /// English or Chinese data into achievementEN or achievementZH.
+        /// </summary>
+        public void LoadAchievementPoster(EnumLanguage languageId)
+        {
+            userAchievement = _userData.LoadUserAchievement(languageId);
+            if (languageId == EnumLanguage.english)
+            {
+                achievementEN = _userData.UserAchievementEnglishDeserialize(userAchievement.UserAchievementData);
+            }
+            else if (languageId == EnumLanguage.chinese)
+            {
+                achievementZH = _userData.UserAchievementChineseDeserialize(userAchievement.UserAchievementData);
+            }
         }
 
         public async Task GetContentVersion()
@@ -171,19 +175,6 @@ namespace EvroTro.ViewModels
         {
             // Same naming rule: the Progress member name selects the file.
             _voiceSpeaker.PlaySoundEffect(nameof(SoundEffects.Progress) + ".mp3");                        
-        }
-
-        public async Task NotifyServer(NotifyServerType type, string notifyInfo)
-        {   
-            // The user id comes from LoginUser, so a user must be logged in before this is called.
-            NotifyServerRequestModel request = new NotifyServerRequestModel()
-            {                 
-                DeviceId = DependencyService.Get<IDeviceIdService>().GetDeviceId(),
-                UserId = _authenticationService.LoginUser.UserId,
-                NotifyServerType = type,
-                NotifyInfo = notifyInfo,
-            };
-            await _evroTroApiServise.NotifyServer(request);            
         }
 
         public Xamarin.Forms.ImageSource GetImageSource(string path, string extention)
@@ -228,12 +219,12 @@ namespace EvroTro.ViewModels
         public virtual async Task NavigateToLanguagePackages(LanguageLevelPackageViewModel languageLevelModel)
         {
             //open loading indicator
-            EventAggregator.GetEvent<LoadingStatusChanged>().Publish(true);            
+            TurnIsBuzyOn();            
 
-            await NavigateToLanguagePackagesAsync(languageLevelModel);
+            await GoToPackagesDetailPage(languageLevelModel);
 
             //close loading indicator
-            EventAggregator.GetEvent<LoadingStatusChanged>().Publish(false);
+            TurnIsBuzyOff();
         }
 
         /// <summary>
@@ -242,13 +233,16 @@ namespace EvroTro.ViewModels
         public virtual async Task NavigateToLanguagePackagesForMainCompact()
         {
             //open loading indicator
-            EventAggregator.GetEvent<LoadingStatusChanged>().Publish(true);
+            TurnIsBuzyOn();
 
-            await NavigateToLanguagePackagesForMainCompactAsync();
+            // The compact main page shows the first level's words, so its packages are that level's.
+            await CoreMethods.PushPageModel<CreatorPackagesPageModel3>(CreatorPackagesPageModel3.CreateInitParameters(1, CurrentPresentedTab.Value));
 
             //close loading indicator
-            EventAggregator.GetEvent<LoadingStatusChanged>().Publish(false);
+            TurnIsBuzyOff();
         }
+
+#if EVROTRO_OTHER_VERSION
 
         private async Task NavigateToLanguagePackagesAsync(double scrollToValue)
         {
@@ -284,6 +278,8 @@ namespace EvroTro.ViewModels
             }
         }
 
+#endif
+
         public void LoadSelectedLearningLanguagePackages()
         {
             try
@@ -295,7 +291,7 @@ namespace EvroTro.ViewModels
                 {
                     // The list is filtered by the language selected now. If nothing matches, the
                     // list stays empty and the next call tries loading again.
-                    selectedLearningLanguagePackagesList = _packagesData.LoadPackages().Where(x => x.LangId == Settings.SelectedLearningLanguageId)?.ToList();
+                    selectedLearningLanguagePackagesList = _packagesData.LoadPackages().Where(x => x.LanguageId == Settings.SelectedLearningLanguageId)?.ToList();
                 }
             }
             catch (Exception ex)
@@ -312,16 +308,16 @@ namespace EvroTro.ViewModels
                 // This task completes when the first dialog closes. The follow-up chosen by the
                 // answer runs afterwards and is not awaited here.
                 await UserDialogs.Instance.ConfirmAsync(
-                            message: LocalizationResourceManager.Current["EnjoytheApp"],
-                            title: LocalizationResourceManager.Current["Rating"],
-                            okText: LocalizationResourceManager.Current["Yes"],
-                            cancelText: LocalizationResourceManager.Current["NotReally"])
+                            message: AppResources.EnjoytheApp,
+                            title: AppResources.StoreReviewRating,
+                            okText: AppResources.YesLabel,
+                            cancelText: AppResources.NotReally)
                     .ContinueWith(async ask =>
                     {
                         // Yes leads to ConfirmTokenRedirectionAsync, and any other answer requests
                         // a store review.
                         if (ask.Result)
-                            await UserDialogs.Instance.ConfirmTokenRedirectionAsync();
+                            Common.StoreReview();
                         else
                             await CrossStoreReview.Current.RequestReview();
                     });
@@ -348,6 +344,7 @@ namespace EvroTro.ViewModels
                              
         }
 
+#if EVROTRO_OTHER_VERSION
         /// <summary>
         /// The root navigation is switched to the one registered under the HomePageModel name.
         /// </summary>
@@ -423,5 +420,6 @@ namespace EvroTro.ViewModels
             }
 
         }
+#endif
     }
 }

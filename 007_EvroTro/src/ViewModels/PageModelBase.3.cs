@@ -1,18 +1,12 @@
-using EvroTro.Core.Helpers;
 using EvroTro.Enums;
-using EvroTro.Pages.CPage;
 using EvroTro.Pages.HomePage;
-using EvroTro.Services.Analytics;
 using EvroTro.Services.Auth;
 using EvroTro.Services.Data;
 using EvroTro.Services.Data.Models;
 using EvroTro.Services.Network;
-using EvroTro.Services.Network.Interfaces;
 using EvroTro.Services.Network.Models;
 using EvroTro.Services.VoiceRecorder;
 using EvroTro.Services.VoiceSpeaker;
-using EvroTro.Styles;
-using EvroTro.Styles.Interfaces;
 using FreshMvvm;
 using System;
 using System.Collections.Generic;
@@ -35,7 +29,7 @@ namespace EvroTro.ViewModels
 
             // Captured before any clearing so the user's downloaded packages survive an override;
             // empty when nothing is stored.
-            var userPackages = packages?.Where(p => p.IsDownloaded)
+            var userPackages = packages?.Where(p => p.Downloaded)
                 .Select(p => new UserPackageInfoModel { PackageId = p.Id })
                 .ToList() ?? new List<UserPackageInfoModel>();
 
@@ -44,7 +38,7 @@ namespace EvroTro.ViewModels
             if (dailyUpdate.OverridePackages)
             {
                 _packagesData.ClearPackages();
-                await LoadPackagesFromStore();
+                await LoadPackagesFromResponse(await _evroTroApi.GetPackages(new RequestModel()));
                 packages = _packagesData.LoadPackages();
                 processed = 0;
 

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
-using EvroTro.ContentViews;
 using EvroTro.Core;
 using EvroTro.Enums;
 using EvroTro.Helpers;
@@ -16,7 +15,6 @@ using EvroTro.Services.Network.Models;
 using EvroTro.Services.VoiceRecorder;
 using EvroTro.Services.VoiceSpeaker;
 using EvroTro.Services.VoiceSpeaker.Abstractions;
-using EvroTro.ViewModels.SettingPageModel;
 using FreshMvvm;
 using Newtonsoft.Json;
 using Plugin.Connectivity;
@@ -54,11 +52,11 @@ namespace EvroTro.ViewModels
             {
                 // This check runs inside the try, so returning here still closes the loading
                 // dialog.
-                if (_wechatService.CheckWeChatInstalled() == false)
+                if (_weixin.CheckWeChatInstalled() == false)
                 {
                     Device.BeginInvokeOnMainThread(() =>
                     {
-                        UserDialogs.Instance.Toast($"{AppResources.wechatnotinstalled}");
+                        UserDialogs.Instance.Toast($"{AppResources.WechatNotInstalled}");
                     });
                     return;
                 }
@@ -72,7 +70,7 @@ namespace EvroTro.ViewModels
                 });
                 await Task.Delay(1500);
 
-                var wechatUserData = await _auth.WechatLogin(new WechatLoginModel
+                var wechatUserData = await _evroTroApi.WechatLogin(new WechatLoginModel
                 {
                     Wechat_access_code = AppConstants.WeChatAccessCode
                 });
@@ -88,7 +86,7 @@ namespace EvroTro.ViewModels
 
                 // This is loaded before binding. The restore branch replaces it, while the
                 // non-restore branch edits and saves this same instance.
-                var profile = _userProfileService.LoadProfile();
+                var profile = _userData.LoadProfile();
 
                 if (wechatUserData.Success)
                 {
@@ -101,7 +99,7 @@ namespace EvroTro.ViewModels
                         Data = wechatUserData.Data
                     };
 
-                    var model = await _auth.BindAccount(new BindAccountModel
+                    var model = await _evroTroApi.BindAccount(new BindAccountModel
                     {
                         bind_account_access_token = wechatUserData.Data.AccessTokenModel.Access_token,
                         bind_account_user_id = wechatUserData.Data.Openid,
@@ -140,9 +138,9 @@ namespace EvroTro.ViewModels
 
                                 // Stored account info from the previous identity is cleared so it
                                 // does not mix with the restored player.
-                                if (_userProfileService.LoadAccountInfo() != null)
+                                if (_userData.LoadAccountInfo() != null)
                                 {
-                                    _userProfileService.RemoveAccountInfo();
+                                    _userData.RemoveAccountInfo();
                                 }
                                 
                                 // The API token is switched before the profile is saved, so later
@@ -167,11 +165,11 @@ namespace EvroTro.ViewModels
                                     profile.IsUserVip = true;
                                 }
 
-                                _userProfileService.SaveProfile(profile);
+                                _userData.SaveProfile(profile);
 
                                 Device.BeginInvokeOnMainThread(() =>
                                 {
-                                    UserDialogs.Instance.Toast($"{AppResources.logininsuccessful}");
+                                    UserDialogs.Instance.Toast($"{AppResources.LoginSuccess}");
                                 });
 
 
@@ -185,12 +183,13 @@ namespace EvroTro.ViewModels
                             profile.BindAccountUsername = wechatUserData.Data.Nickname;
                             profile.BindAccountTypeId = BindAccountType.Wechat;
 
-                            _userProfileService.SaveProfile(profile);
+                            _userData.SaveProfile(profile);
                             // The refresh is queued on the main thread and not awaited, so
                             // WechatLogin can finish before the package data is reloaded.
                             Device.BeginInvokeOnMainThread(async () =>
                             {
-                                await RefreshPackageData();
+                                selectedLearningLanguagePackagesList = null;
+                                LoadSelectedLearningLanguagePackages();
                             });
                         }
                     }
@@ -239,7 +238,7 @@ namespace EvroTro.ViewModels
             {
                 // A package counts as owned when the profile's ProductId contains the item's
                 // ProdutId.
-                if (item.IsPackageVip.Value && !_userProfileService.LoadProfile().ProductId.Contains(
+                if (item.IsPackageVip.Value && !_userData.LoadProfile().ProductId.Contains(
                         item.ProdutId.Value))
                 {
                     await PopupNavigation.Instance.PushAsync(
@@ -263,7 +262,7 @@ namespace EvroTro.ViewModels
                     {
                         // If no entries exist yet for this language, they are fetched and the
                         // query is rebuilt against the refreshed list.
-                        await GetLanguage(new LanguageIdAndLevelModel
+                        await LearningLanguageSelected(new LanguageIdAndLevelModel
                         {
                             LanguageId = item.LanguageId.Value,
                             PackageLevel = item.Level.Value,
@@ -315,8 +314,8 @@ namespace EvroTro.ViewModels
 
                                     // The sweep angle is rounded to 2 decimals before the ring is
                                     // redrawn after each package.
-                                    var roundedRatio = Math.Round(_progressCalculator.getSweepAngle(totalToDo, numDone), 2);
-                                    await SetSweepAngle(roundedRatio);
+                                    var roundedRatio = Math.Round(progressComputeResult.getSweepAngle(totalToDo, numDone), 2);
+                                    await AnimateProgress(roundedRatio);
                                     PlayProgressSoundEffect();
 
                                 }

@@ -5,7 +5,6 @@ using System.Threading.Tasks;
 using EvroTro.Enums;
 using EvroTro.Helpers;
 using EvroTro.Pages.PopUpPage;
-using EvroTro.Resources;
 using EvroTro.Services.Network.Models;
 using FreshMvvm;
 using Rg.Plugins.Popup.Pages;
@@ -28,7 +27,7 @@ namespace EvroTro.ViewModels
                 EvroTroApiResponse<int> apiResponse = new EvroTroApiResponse<int>();
                 await Common.RetryOnExceptionAsync<HttpRequestException>(3, _retryDelay, async () =>
                 {
-                    apiResponse = await GetContentVersionNoV2();
+                    apiResponse = await _evroTroApi.GetContentVersion(new RequestModel());
                 });
                 // The error code is checked before Success so an invalid token logs the user out
                 // rather than keeping the old version number.
@@ -70,7 +69,7 @@ namespace EvroTro.ViewModels
                 // download.
                 if (_packagesData.LoadPackages()?.Any() != true)//假如Local沒有任何Packages資料
                 {
-                    await GetAllPackages();
+                    await LoadPackagesFromResponse(await _evroTroApi.GetPackages(new RequestModel()));
                 }
             }
             catch (Exception e)
@@ -82,26 +81,17 @@ namespace EvroTro.ViewModels
         public async Task<bool> CheckUserHasBindAccount()
         {
             var hasBindAccount = false;
-            var userProfile = UserInfoData.LoadProfile();
+            var userProfile = _userData.LoadProfile();
             // Without a linked account id there is no server call and the result is false.
             if (string.IsNullOrEmpty(userProfile.BindAccountUserId))
                 return false;
 
-            var apiResponse = await _userService.CheckHasBindAccountV2(new RequestModel());
+            var apiResponse = await _evroTroApi.CheckHasBindAccountV2(new RequestModel());
             if (apiResponse.Success)
             {
                 hasBindAccount = apiResponse.Data;
             }
             return hasBindAccount;
-        }
-
-        private async Task<bool> ShowMessageBoxPage(string displayText)
-        {
-            var popupPage = (PopupPage)FreshPageModelResolver.ResolvePageModel<MessageBoxPageModel2>(displayText);
-            await PopupNavigation.Instance.PushAsync(popupPage);
-            // Completes only when the message box sets its result, so callers awaiting this stay
-            // suspended until the user dismisses it.
-            return await (popupPage.GetModel() as MessageBoxPageModel2).taskCompletion.Task;
         }
 
         public async Task NotifyServer(NotifyServerType notifyServerType, string errorMsg = null)
@@ -118,7 +108,7 @@ namespace EvroTro.ViewModels
 
                 // Not awaited, so this method returns before the server call finishes and its
                 // failures are not observed here.
-                _userService.NotifyServer(model);
+                _evroTroApi.NotifyServer(model);
             }
         }
 
@@ -131,7 +121,7 @@ namespace EvroTro.ViewModels
                     EvroTroApiResponse<Store> apiResponse = new EvroTroApiResponse<Store>();
                     await Common.RetryOnExceptionAsync<HttpRequestException>(3, _retryDelay, async () =>
                     {
-                        apiResponse = await GetStoreDetails();
+                        apiResponse = await _evroTroApi.GetPackages(new RequestModel());
                     });
                     var errorCode = await Common.ApiErrorHandler(apiResponse);
                     // Packages load only on Success; codes other than the three handled ones fall

@@ -3,10 +3,10 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using Acr.UserDialogs;
+using EvroTro.Core;
 using EvroTro.Enums;
 using EvroTro.Helpers;
 using EvroTro.Pages.HomePage;
-using EvroTro.Pages.LoginPage;
 using EvroTro.Services.Data.Models;
 using FreshMvvm;
 using Rg.Plugins.Popup;
@@ -42,6 +42,16 @@ namespace EvroTro.ViewModels
         protected async void ShowRestoreUserInfoSuccess()
         {
             await ShowMessageBoxPage(AppResources.RestoreUserInfoSuccess);
+        }
+
+        protected void OpenTermOfServiceUrl()
+        {
+            Device.OpenUri(new Uri(AppConstants.TermOfServiceUrl));
+        }
+
+        protected void OpenPrivacyPolicyUrl()
+        {
+            Device.OpenUri(new Uri(AppConstants.PrivacyUrl));
         }
 
         /// <summary>

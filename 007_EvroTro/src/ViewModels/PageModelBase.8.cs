@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using EvroTro.Services.Data.DataAccessLayer;
-using EvroTro.Services.Data.DataAccessLayer.Interfaces;
 using EvroTro.Services.Data.Models;
 using EvroTro.Services.Network;
 using EvroTro.Services.Network.Models;
@@ -11,7 +9,6 @@ using FreshMvvm;
 using FFImageLoading.Forms;
 using EvroTro.Helpers;
 using EvroTro.Pages.PackageDetailsPages;
-using EvroTro.Pages.StorePackageDetailsPages;
 using System.Collections;
 using EvroTro.Enums;
 using System.Net.Http;
@@ -20,17 +17,18 @@ using EvroTro.Services.Data;
 using EvroTro.Services.VoiceSpeaker;
 using System.Collections.Concurrent;
 using System.Reactive.Linq;
-using EvroTro.Services.Network.Interfaces;
 using Plugin.SimpleAudioPlayer;
 using System.Runtime.CompilerServices;
 using Acr.UserDialogs;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
+using PackagesCreator = EvroTro.Services.Data.Models.PackagesCreator;
 
 namespace EvroTro.ViewModels
 {
     public abstract partial class PageModelBase : FreshBasePageModel, IDisposable
     {
+#if EVROTRO_OTHER_VERSION
         /// <summary>
         /// Falls back to loading creators when none are given, saves the packages with their words
         /// and then the creators, and opens the details page only when the try block finishes
@@ -134,6 +132,7 @@ namespace EvroTro.ViewModels
             // page opens.
             await CoreMethods.PushPageModel<MyPackageDetailsPageModel2>(package, false);
         }
+#endif
         /// <summary>
         /// async void, because it serves as a tap handler; an exception here is not returned to any
         /// caller.
@@ -166,14 +165,14 @@ namespace EvroTro.ViewModels
             try
             {
                 loading = UserDialogs.Instance.Loading(AppResources.msgUpdating, null, null, true);
-                var storePackagesResponse = await _storePackagesApi.GetStorePackagesByLanguageIdAndPackageLevel(selectedLanguage);
+                var storePackagesResponse = await _evroTroApi.GetStorePackagesByLanguageIdAndPackageLevel(selectedLanguage);
 
                 // A null Data makes this comparison false, so a null list falls through to the
                 // error check instead of the no-packages message.
                 if (storePackagesResponse.Data?.Any() == false)
                 {
                     // The no-packages message is posted to the main thread.
-                    Device.BeginInvokeOnMainThread(NoPackagesForThisFilterMethod);
+                    Device.BeginInvokeOnMainThread(async () => await ShowMessageBoxPage(AppResources.packagenotfound));
                     return;
                 }
 

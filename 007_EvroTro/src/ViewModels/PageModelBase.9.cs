@@ -12,6 +12,7 @@ using static EvroTro.Helpers.Common;
 using EvroTro.Helpers;
 using Plugin.Permissions.Abstractions;
 using Plugin.Permissions;
+using PackagesCreator = EvroTro.Services.Data.Models.PackagesCreator;
 
 namespace EvroTro.ViewModels
 {
@@ -45,7 +46,7 @@ namespace EvroTro.ViewModels
                 {
                     // A failed attempt with HttpRequestException is retried, up to 3 attempts in
                     // total, with _retryDelay between them.
-                    responseResult = await _packagesData.GetPackagesWords(new RequestModel());
+                    responseResult = await _evroTroApi.GetPackagesWords(new RequestModel());
                 });
 
                 // handle request response
@@ -76,9 +77,9 @@ namespace EvroTro.ViewModels
                                 new EvroTro.Services.Data.Models.PackageWord
                                 {
                                     Id = x.Id,
-                                    Text = x.Text,
-                                    Translation = x.Translation,
-                                    PackageId = x.PackageId
+                                    Title = x.Title,
+                                    Phonetic = x.Phonetic,
+                                    DialogSequence = x.DialogSequence
                                 })
                         )
                     : new Dictionary<int, IEnumerable<EvroTro.Services.Data.Models.PackageWord>>();
@@ -92,9 +93,9 @@ namespace EvroTro.ViewModels
                     Description = e.Description,
                     Creator = creatorsData?.FirstOrDefault(x => x.Id.Equals(e.CreatorId)),
                     CreatedAt = e.CreatedAt,
-                    Level = e.Level,
+                    Level = e.PackageLavel,
                     DownloadsCount = e.DownloadsCount,
-                    PackagesSequence = e.Sequence,
+                    PackagesSequence = e.PackagesSequence,
                     LanguageId = e.LanguageId,
                     IsVip = e.IsVip,
                     IsActive = e.IsActive,
@@ -170,7 +171,7 @@ namespace EvroTro.ViewModels
             try
             {
                 // load the packages from the store
-                await LoadPackagesFromStore();
+                await LoadPackagesFromResponse(await _evroTroApi.GetPackages(new RequestModel()));
 
                 // load the stored packages
                 var packages = _packagesData.LoadPackages();

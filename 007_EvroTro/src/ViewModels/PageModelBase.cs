@@ -1,16 +1,14 @@
-using EvroTro.Services.Auth.ViewModels;
 using EvroTro.Pages.HomePage;
 using System.Linq;
 using EvroTro.Helpers;
 #region USING DIRECTIVES
-using EvroTro.Extensions;
 using EvroTro.Pages.PackageDetailsPages;
 using DLToolkit.Forms.Controls;
 using Plugin.StoreReview.Abstractions;
 using Reactive.Bindings.Extensions;
 using Rg.Plugins.Popup.Extensions;
-using EvroTro.Pages.Popups.AgreementPopup;
-using EvroTro.Pages.Popups;
+using Rg.Plugins.Popup.Pages;
+using Rg.Plugins.Popup.Services;
 using EvroTro.Services.Data;
 using EvroTro.Services.Data.Models;
 using EvroTro.Services.Network;
@@ -34,17 +32,16 @@ using Plugin.Permissions.Abstractions;
 using Plugin.Settings;
 using Reactive.Bindings;
 using Xamarin.Forms;
-using EvroTro.Common.Constant;
 using EvroTro.InAppPurchase;
 using EvroTro.Pages;
-using EvroTro.Pages.Popups.MessageBoxPage;
-using EvroTro.Pages.Popups.MessageBox2Page;
 using EvroTro.Pages.WeChat;
 using EvroTro.Services.Auth;
 using EvroTro.Services.LoessInterpolator;
 using EvroTro.Services.VoiceSpeaker.Abstractions;
 using Device = Xamarin.Forms.Device;
 using EvroTro.Enums;
+using EvroTro.Pages.PopUpPage;
+using PackagesCreator = EvroTro.Services.Data.Models.PackagesCreator;
 #endregion
 
 namespace EvroTro.ViewModels
@@ -109,7 +106,7 @@ public abstract partial class PageModelBase : FreshBasePageModel, IDisposable
     private readonly ReactiveProperty<bool> isShowProgressRing =  new ReactiveProperty<bool>(false);
     public ReactiveProperty<bool> IsShowProgressRing => isShowProgressRing;
 
-    private readonly ReactiveProperty<string> progressPercentage =  new ReactiveProperty<string>(TextApp.Text_loading);
+    private readonly ReactiveProperty<string> progressPercentage =  new ReactiveProperty<string>(AppResources.Loading);
     public ReactiveProperty<string> ProgressPercentage => progressPercentage;
 
     protected static ReactiveProperty<HomePage2Tab> CurrentPresentedTab
@@ -120,6 +117,10 @@ public abstract partial class PageModelBase : FreshBasePageModel, IDisposable
     static HttpClient httpClient = new HttpClient();
 
     TimeSpan preventDuration = TimeSpan.FromSeconds(2);
+    /// <summary>
+    /// Wait between two attempts of a server call that failed on the network.
+    /// </summary>
+    protected readonly TimeSpan _retryDelay = TimeSpan.FromSeconds(2);
     ProgressUtils progressComputeResult = new ProgressUtils();
 
     private readonly ReactiveCommand<CachedImage> navigateBackCommand = new ReactiveCommand<CachedImage>();
@@ -161,40 +162,42 @@ public abstract partial class PageModelBase : FreshBasePageModel, IDisposable
 
 	protected async Task<bool> IsBindAccount()
 	{
-        if (AccountViewModel.CheckAndShowLoginFromUIThreadAsync())
+        if (await CheckUserHasBindAccount())
         {
             return true;
         }
 
-		var userConfirm = await CoreMethods.DisplayAlert(TextApp.Text_string_refer(TextApp.Text_not_account), TextApp.Text_bind_account_alert, TextApp.Text_string_refer(TextApp.Text_yes), TextApp.Text_string_refer(TextApp.Text_cancel));
+		var userConfirm = await CoreMethods.DisplayAlert(AppResources.noaccountfound, AppResources.BindAccountAlertMsg, AppResources.YesLabel, AppResources.cancel);
 
 		if (!userConfirm)
 		{
 			return false;
 		}
-		await CoreMethods.PushPageModel<BindAccountPageModel>();
+		await PopupNavigation.Instance.PushAsync((PopupPage)FreshPageModelResolver.ResolvePageModel<ChooseBindAccountPageModel>());
 		return false;
     }
 
     protected async Task LogOut()
     {
-        var userConfirm = await CoreMethods.DisplayAlert(TextApp.Text_string_refer(TextApp.Text_string_log_out), TextApp.Text_log_out_alert, TextApp.Text_string_refer(TextApp.Text_yes), TextApp.Text_string_refer(TextApp.Text_cancel));
+        var userConfirm = await CoreMethods.DisplayAlert(AppResources.LOGOUT, AppResources.logoutalert, AppResources.YesLabel, AppResources.cancel);
         if (!userConfirm)
             return;
-        _userData.RemoveProfile();
+        await _evroTroApi.LogoutAccount(new RequestModel());
+        var signedOutProfile = _userData.LoadProfile();
+        signedOutProfile.AccessToken = string.Empty;
+        _userData.SaveProfile(signedOutProfile);
 
-		AccountViewModel.Main.ClearFromUIThreadAsync();
+		((App)Application.Current).IsLoggedIn = false;
 
-        CurrentPresentedTab.Value = HomePage2Tab.Home;
+        CurrentPresentedTab.Value = HomePage2Tab.Practice;
         VisibleLogout.Value = false;
 
         MessagingCenter.Send(this, MessengerKeys.ShowLoading);
 
-        Profile.Value = await _userData.LoadProfileFromDb();
-        Profile.Value.UserPackageItemsList = new List<UserPackageV2>();
+        Profile.Value = _userData.LoadProfile();
         PackageItems.Value = null;
 
-        WeakReferenceMessenger.Default.Send(new LogOutNotification(false));
+        CoreMethods.SwitchOutRootNavigation("WelcomePage");
 
         MessagingCenter.Send(this, MessengerKeys.HideLoading);
     }
@@ -207,8 +210,7 @@ public abstract partial class PageModelBase : FreshBasePageModel, IDisposable
         {
             var loadedPackages = _packagesData.LoadPackages();
 
-            PushPackageDetailsPage(null, loadedPackages, item);
-            return Task.CompletedTask;
+            return PushPackageDetailsPage(null, loadedPackages, item, tab);
         }
         else
         {
@@ -220,10 +222,11 @@ public abstract partial class PageModelBase : FreshBasePageModel, IDisposable
     protected virtual async void NavigateBack(CachedImage image)
     {
         PlayBubbleSoundEffect();
-        await NavigationHelper.RunAnimate(image, FFImageLoading.Transformations.TransformationType.Unknown);
-        if (CoreMethods.PageStackCount == 1)
+        await image.FadeTo(0.5, 100);
+        await image.FadeTo(1, 100);
+        if (CurrentPage.Navigation.NavigationStack.Count == 1)
         {
-            await CoreMethods.SwitchOutRootViewModel(null, false); 
+            CoreMethods.SwitchOutRootNavigation("MenuAndMainPage");
             return;
         }
         await CoreMethods.PopPageModel();
@@ -237,12 +240,16 @@ public abstract partial class PageModelBase : FreshBasePageModel, IDisposable
             if (!CrossConnectivity.Current.IsConnected)
                 return;
 
-            var packagesInfo = await _evroTroApi.CheckDailyPackages();
+            var packagesInfo = await _evroTroApi.GetStorePackagesFromDateTime(new PackageUpdateModel
+            {
+                LastGetDateTime = Settings.LastGetPackagesDateTime,
+                ContentVersionNo = Settings.ContentVersionNo
+            });
 
-            if (string.IsNullOrEmpty(packagesInfo.Content))
+            if (packagesInfo.Data == null)
                 return;
 
-            DailyPackageUpdateModel contentPackageUpdate = JsonConvert.DeserializeObject<DailyPackageUpdateModel>(packagesInfo.Content);
+            DailyPackageUpdateModel contentPackageUpdate = packagesInfo.Data.FirstOrDefault();
             if (contentPackageUpdate == null)
             {
                 return;
@@ -251,51 +258,52 @@ public abstract partial class PageModelBase : FreshBasePageModel, IDisposable
         }
         catch (Exception ex)
         {
-            AppCenterHelper.Crashes.TryTrackError(ex);
+            System.Diagnostics.Debug.WriteLine(ex);
         }
     }
 
     public async Task RefreshStoreData(IProgress<double> progress, DailyPackageUpdateModel packagesInfo)
     {
         progress?.Report(0);
-        if (string.IsNullOrEmpty(packagesInfo.Version))
+        if (packagesInfo.CurrentVerionNo == 0)
         {
             return;
         }
-        if (!(packagesInfo.Version != Settings.DailyPackagesVersion || Settings.ForceReloadPackages))
+        if (!(packagesInfo.CurrentVerionNo != Settings.ContentVersionNo || Settings.ForceReloadPackages))
             return;
 
         progress?.Report(0.2);
 
-        var apiPackagesResponse = await _evroTroApi.GetAllPackages();
+        var apiPackagesResponse = await _evroTroApi.GetPackages(new RequestModel());
         progress?.Report(0.4);
 
         await LoadPackagesFromResponse(apiPackagesResponse);
         progress?.Report(0.8);
 
-        await LoadPackagesFromStore();
+        selectedLearningLanguagePackagesList = null;
+        LoadSelectedLearningLanguagePackages();
         progress?.Report(1);
 
-        if (!string.IsNullOrEmpty(packagesInfo.Version))
+        if (packagesInfo.CurrentVerionNo != 0)
         {
-            Settings.DailyPackagesVersion = packagesInfo.Version;
+            Settings.ContentVersionNo = packagesInfo.CurrentVerionNo;
             Settings.ForceReloadPackages = false;
         }
     }
 
-    private async Task PushPackageDetailsPage(IEnumerable<PackagesCreator> creators, IEnumerable<Package> packages, Package item)
+    private async Task PushPackageDetailsPage(IEnumerable<PackagesCreator> creators, IEnumerable<Package> packages, Package item, HomePage2Tab tab)
     {
-        await CoreMethods.PushPageModel<PackageDetailsPageModel>(
-            PackageDetailsPageModel.CreateInitParameters(
-                creators, packages, item));
+        if (await SaveStorePackagesDetails(new PackageItemViewModel(item, DownloadState.NotDownloaded, false)))
+            await CoreMethods.PushPageModel<MyPackageDetailsPageModel2>(
+                MyPackageDetailsPageModel2.CreatePackageDetailInitParameters(item, tab));
     }
 
     protected internal async Task LoadPackagesFromResponse(EvroTroApiResponse<Store> apiPackagesResponse)
     {
-        if ((apiPackagesResponse != null && apiPackagesResponse.IsError == false)
-            && apiPackagesResponse.Content != null && apiPackagesResponse.Content.Packages != null)
+        if ((apiPackagesResponse != null && apiPackagesResponse.Success)
+            && apiPackagesResponse.Data != null && apiPackagesResponse.Data.Packages != null)
         {
-            var apiPackages = apiPackagesResponse.Content.Packages;
+            var apiPackages = apiPackagesResponse.Data.Packages;
  
             await SaveStorePackages(apiPackages);
         }
@@ -307,7 +315,7 @@ public abstract partial class PageModelBase : FreshBasePageModel, IDisposable
         var newAdditionalPackages = new List<StorePackage>();
         var needUpdatePackages = new List<StorePackage>();
 
-		HashSet<int> packagerStoreHashSet = new HashSet<int>(packageInDb.Select(s => s.PackagesStoreId));
+		HashSet<int> packagerStoreHashSet = new HashSet<int>(packageInDb.Select(s => s.Id));
         if(apiPackages != null)
             foreach (var apiPackage in apiPackages)
             {
@@ -321,8 +329,26 @@ public abstract partial class PageModelBase : FreshBasePageModel, IDisposable
                 }
             }
 
-		await _packagesData.BulkSavePackages(newAdditionalPackages);
-		await _packagesData.BulkUpdatePackages(needUpdatePackages);
+		var creators = _packagesCreatorsData.LoadCreators();
+		_packagesData.SavePackages(newAdditionalPackages.Concat(needUpdatePackages).Select(e =>
+		{
+			// An updated package keeps its downloaded words; only the store fields change.
+			var package = packageInDb.FirstOrDefault(p => p.Id == e.Id) ?? new Package { Id = e.Id };
+			package.Creator = creators.FirstOrDefault(c => c.Id == e.CreatorId);
+			package.PlayScreenTypeId = e.PlayScreenTypeId;
+			package.Title = e.Title;
+			package.TanslationTitle = e.TanslationTitle;
+			package.Description = e.Description;
+			package.Level = e.PackageLavel;
+			package.IsVip = e.IsVip;
+			package.IsActive = e.IsActive;
+			package.IsIPA = e.IsIPA;
+			package.DownloadsCount = e.DownloadsCount;
+			package.LanguageId = e.LanguageId;
+			package.PackagesSequence = e.PackagesSequence;
+			package.CreatedAt = e.CreatedAt;
+			return package;
+		}).ToList());
     }
 
     protected async Task<List<PackagesCreator>> LoadCreators()
@@ -333,17 +359,17 @@ public abstract partial class PageModelBase : FreshBasePageModel, IDisposable
 
             if (!Settings.ForceReloadPackages)
             {
-                var localCreators = _packagesCreatorsData.LoadPackagesCreators();
+                var localCreators = _packagesCreatorsData.LoadCreators();
                 if (localCreators != null && localCreators.Count() > 0)
                     return localCreators.ToList();
             }
 
-            var apiPackagesResponse = await _evroTroApi.GetAllPackages();
+            var apiPackagesResponse = await _evroTroApi.GetPackages(new RequestModel());
 
-            if ((apiPackagesResponse == null || apiPackagesResponse.IsError)
-                || apiPackagesResponse.Content == null || apiPackagesResponse.Content.Packages == null)
+            if ((apiPackagesResponse == null || !apiPackagesResponse.Success)
+                || apiPackagesResponse.Data == null || apiPackagesResponse.Data.Packages == null)
             {
-                var localCreators = _packagesCreatorsData.LoadPackagesCreators();
+                var localCreators = _packagesCreatorsData.LoadCreators();
                 return localCreators?.ToList() ?? new List<PackagesCreator>();
             }
 
@@ -355,6 +381,9 @@ public abstract partial class PageModelBase : FreshBasePageModel, IDisposable
 
     protected async Task<bool> SaveStorePackagesDetails(PackageItemViewModel item)
     {
+        // The package's words, their details and media are downloaded the way the server serves them.
+        return await DownloadPackage(item);
+#if EVROTRO_OTHER_VERSION
         var loadedCreators = await LoadCreators();
 
         using (UserDialogs.Instance.Loading("", null, null, true, MaskType.Black))
@@ -478,6 +507,7 @@ public abstract partial class PageModelBase : FreshBasePageModel, IDisposable
             TurnIsBuzyOff();
             return true;
         }
+#endif
     }
 
     /// <summary>
@@ -500,7 +530,7 @@ public abstract partial class PageModelBase : FreshBasePageModel, IDisposable
 
     public async Task<bool> StorageRuntimePermission()
     {
-        return await CrossPermissions.Current.RequestPermissionAsync<StoragePermission>();
+        return await CrossPermissions.Current.RequestPermissionAsync<StoragePermission>() == PermissionStatus.Granted;
     }
     public Tuple<int, double> RemainingStarToNextLevel(int pUserTotalStar)
     {
@@ -538,7 +568,7 @@ public abstract partial class PageModelBase : FreshBasePageModel, IDisposable
     public async Task DownloadDefaultPackagesAsync(IProgress<double> progress)
     {
         ProgressUtils progressComputeResult = new ProgressUtils();
-        var myPackageItem = new List<StoreMyPackage>();
+        var myPackageItem = new List<Services.Data.Models.MyPackage>();
         if(myPackageItem.Count == 0)
         {
             //---- compute progress download data from one function to another
@@ -546,15 +576,15 @@ public abstract partial class PageModelBase : FreshBasePageModel, IDisposable
             progressComputeResult.maxProgressCompute = 0.4;
             await RefreshStoreData(progressComputeResult, null);
         }
-        myPackageItem = _myPackagesData.LoadMyPackages().ToList();
+        myPackageItem = _myPackagesData.LoadPackages().ToList();
         // remove all packages, add on default packages
         myPackageItem.Clear();
 
         foreach (var packagesStoreId in Settings.DefaultPackageStoreIds.Split(','))
         {
-            myPackageItem.Add(new StoreMyPackage()
+            myPackageItem.Add(new Services.Data.Models.MyPackage()
             {
-                PackagesStoreId = int.Parse(packagesStoreId)
+                Id = int.Parse(packagesStoreId)
             });
         }
         //---- compute progress download data from one function to another
@@ -562,23 +592,31 @@ public abstract partial class PageModelBase : FreshBasePageModel, IDisposable
         progressComputeResult.multiplierOfProgressComputeValue = 0.4;
         progressComputeResult.configMaxProgressCompute = 0.6;
 
-        await _myPackagesData.CloneMyPackages(myPackageItem, progressComputeResult);
+        // Each default package is downloaded into my packages in turn.
+        var clonedCount = 0;
+        foreach (var myPackage in myPackageItem)
+        {
+            await DownloadPackage(new PackageItemViewModel(_packagesData.LoadPackage(myPackage.Id), DownloadState.NotDownloaded, false));
+            progressComputeResult.Report((double)++clonedCount / myPackageItem.Count);
+        }
     }
 
     public async Task BindWechat()
     {
         if (EvroTro.Helpers.Settings.CurrentPageName == "LearnLanguagePopupPage")
         {
-            WeakReferenceMessenger.Default.Send(new LearnLanguage(false));
+            MessagingCenter.Send<PageModelBase, bool>(this, "LearnLanguage", false);
         }
 
-        var botomPopup = new AccountBottomPopupPage();
-        await CoreMethods.PushPopupPageModel(botomPopup,true, false);
+        // WeChat sign-in answers through AppConstants.WeChatAccessCode, which WechatLogin reads.
+        _weixin.Login();
+        await WechatLogin();
     }
 
     public async Task ShowAgreementPopupPage(string typeOfAgreement, bool firstLaunchAgreement, bool isShowBindaccountAgreement)
     {
-	    await CoreMethods.PushPopupPageModel(new AgreementPopupPageModel(typeOfAgreement, firstLaunchAgreement, isShowBindaccountAgreement));
+	    await PopupNavigation.Instance.PushAsync((PopupPage)FreshPageModelResolver.ResolvePageModel<AgreementPopupBasePageModel>(
+		    AgreementPopupBasePageModel.CreateAgreementPopupNavigationParameters(typeOfAgreement, firstLaunchAgreement, isShowBindaccountAgreement)));
     }
 
     /// <summary>
@@ -587,24 +625,16 @@ public abstract partial class PageModelBase : FreshBasePageModel, IDisposable
     /// <returns>The message box page.</returns>
     public async Task<bool> ShowMessageBoxPage(string message)
 	{
-		var tcs = new TaskCompletionSource<bool>();
-		CoreMethods.PushPopupPageModel<MessageBoxPageModel>(new NavigationData(new MessageBoxPageModelParam
-		{
-			Tcs = tcs,
-			Message = message
-   		}));
-		return await tcs.Task;
+		var popupPage = (PopupPage)FreshPageModelResolver.ResolvePageModel<MessageBoxPageModel>(message);
+		await PopupNavigation.Instance.PushAsync(popupPage);
+		return await (popupPage.GetModel() as MessageBoxPageModel).taskCompletion.Task;
 	}
 
     public async Task<bool> ShowMessageBox2Page(string message)
 	{
-		var tcs = new TaskCompletionSource<bool>();
-		CoreMethods.PushPopupPageModel<MessageBox2PageModel>(new NavigationData(new MessageBox2PageModelParam
-		{
-			Tcs = tcs,
-			Message = message
-   		}));
-		return await tcs.Task;
+		var popupPage = (PopupPage)FreshPageModelResolver.ResolvePageModel<MessageBoxPageModel2>(message);
+		await PopupNavigation.Instance.PushAsync(popupPage);
+		return await (popupPage.GetModel() as MessageBoxPageModel2).taskCompletion.Task;
 	}
 
     public async Task StartBackgroundMusic()

@@ -1,4 +1,5 @@
 using System;
+using EvroTro.Shared.Models;
 using Xamarin.Forms;
 
 namespace EvroTro.Views

@@ -94,7 +94,7 @@ namespace EvroTro.Views
             var c = new SkiaSharp.SKPath();
             // Inset by half the border so the path follows the stroke's inner edge. With border 4
             // and Width 100, the rectangle spans 2 to 98.
-            c.AddRoundedRect(new SkiaSharp.SKRect(0 + border / 2, 0 + border / 2, (float)(Width - border / 2), (float)(Height - border / 2)), cornerRadius, cornerRadius, SkiaSharp.SKPathDirection.Clockwise);
+            c.AddRoundRect(new SkiaSharp.SKRect(0 + border / 2, 0 + border / 2, (float)(Width - border / 2), (float)(Height - border / 2)), cornerRadius, cornerRadius, SkiaSharp.SKPathDirection.Clockwise);
             canvas.Save();
             canvas.ClipPath(c, SkiaSharp.SKClipOperation.Intersect, false);
             canvas.Restore();

@@ -111,15 +111,15 @@ namespace EvroTro.Droid.DependencyServices
             switch (purchase.getPurchaseState())
             {
                 case Purchase.PurchaseStatePurchased:
-                    inAppPurchase.PurchaseState = PurchaseState.Purchased;
+                    inAppPurchase.PurchaseState = PurchaseState.PURCHASED;
                     break;
 
                 case Purchase.PurchaseStatePending:
-                    inAppPurchase.PurchaseState = PurchaseState.Pending;
+                    inAppPurchase.PurchaseState = PurchaseState.PENDING;
                     break;
 
                 default:
-                    inAppPurchase.PurchaseState = PurchaseState.Unknown;
+                    inAppPurchase.PurchaseState = PurchaseState.UNSPECIFIED_STATE;
                     break;
             }
 
@@ -170,7 +170,7 @@ namespace EvroTro.Droid.DependencyServices
             }
 
             // Any ItemType other than Product queries subscriptions.
-            var productType = itemType == ItemType.Product ? "inapp" : "subs";
+            var productType = itemType == ItemType.InAppPurchase ? "inapp" : "subs";
 
             tcsQueryPurchasedItemList = new TaskCompletionSource<(BillingResult billingResult, System.Collections.Generic.IList<Purchase> purchse)>();
             BillingClient.QueryPurchasesAsync(productType, this);
@@ -274,13 +274,13 @@ namespace EvroTro.Droid.DependencyServices
             switch (code)
             {
                 case Purchase.PurchaseStatePurchased:
-                    return PurchaseState.Purchased;
+                    return PurchaseState.PURCHASED;
 
                 case Purchase.PurchaseStatePending:
-                    return PurchaseState.Pending;
+                    return PurchaseState.PENDING;
 
                 default:
-                    return PurchaseState.Unknown;
+                    return PurchaseState.UNSPECIFIED_STATE;
             }
         }
 
@@ -300,7 +300,7 @@ namespace EvroTro.Droid.DependencyServices
                 // The log is built and sent before the switch below, because most non-Ok codes
                 // throw there.
                 var log = new Services.Network.Models.TransactionFailLogModel();
-                log.payment_gateway_type_id = Services.Network.Models.PaymentGatewayType.GooglePay;
+                log.payment_gateway_type_id = Services.Network.Models.PaymentGatewayType.GoogleIAP;
                 log.purchase_state = GetBillingResponseName(billingResult.ResponseCode);
 
                 _evroTroApi.AddTransactionFailLog(log);

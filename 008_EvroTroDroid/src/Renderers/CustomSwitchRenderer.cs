@@ -21,7 +21,7 @@ namespace EvroTro.Droid.Renderers
             base.Dispose(disposing);
         }
 
-        protected override void OnElementChanged(ElementChangedEventArgs<Switch> e)
+        protected override void OnElementChanged(ElementChangedEventArgs<Xamarin.Forms.Switch> e)
         {
             base.OnElementChanged(e);
 
@@ -46,7 +46,7 @@ namespace EvroTro.Droid.Renderers
         {
             // Copies the native state back to the Forms element so IsToggled follows the user's
             // tap.
-            Element.SetValueFromRenderer(Switch.IsToggledProperty, Control.Checked);
+            Element.SetValueFromRenderer(Xamarin.Forms.Switch.IsToggledProperty, Control.Checked);
 
             if (Control.Checked)
             {

@@ -40,7 +40,7 @@ namespace EvroTro.Droid.Renderers
                 }
                 else
                 {
-                    if (string.Equals(webView.GameOrientation, Enums.ScreenOrientation.Portrait.ToString()))
+                    if (string.Equals(webView.GameOrientation, Enums.ScreenOrientation.Potrait.ToString()))
                     {
                         activity.RequestedOrientation = ScreenOrientation.Portrait;
                     }

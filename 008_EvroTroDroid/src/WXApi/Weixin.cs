@@ -1,6 +1,5 @@
 using Android.Graphics;
 using Android.Graphics.Drawables;
-using EvroTro.DependencyService;
 using EvroTro.Droid.wxapi;
 using EvroTro.Pages.WeChat;
 using EvroTro.Services.Network.Models;

@@ -3,7 +3,6 @@ using System.Security.Cryptography;
 using System.Text;
 using System.Security;
 using System.Dynamic;
-using FlashCard.Sinch;
 
 namespace Sinch.Core
 {
@@ -28,7 +27,7 @@ namespace Sinch.Core
         }
 
         public string MD5Body(string body){
-            var md5 = FlashCard.Sinch.MD5.Create();
+            var md5 = MD5.Create();
             return Convert.ToBase64String(md5.ComputeHash(Encoding.UTF8.GetBytes(body)));
         }
 

@@ -5,12 +5,9 @@ using Reactive.Bindings;
 using EvroTro.Pages.Abstractions;
 using EvroTro.Services.Data.Models;
 using EvroTro.Services.VoiceSpeaker.Abstractions;
-using EvroTro.Utilities.Extensions;
-using EvroTro.Utilities.GlobalSettings;
 using EvroTro.ViewModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using EvroTro.Styles;
 using System.Reactive.Subjects;
 using System.Reactive;
 

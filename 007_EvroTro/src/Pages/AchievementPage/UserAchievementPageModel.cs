@@ -5,10 +5,6 @@ using Reactive.Bindings;
 using Reactive.Bindings.Extensions;
 using EvroTro.Services.Data.Models;
 using EvroTro.Services.VoiceSpeaker.Abstractions;
-using EvroTro.Services.VoiceSpeaker.Abstractions.Models;
-using EvroTro.Styles;
-using EvroTro.Utilities.Extensions;
-using EvroTro.Utilities.GlobalSettings;
 using EvroTro.ViewModels;
 using EvroTro.Views;
 using Rg.Plugins.Popup.Services;
@@ -67,11 +63,11 @@ namespace EvroTro.Pages.AchievementPage
             LoadAchievementPoster(currentSelectedLearningLanguage);
             // Only English and ChineseTraditional update the star total. Any other language keeps
             // the previous value.
-            if (currentSelectedLearningLanguage == EnumLanguage.English)
+            if (currentSelectedLearningLanguage == EnumLanguage.english)
             {
                 userStarCount = achievementEN.UserTotalStarCount;
             }
-            else if (currentSelectedLearningLanguage == EnumLanguage.ChineseTraditional)
+            else if (currentSelectedLearningLanguage == EnumLanguage.chinese)
             {
                 userStarCount = achievementZH.UserTotalStarCount;
             }

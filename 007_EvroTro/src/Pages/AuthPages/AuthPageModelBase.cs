@@ -1,4 +1,3 @@
-using EvroTro.AppGlobal;
 using EvroTro.Services.Auth.Models;
 using EvroTro.Services.Data;
 using EvroTro.Services.Data.Models;

@@ -4,13 +4,10 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using EvroTro.Enums;
-using EvroTro.Extensions;
 using EvroTro.Helpers;
-using EvroTro.Helpers.Constants;
 using EvroTro.Pages.GamePage;
 using EvroTro.Pages.HomePage;
 using EvroTro.Services.Data;
-using EvroTro.Services.Data.DataRepositories;
 using EvroTro.Services.Data.Models;
 using EvroTro.Services.Network;
 using EvroTro.ViewModels;
@@ -46,6 +43,10 @@ namespace EvroTro.Pages.CreatorPackagesPage
             new ReactiveProperty<IEnumerable<PackageSamanthaItemViewModel>>();
 
         public ReactiveProperty<bool> IsLoading { get; } = new ReactiveProperty<bool>(false);
+        /// <summary>
+        /// True when the level has no packages in the selected language.
+        /// </summary>
+        public ReactiveProperty<bool> IsEmpty { get; } = new ReactiveProperty<bool>(false);
         public AsyncReactiveCommand<Package> NavigateToGamePageWithPackageCommand { get; } = new AsyncReactiveCommand<Package>();
         public AsyncReactiveCommand<Package> NavigateToPackageDetailsCommand { get; } = new AsyncReactiveCommand<Package>();
         public ReactiveProperty<bool> isPlayLottieDownloadPackage { get; } = new ReactiveProperty<bool>();
@@ -95,7 +96,7 @@ namespace EvroTro.Pages.CreatorPackagesPage
                 {
                     // Both targets start at the word with the lowest DialogSequence. With no
                     // words, FirstOrDefault passes the default id.
-                    if (_homePageTab == HomePage2Tab.Learn)
+                    if (_homePageTab == HomePage2Tab.Practice)
                         await CoreMethods.PushPageModel<LearnPageModel>(
                             LearnPageModel.CreateNavigationParameters(package.Id,
                                 package.Words.OrderBy(e => e.DialogSequence)
@@ -173,6 +174,7 @@ namespace EvroTro.Pages.CreatorPackagesPage
                 .Select(e => new PackageSamanthaItemViewModel(e, wordStarCounts, _homePageTab, GetWordImage(e)))
                 .ToList();
             SamanthaPackageItemV2.Value = samantha;
+            IsEmpty.Value = !samantha.Any();
         }
     }
 }

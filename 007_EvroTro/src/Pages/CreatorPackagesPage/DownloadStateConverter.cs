@@ -24,5 +24,11 @@ namespace EvroTro.Pages.CreatorPackagesPage
             // Download.
             return (bool) value ? Downloaded : Download;
         }
+
+        public object ConvertBack(object value, System.Type targetType, object parameter, CultureInfo culture)
+        {
+            // One-way only: the shown value cannot be mapped back.
+            throw new System.NotSupportedException();
+        }
     }
 }

@@ -1,10 +1,6 @@
-using EvroTro.Lang;
-using EvroTro.Pages.PapagesPage;
 using EvroTro.Pages.SettingsPage;
-using EvroTro.Services.CreatorPackages;
 using FFImageLoading.Forms;
 using FreshMvvm;
-using FreshTinyIOC;
 using Lottie.Forms;
 using Plugin.Multilingual;
 using System.Reactive.Disposables;

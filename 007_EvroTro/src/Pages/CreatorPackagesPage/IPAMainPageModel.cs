@@ -8,7 +8,6 @@ using Reactive.Bindings.Extensions;
 using EvroTro.Helpers;
 using EvroTro.InAppPurchase;
 using EvroTro.Pages.HomePage;
-using EvroTro.Services.Data.Services;
 using EvroTro.Services.Data.Models;
 using EvroTro.Enums;
 using EvroTro.ViewModels;

@@ -6,7 +6,6 @@ namespace EvroTro.Pages.CreatorPackagesPage
     using System.Reactive.Linq;
     using System.Threading.Tasks;
     using EvroTro.Enums;
-    using EvroTro.Extensions;
     using EvroTro.Helpers;
     using EvroTro.Pages.GamePage;
     using EvroTro.Pages.HomePage;
@@ -29,6 +28,7 @@ namespace EvroTro.Pages.CreatorPackagesPage
         private readonly ReactiveProperty<bool> isDownloading = new ReactiveProperty<bool>(false, mode: ReactivePropertyMode.RaiseLatestValueOnSubscribe | ReactivePropertyMode.DistinctUntilChanged);
         private readonly ReactiveProperty<bool> playLottieDownloadPackage = new ReactiveProperty<bool>();
         private readonly ReactiveProperty<bool> lottieDownloadPackageVisible = new ReactiveProperty<bool>();
+        private readonly ReactiveProperty<bool> isEmpty = new ReactiveProperty<bool>(false);
         private int selectedLevel;
         private HomePage2Tab homePage2Tab;
 
@@ -52,6 +52,11 @@ namespace EvroTro.Pages.CreatorPackagesPage
         public ReactiveProperty<bool> isPlayLottieDownloadPackage => this.playLottieDownloadPackage;
 
         public ReactiveProperty<bool> isLottieDownloadPackageVisible => this.lottieDownloadPackageVisible;
+
+        /// <summary>
+        /// True when the level has no packages in the selected language.
+        /// </summary>
+        public ReactiveProperty<bool> IsEmpty => this.isEmpty;
 
         public override void Init(object initData)
         {
@@ -100,7 +105,7 @@ namespace EvroTro.Pages.CreatorPackagesPage
             try
             {
                 this.PlayBubbleSoundEffect();
-                this.CoreMethods.LoadProfile();
+                this._userData.LoadProfile();
                 // A package opens only when it is marked downloaded and its word list is loaded;
                 // otherwise it takes the download path.
                 if (package.Downloaded && package.Words != null)
@@ -170,6 +175,7 @@ namespace EvroTro.Pages.CreatorPackagesPage
             }
 
             this.IPAPackageItem.Value = ipaPackages;
+            this.IsEmpty.Value = !ipaPackages.Any();
         }
 
         private ImageSource GetLevelPackageImagesource(Package package)
@@ -188,7 +194,7 @@ namespace EvroTro.Pages.CreatorPackagesPage
                 imageSource = package.Words.Where(e => e.DialogSequence == styleIndex).Select(e => e.UploadImagePath).FirstOrDefault();
                 longImageSource = package.Words.Where(e => e.DialogSequence == styleIndex).Select(e => e.DefaultImagePath).FirstOrDefault();
             }
-            else if (currentSelectedLearningLanguage == EnumLanguage.English)
+            else if (currentSelectedLearningLanguage == EnumLanguage.english)
             {
                 // English always takes the word with the lowest DialogSequence. For any other
                 // language both paths stay empty and the png branch is taken.

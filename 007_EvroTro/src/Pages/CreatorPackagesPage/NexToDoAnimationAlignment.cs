@@ -13,5 +13,11 @@ namespace EvroTro.Pages.CreatorPackagesPage
             var n = (float) value;
             return n % 2 == 0 ? LayoutOptions.Start : LayoutOptions.End;
         }
+
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            // One-way only: the shown value cannot be mapped back.
+            throw new System.NotSupportedException();
+        }
     }
 }

@@ -95,5 +95,11 @@ namespace EvroTro.Pages.GamePage
                 throw ex;
             }
         }
+
+        public object ConvertBack(object value, System.Type targetType, object parameter, System.Globalization.CultureInfo culture)
+        {
+            // One-way only: the shown value cannot be mapped back.
+            throw new System.NotSupportedException();
+        }
     }
 }

@@ -6,22 +6,15 @@ using EvroTro.Services.Network;
 using Rg.Plugins.Popup.Extensions;
 using EvroTro.Services.Auth;
 using Rg.Plugins.Popup.Events;
-using EvroTro.Pages.Dialog;
-using EvroTro.Pages.UpdatePages;
 using Acr.UserDialogs;
 using Plugin.DeviceInfo;
 using Plugin.DeviceInfo.Abstractions;
-using EvroTro.Pages.GamePage.Dialog;
 using Plugin.Share;
 using Plugin.Share.Abstractions;
-using EvroTro.Services.Auth.Requests;
-using EvroTro.Services.VoiceRecorder;
 using Plugin.Media;
 using Plugin.Media.Abstractions;
 using EvroTro.Services.Data;
 using EvroTro.Services.Data;
-using static EvroTro.Services.Data.APICode;
-using EvroTro.Services.Data.Requests;
 using EvroTro.Services.Data;
 
 namespace EvroTro.Pages.GamePage

@@ -9,7 +9,6 @@ using EvroTro.Enums;
 using EvroTro.Helpers;
 using EvroTro.Interfaces;
 using EvroTro.Pages.PopUpPage;
-using EvroTro.PagesList;
 using EvroTro.Services.Data;
 using EvroTro.Services.Data.Models;
 using EvroTro.Services.Network.Models;
@@ -26,6 +25,7 @@ using Reactive.Bindings.Extensions;
 using Rg.Plugins.Popup.Pages;
 using Rg.Plugins.Popup.Services;
 using Xamarin.Forms;
+using PackageWord = EvroTro.Services.Data.Models.PackageWord;
 
 namespace EvroTro.Pages.GamePage
 {
@@ -52,7 +52,7 @@ namespace EvroTro.Pages.GamePage
                 {
                     await Task.WhenAll(e.FadeTo(0.5, 100));
 
-                    NotifyServer(NotifyServerType.BrowseAlbumAction, string.Empty);
+                    NotifyServer(NotifyServerType.AddImage, string.Empty);
 
                     // On Android the flag is cleared while the album is open and set again once a
                     // photo is handled. Cancelling or refusing permission leaves it false.
@@ -583,7 +583,7 @@ namespace EvroTro.Pages.GamePage
                     await PrevCachedImage.FadeTo(0.5, 155);
 
                 //render text
-                Phrase.Value = packWord.Title.DeserializeObject("enUS");
+                Phrase.Value = TranslateExtension.DeserializeObject(packWord.Title, "enUS");
                 /*
                  * You only need to underline phonetic for english
                  * You do not need to translate the phonetic
@@ -609,18 +609,18 @@ namespace EvroTro.Pages.GamePage
                 if (Settings.ApplicationCulture == "zhCN")
                 {
                     IsTranslationVisible.Value = true;
-                    Translation.Value = packWord.Title.DeserializeObject("zhCN");
+                    Translation.Value = TranslateExtension.DeserializeObject(packWord.Title, "zhCN");
                 }
 
                 if (Settings.ApplicationCulture == "enUS" && pack.LanguageId == (int)EnumLanguage.EnglisAmerica)
                 {
                     IsTranslationVisible.Value = true;
-                    Translation.Value = packWord.Title.DeserializeObject("enUS");
+                    Translation.Value = TranslateExtension.DeserializeObject(packWord.Title, "enUS");
                 }
                 else if (Settings.ApplicationCulture == "enGB" && pack.LanguageId == (int)EnumLanguage.EnglisGreatBritain)
                 {
                     IsTranslationVisible.Value = true;
-                    Translation.Value = packWord.Title.DeserializeObject("enGB");
+                    Translation.Value = TranslateExtension.DeserializeObject(packWord.Title, "enGB");
                 }
             }
         }
@@ -733,7 +733,7 @@ namespace EvroTro.Pages.GamePage
                     item.WordsId = currentWord.Id;
                     item.WordsStarCount = -1;
 
-                    mockDataService.AddAchievementStar(item);
+                    _evroTroApi.AddAchievementStar(item);
                 }
             });
         }
@@ -955,13 +955,5 @@ namespace EvroTro.Pages.GamePage
             }
         }
         #endregion
-    }
-
-    /// <summary>
-    /// All sets or clears the three busy flags together.
-    /// </summary>
-    enum GamePageAction
-    {
-        Listen, Next, Previous, All
     }
 }

@@ -7,12 +7,12 @@ namespace EvroTro.Pages.GamePage
     /// <summary>
     /// Identifiers passed when opening the learning screen.
     /// </summary>
-    public class LearnPageNavigationParameters
+    public class MainGamePageModel4NavigationParameters
     {
         public readonly int PackageId;
         public readonly int PackageWordId;
 
-        public LearnPageNavigationParameters(int packageId, int packageWordId)
+        public MainGamePageModel4NavigationParameters(int packageId, int packageWordId)
         {
             PackageId = packageId;
             PackageWordId = packageWordId;

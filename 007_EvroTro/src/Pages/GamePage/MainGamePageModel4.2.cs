@@ -5,7 +5,6 @@ using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using EvroTro.Helpers;
-using EvroTro.Pages.SideMenuPages;
 using EvroTro.Services.Data;
 using EvroTro.Services.Data.Models;
 using EvroTro.Services.LoessInterpolator;
@@ -20,82 +19,27 @@ namespace EvroTro.Pages.GamePage
     public partial class MainGamePageModel4 : PageModelBase
     {
         #region Lottie
-        public ReactiveProperty<bool> IsLottieResult3StarVisible => auv;
-        public ReactiveProperty<bool> IsPlayLottieRecording => auw;
-        public ReactiveProperty<bool> IsPlayLottieListenTutorial => aux;
-        public ReactiveProperty<bool> IsPlayLottieSpeakTutorial => auy;
-        public ReactiveProperty<bool> IsPlayLottieResult0Star => auz;
-        public ReactiveProperty<bool> IsPlayLottieResult3Star => ava;
-        public ReactiveProperty<bool> IsResult3StarTextVisible => avb;
-        public ReactiveProperty<bool> IsResult0StarTextVisible => avc;
-        public ReactiveProperty<string> WordCountText => avd;
-        public ReactiveProperty<bool> IsParentPopUpVisible => ave;
-        public ReactiveProperty<bool> IsTutorialReplaceImageVisible => avf;
+        public ReactiveProperty<bool> IsLottieResult3StarVisible { get; } = new ReactiveProperty<bool>();
+        public ReactiveProperty<bool> IsPlayLottieRecording { get; } = new ReactiveProperty<bool>();
+        public ReactiveProperty<bool> IsPlayLottieListenTutorial { get; } = new ReactiveProperty<bool>();
+        public ReactiveProperty<bool> IsPlayLottieSpeakTutorial { get; } = new ReactiveProperty<bool>();
+        public ReactiveProperty<bool> IsPlayLottieResult0Star { get; } = new ReactiveProperty<bool>();
+        public ReactiveProperty<bool> IsPlayLottieResult3Star { get; } = new ReactiveProperty<bool>();
+        public ReactiveProperty<bool> IsResult3StarTextVisible { get; } = new ReactiveProperty<bool>();
+        public ReactiveProperty<bool> IsResult0StarTextVisible { get; } = new ReactiveProperty<bool>();
+        public ReactiveProperty<string> WordCountText { get; } = new ReactiveProperty<string>();
+        public ReactiveProperty<bool> IsParentPopUpVisible { get; } = new ReactiveProperty<bool>();
+        public ReactiveProperty<bool> IsTutorialReplaceImageVisible { get; } = new ReactiveProperty<bool>();
         #endregion
 
         public override async void Init(object initData)
         {
             base.Init(initData);
-            await InitGamePage((Package) initData, null);
-        }
-
-        public async Task InitGamePage(Package pack, PackageWord packWord)
-        {
-            #region Lottie Reset
-            {
-                //Progress
-                if (CrossSettings.Current.GetValueOrDefault("TutorialProgress", string.Empty)?.StartsWith("Level") == true)
-                {
-                    IsTutorialReplaceImageVisible.Value = true;
-                }
-                else
-                {
-                    IsTutorialReplaceImageVisible.Value = false;
-                }
-            }
-            #endregion
-
-            WordCountText.Value = appResMan.GetString("ChallengeIsProcessingLabel");
-
-            // Score
-            Scores.SelectedMode = Mode.Challenge;
-            Scores.SelectedPackage = pack.Id;
-
-            // Package Tip
-            var crossSettings = CrossSettings.Current;
-            TinyPackageTipPageModel.Init(crossSettings);
-#if DEBUG
-            if (pack.IsClaimed)
-            {
-                TinyPackageTipPageModel.Init(crossSettings,true);
-            }
-#else
-        if (pack.IsClaimed)
-        {
-            TinyPackageTipPageModel.Init(crossSettings,true);
-        }
-#endif
-            await TinyPackageTipPageModel.ConditionalShowTip(pack.PackageName);
-
-            // Pick the first unfinished word, else the last one
-            packWord = packWord ?? pack.Words.FirstOrDefault(m => !m.IsCompleteInServing) ?? pack.Words.LastOrDefault();
-
-            // Leave if there are no words
-            if (packWord == null)
-            {
-                await Navigation.PopAsync(false);
-                return;
-            }
-
-            allowPrevious = IndexOfWord(pack.Words, packWord) != 0;
-
-            IsPlayLottieListenTutorial.Value = pack.PackageName == "Level 1" && !packWord.IsExplained;
-
-            IsPlayLottieSpeakTutorial.Value = pack.PackageName == "Level 1" && packWord.IsExplained && !packWord.IsCompleteInServing;
+            InitNavigationParameter(initData);
         }
 
         public Command UserSpeakCommand =>
-    new Command<CachedImage>(awq);
+    new Command<CachedImage>(FetchNextWord);
 
         #region Navigation
         public static MainGamePageModel4NavigationParameters CreateNavigationParameters(int packageId, int wordId) =>
@@ -104,8 +48,8 @@ namespace EvroTro.Pages.GamePage
 
         private async Task<StarCount> GetStars()
         {
-            var dbSub = await asz.GetPackageRating(Scores.SelectedPackage.Value, null);
-            var totalResult = dbSub.Sum(curr => (int)curr.Stars);
+            var dbSub = packagesData.LoadWordStarCount().Where(e => e.PackageId == CurrentPackage.Id).ToList();
+            var totalResult = dbSub.Sum(curr => (int)curr.StarCount);
             var averageResult = totalResult / dbSub.Count;
             // (int)includes the floor value
 
@@ -115,17 +59,17 @@ namespace EvroTro.Pages.GamePage
             var starResult = StarCount.None;
             if (fixedAverage >= 80 && fixedAverage <= 100)
             {
-                starResult = StarCount.Three;
+                starResult = StarCount.Star3;
             }
 
             if (fixedAverage >= 50 && fixedAverage <= 70)
             {
-                starResult = StarCount.Two;
+                starResult = StarCount.Star2;
             }
 
             if (fixedAverage < 50 && fixedAverage >= 0)
             {
-                starResult = StarCount.One;
+                starResult = StarCount.Star1;
             }
 
             return starResult;
@@ -139,7 +83,7 @@ namespace EvroTro.Pages.GamePage
             {
                 GuideUserSpeak();
                 var isRouteToGuideUserSpeak = ((NavigationPage)Application.Current.MainPage).Navigation.NavigationStack.Last();
-                await awp();
+                await ListenToSentence();
                 await Task.Delay(TimeSpan.FromSeconds(1));
                 var isExistGuideUserSpeak = ((NavigationPage) Application.Current.MainPage).Navigation
                     .NavigationStack
@@ -156,7 +100,7 @@ namespace EvroTro.Pages.GamePage
             {
                 await GuideUserListen();
                 var isRouteToGuideUserListen = ((NavigationPage)Application.Current.MainPage).Navigation.NavigationStack.Last();
-                await awp();
+                await ListenToSentence();
                 await Task.Delay(TimeSpan.FromSeconds(1));
                 var isExistGuideUserListen = ((NavigationPage)Application.Current.MainPage).Navigation.NavigationStack.Last();
                 if (isRouteToGuideUserListen != isExistGuideUserListen)
@@ -169,7 +113,7 @@ namespace EvroTro.Pages.GamePage
         }
 
         public Command ClosePopUpCommand =>
-        new Command(awx);
+        new Command(async () => await IsReUloadBgMusicUpdated());
 
         private int IndexOfWord(PackageWord[] array, PackageWord packWord)
         {
@@ -220,15 +164,14 @@ namespace EvroTro.Pages.GamePage
 
         public async Task GuideUserListen()
         {
-            asz.UseDatabaseAsync(async db =>
             {
-                var selectedPackage = await db.SelectedPackage;
-                var wordToBeExplained = await selectedPackage.GetGuideUserListenWord();
+                var selectedPackage = CurrentPackage;
+                var wordToBeExplained = CurrentWord;
                 if (wordToBeExplained != null)
                 {
                     EndAction(GamePageAction.Speak);
                 }
-            });
+            }
 
             FadeButtons(true, false, true, true, true);
             SetLottieVisibility(true, false, false, false, false, false);
@@ -239,12 +182,27 @@ namespace EvroTro.Pages.GamePage
             await ShowLottieResult(starResult);
 
             // Hide the complete state image
-            if (Scores.SelectedWord != 10)
+            if (wordIndex != 10)
             {
                 IsPlayLottieResult0Star.Value = false;
                 IsPlayLottieResult3Star.Value = false;
                 IsResult0StarTextVisible.Value = false;
                 IsResult3StarTextVisible.Value = false;
+            }
+        }
+
+        /// <summary>
+        /// Brings the badge goal up to date with the learner's star total for the language.
+        /// </summary>
+        private async Task HandleBadge(StarCount starResult)
+        {
+            if (currentSelectedLearningLanguage == EnumLanguage.english)
+            {
+                CheckUserTotalStarsEN();
+            }
+            else if (currentSelectedLearningLanguage == EnumLanguage.chinese)
+            {
+                CheckUserTotalStarsZH();
             }
         }
 
@@ -264,10 +222,9 @@ namespace EvroTro.Pages.GamePage
 
         private async Task ShowSpeakTutorial()
         {
-            await asz.UseDatabaseAsync(async db =>
             {
-                var selectedPackage = await db.SelectedPackage;
-                var wordToBeExplained = await selectedPackage.GetGuideUserSpeakWord();
+                var selectedPackage = CurrentPackage;
+                var wordToBeExplained = CurrentWord;
                 if (wordToBeExplained != null)
                 {
                     EndAction(GamePageAction.Speak);
@@ -275,18 +232,18 @@ namespace EvroTro.Pages.GamePage
 
                 #region Explaination Lottie    
                 {
-                    SpeakCachedImage.Source = Convert.ToBoolean(wordToBeExplained.IsExplained) == true
-                        ? asp.GetResource<ImageSource>("SpeakerOnDisableStateImage")
-                        : asp.GetResource<ImageSource>("SpeakerOnEnableStateImage");
-                    ListenCachedImage.Source = Convert.ToBoolean(wordToBeExplained.IsExplained) == true
-                        ? asp.GetResource<ImageSource>("MicOnDisableStateImage")
-                        : asp.GetResource<ImageSource>("MicOnEnableStateImage");
+                    SpeakCachedImage.Source = IsWordExplained(wordToBeExplained)
+                        ? (ImageSource)Application.Current.Resources["SpeakerOnDisableStateImage"]
+                        : (ImageSource)Application.Current.Resources["SpeakerOnEnableStateImage"];
+                    ListenCachedImage.Source = IsWordExplained(wordToBeExplained)
+                        ? (ImageSource)Application.Current.Resources["MicOnDisableStateImage"]
+                        : (ImageSource)Application.Current.Resources["MicOnEnableStateImage"];
 
                     ResultNextCachedImage.Source =
-                            asp.GetResource<ImageSource>("NextOnDisableStateImage");
-                    TryagainCachedImage.Source = asp.GetResource<ImageSource>("TryagainOffImage");
+                            (ImageSource)Application.Current.Resources["NextOnDisableStateImage"];
+                    TryagainCachedImage.Source = (ImageSource)Application.Current.Resources["TryagainOffImage"];
                     PrevCachedImage.Source =
-                        wordToBeExplained.PinyinNumber == 1 ? asp.GetResource<ImageSource>("PrevOffImage") : asp.GetResource<ImageSource>("PrevOnDisableStateImage");
+                        wordToBeExplained.DialogSequence == 1 ? (ImageSource)Application.Current.Resources["PrevOffImage"] : (ImageSource)Application.Current.Resources["PrevOnDisableStateImage"];
 
                     isSpeaking = true;
                     FadeButtons(true, true, true, true, true);
@@ -300,22 +257,28 @@ namespace EvroTro.Pages.GamePage
                 }
                 #endregion
             }
+        }
 
-            );
+        /// <summary>
+        /// A word counts as explained once the learner has listened to it through in the learn page.
+        /// </summary>
+        private bool IsWordExplained(PackageWord word)
+        {
+            return packagesData.LoadWordStarCount().Any(e => e.WordsId == word.Id && e.IsWordLearnCompleted);
         }
 
         private int GetStarResultNumber(StarCount starResult)
         {
             var starResultNumber = 0;
-            if (starResult == StarCount.One)
+            if (starResult == StarCount.Star1)
             {
                 starResultNumber = 1;
             }
-            else if (starResult == StarCount.Two)
+            else if (starResult == StarCount.Star2)
             {
                 starResultNumber = 2;
             }
-            else if (starResult == StarCount.Three)
+            else if (starResult == StarCount.Star3)
             {
                 starResultNumber = 3;
             }
@@ -325,7 +288,6 @@ namespace EvroTro.Pages.GamePage
 
         private async Task ReplaySpeakTutorial(CachedImage image)
         {
-            asz.UseDatabaseAsync(async db =>
             {
                 {
                     image.Scale = 1;
@@ -336,8 +298,8 @@ namespace EvroTro.Pages.GamePage
                     }
                 }
                 GuideUserSpeak();
-                awx();
-            });
+                await IsReUloadBgMusicUpdated();
+            }
         }
 
         private byte[] ReadFully(Stream input)
@@ -533,7 +495,7 @@ namespace EvroTro.Pages.GamePage
 
         private void LoadWordImage(string folder, string fileName)
         {
-            var stream = asz.LoadImageFile(folder, fileName);
+            var stream = packagesData.LoadImageFile(folder, fileName);
             WordImageSource.Value = CreateImageSource(ReadFully(stream));
             stream.Dispose();
         }
@@ -555,24 +517,24 @@ namespace EvroTro.Pages.GamePage
 
         private void StartVoiceTracking()
         {
-            atd.Start();
+            recordingStopwatch.Start();
             Visualizer4.DrawTrack = true;
             Visualizer4.InitialiseTrackLine = false;
-            ate.Clear();
-            ata.Start(awu);
+            WaveRawData.Clear();
+            voiceRecorder.Start(OnPlayerRawSample);
         }
 
         protected override void ViewIsDisappearing(object sender, System.EventArgs e)
         {
             if (!IsCurrentPagePop) return;
 
-            Task.Run(awn);
+            Task.Run(NavigateToPopupPage);
         }
 
         protected override void ViewIsAppearing(object sender, System.EventArgs e)
         {
             Settings.IsAllowPlayBgMusic = false;
-            Task.Run(awo);
+            Task.Run(OnDisappearing);
         }
 
         protected override void NavigateBack(CachedImage image)

@@ -1,11 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using EvroTro.Core;
-using EvroTro.Factory;
 using EvroTro.Helpers;
-using EvroTro.Pages.Onboarding.Pages;
-using EvroTro.Resources;
 using EvroTro.Services.Data;
 using EvroTro.Services.Data.Models;
 using EvroTro.Services.VoiceRecorder.Abstractions;
@@ -25,13 +23,29 @@ namespace EvroTro.Pages.GamePage
 {
     public partial class MainGamePageModel4 : PageModelBase
     {
+        /// <summary>
+        /// The navigation data the page was opened with.
+        /// </summary>
+        private object InitNavigationParameters;
+        /// <summary>
+        /// Set on each navigation, so InitGamePage checks the permissions once per visit.
+        /// </summary>
+        private bool needsPermissionCheck;
+        private bool hasCreatorPointer;
+        private bool hasClampedViewed;
+        /// <summary>
+        /// The model recording of the current word, decoded at 44100 Hz.
+        /// </summary>
+        private List<float[]> creatorAudioSamples;
+
         #region Private Methods
 
         private void OnPlayerRawSample(float[] e)
         {
             // Pairs each sample buffer with the stopwatch time at which it arrived, so subscribers
             // can place it on the same timeline as the visualizer.
-            RawSamples.Value = System.Tuple.Create(atd.Elapsed, e);
+            incomingSamples?.Add(e);
+            RawSamples.Value = System.Tuple.Create(recordingStopwatch.Elapsed, e);
         }
 
         /// <summary>
@@ -64,7 +78,7 @@ namespace EvroTro.Pages.GamePage
             if (navigationData is MainGamePageModel4NavigationParameters navigationParameters)
             {
                 // Load current package
-                CurrentPackage = gameService.LoadPackage(navigationParameters.PackageId);
+                CurrentPackage = packagesData.LoadPackage(navigationParameters.PackageId);
 
                 // Sorts words by dialog order before the current word is picked; if Words is null
                 // it stays null and CurrentWord becomes null.
@@ -97,7 +111,7 @@ namespace EvroTro.Pages.GamePage
 
                 // All controls stay disabled until the first playback of the model recording
                 // finishes.
-                DisablePlaybackControls(GamePageAction.All);
+                StartAction(GamePageAction.All);
 
                 await InitGamePage(CurrentPackage, CurrentWord);
             }
@@ -107,12 +121,12 @@ namespace EvroTro.Pages.GamePage
         {
             // Stop, Reset and Start in this order restart the stopwatch from zero, so raw samples
             // and the visualizer position are measured from the start of this playback.
-            atd.Stop();
-            atd.Reset();
-            atd.Start();
+            recordingStopwatch.Stop();
+            recordingStopwatch.Reset();
+            recordingStopwatch.Start();
 
 
-            HighlightColorValue.Value = Resources.AppResources.SpeakerHighlighterColorByMs;
+            HighlightColorValue.Value = AppResources.SpeakerHighlighterColorByMs;
             foreach (var sampleData in creatorAudioSamples)
             {
                 voiceSpeaker.Play(sampleData);
@@ -127,20 +141,20 @@ namespace EvroTro.Pages.GamePage
                 await Task.Delay(1000);
             }
 
-            // trackTime sets the replay length; RenderAllImages keeps redrawing while atd.Elapsed
+            // trackTime sets the replay length; RenderAllImages keeps redrawing while the stopwatch
             // is below it, so a zero value means no frames are drawn.
-            trackTime = atd.Elapsed;
+            trackTime = recordingStopwatch.Elapsed;
 
-            atd.Stop();
+            recordingStopwatch.Stop();
             voiceSpeaker.Stop();
 
-            HighlightColorValue.Value = Resources.AppResources.SpeakerHighlighterColorDefault;
-            EnablePlaybackControls(GamePageAction.Listen);
-            EnablePlaybackControls(GamePageAction.Next);
-            EnablePlaybackControls(GamePageAction.Previous);
-            EnablePlaybackControls(GamePageAction.Playback);
+            HighlightColorValue.Value = AppResources.SpeakerHighlighterColorDefault;
+            EndAction(GamePageAction.Listen);
+            EndAction(GamePageAction.Next);
+            EndAction(GamePageAction.Previous);
+            EndAction(GamePageAction.Playback);
 
-            menuCollection(false, false, false, true, true);
+            FadeButtons(false, false, false, true, true);
 
             if (allowPrevious)
             {
@@ -152,7 +166,7 @@ namespace EvroTro.Pages.GamePage
             if (isInit)
             {
                 isInit = false;
-                EnablePlaybackControls(GamePageAction.All);
+                EndAction(GamePageAction.All);
             }
 
             // During the tutorial, finishing the listen step stops the listen hint animation and
@@ -163,23 +177,35 @@ namespace EvroTro.Pages.GamePage
 
                 isTriggerTutorialListen = false;
 
-                ListenCachedImage.AbortAnimation(EvroTro.Helpers.Constants.AnimationId);
+                ListenCachedImage.AbortAnimation("BounceAnimation");
                 IsPlayLottieListenTutorial.Value = false;
 
                 GuideUserSpeak();
             }
-            else { musicCachedImage(SpeakCachedImage, true); }
+            else { PlayBounceAnimation(SpeakCachedImage, true); }
+        }
+
+        /// <summary>
+        /// Shows or hides the page's areas: the battle interface is the visualizer, the
+        /// explanation interface the word with its phonetic, the result interface the result
+        /// popup. The speaker interface and the button rows stay as they are.
+        /// </summary>
+        private void changeMarginStack(bool show_main_speaker_interface, bool show_main_battle_interface, bool show_explanation_interface, bool show_main_battle_buttons, bool show_main_listen_buttons, bool show_result_interface)
+        {
+            ShowVisualizer.Value = show_main_battle_interface;
+            ShowPhrasesSection.Value = show_explanation_interface;
+            ShowResultPopup.Value = show_result_interface;
         }
 
         private async Task RenderAllImages()
         {
-            while (atd.Elapsed < trackTime)
+            while (recordingStopwatch.Elapsed < trackTime)
             {
-                Visualizer4.Position = atd.Elapsed;
+                Visualizer4.Position = recordingStopwatch.Elapsed;
 
                 // Copies the user samples on every frame so the visualizer gets a snapshot rather
                 // than the live collection.
-                Visualizer4.UserPointsSource = userAudioSample.ToArray();
+                Visualizer4.UserPointsSource = WaveRawData.ToArray();
                 Visualizer4.UpdateCreatorPointsBackBuffer();
                 Visualizer4.UpdateGuidingRectsBackBuffer(true);
                 Action invalidateSurfaceAction = Visualizer4.InvalidateSurface;
@@ -214,7 +240,7 @@ namespace EvroTro.Pages.GamePage
             }
             else
             {
-                await AutoListen();
+                await ShowVisualizerViews();
             }
         }
     }

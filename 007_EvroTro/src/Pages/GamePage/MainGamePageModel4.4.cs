@@ -7,13 +7,10 @@ namespace EvroTro.Pages.GamePage
     using System.Runtime.CompilerServices;
     using System.Threading.Tasks;
     using Acr.UserDialogs;
-    using EvroTro.Core.Multilingual;
     using EvroTro.Enums;
     using EvroTro.Services.Auth;
     using EvroTro.Services.Data.Models;
-    using EvroTro.Services.Network.Api;
     using EvroTro.Services.Network.Models;
-    using EvroTro.Utils;
     using EvroTro.ViewModels;
     using FFImageLoading.Forms;
     using FreshMvvm;
@@ -45,7 +42,7 @@ namespace EvroTro.Pages.GamePage
                     Image.FadeTo(0.5, 100),
                 });
 
-                this.awf(false, false, false, false, false, false);
+                this.changeMarginStack(false, false, false, false, false, false);
                 this.ShowVisualizer.Value = false;
                 this.ShowPhrasesSection.Value = true;
                 this.ShowResultPopup.Value = false;
@@ -70,7 +67,7 @@ namespace EvroTro.Pages.GamePage
                 {
                     // The image is restored to full opacity here because the recording branch
                     // never fades it back.
-                    Device.BeginInvokeOnMainThread(this.awr);
+                    Device.BeginInvokeOnMainThread(this.IdlePage);
 
                     await Task.WhenAll(new Task<bool>[]
                     {
@@ -89,16 +86,16 @@ namespace EvroTro.Pages.GamePage
                     {
                         // If the page is being left, the server is notified on the main thread and
                         // the recording step is skipped.
-                        if (this.IsExitPage.Value)
+                        if (this.IsCurrentPagePop)
                         {
                             Device.BeginInvokeOnMainThread(async () =>
                             {
-                                await this.NotifyServer(NotifyServerType.Push, $"{this.CachedPageModel.Me.Usn} Canceling Recording..");
+                                await this.NotifyServer(NotifyServerType.CloseWebView, $"{this.Profile.Value?.GuestId} Canceling Recording..");
                             });
                             return;
                         }
 
-                        await this.awq();
+                        await this.SetUpVisualizerData(Image, this.isTriggerTutorialSpeak);
                     });
                 }
             }
@@ -127,7 +124,7 @@ namespace EvroTro.Pages.GamePage
                     this.ResultImages.Value = AppResources.img_result_0star;
                     soundEffect = $"{AppResources.sond_effect_0Star}";
 
-                    this.awf(
+                    this.changeMarginStack(
                         show_main_speaker_interface: false,
                         show_main_battle_interface: true,
                         show_explanation_interface: false,
@@ -139,11 +136,11 @@ namespace EvroTro.Pages.GamePage
 
                     break;
 
-                case StarCount.One:
+                case StarCount.Star1:
                     this.ResultImages.Value = AppResources.img_result_1Star;
                     soundEffect = $"{AppResources.sond_effect_1Star}";
 
-                    this.awf(
+                    this.changeMarginStack(
                         show_main_speaker_interface: false,
                         show_main_battle_interface: false,
                         show_explanation_interface: true,
@@ -153,11 +150,11 @@ namespace EvroTro.Pages.GamePage
 
                     break;
 
-                case StarCount.Two:
+                case StarCount.Star2:
                     this.ResultImages.Value = AppResources.img_result_2Star;
                     soundEffect = $"{AppResources.sond_effect_2Star}";
 
-                    this.awf(
+                    this.changeMarginStack(
                         show_main_speaker_interface: false,
                         show_main_battle_interface: false,
                         show_explanation_interface: true,
@@ -167,11 +164,11 @@ namespace EvroTro.Pages.GamePage
 
                     break;
 
-                case StarCount.Three:
+                case StarCount.Star3:
                     this.ResultImages.Value = AppResources.img_result_3star;
                     soundEffect = $"{AppResources.sond_effect_3Star}";
 
-                    this.awf(
+                    this.changeMarginStack(
                         show_main_speaker_interface: false,
                         show_main_battle_interface: false,
                         show_explanation_interface: true,
@@ -186,9 +183,9 @@ namespace EvroTro.Pages.GamePage
 
             this.ShowResultPopup.Value = true;
 
-            this.SimpleAudioPlayerSerivce.PlaySoundEffect(soundEffect);
+            this.voiceSpeaker.PlaySoundEffect(soundEffect);
 
-            Device.BeginInvokeOnMainThread(this.aww);
+            Device.BeginInvokeOnMainThread(this.UpdateViewResultAnimation);
         }
 
         /// <summary>
@@ -200,20 +197,20 @@ namespace EvroTro.Pages.GamePage
             this.HideTutorial();
 
             this.allowPlayback = false;
-            MainGamePageModel4.hableResult = true;
+            MainGamePageModel4.fromLoadedStage = true;
 
             this.ShowVisualizer.Value = false;
             this.ShowPhrasesSection.Value = true;
             this.ShowResultPopup.Value = false;
-            this.awg(GamePageAction.Listen);
+            this.StartAction(GamePageAction.Listen);
 
-            var tempFile = this.IsFileManager.LoadFile(this.Speakword, StoredFileTypesExtention.ogg.ToString());
-            this.LoadedWord = this.SampleModification.ReadSamples(tempFile, 44100);
+            var tempFile = this.packagesData.LoadFile(this.currentAudioPath, StoredFileTypesExtention.ogg.ToString());
+            this.creatorAudioSamples = this.mockDataService.ReadSamples(tempFile, 44100);
             // The file is released as soon as the samples are read. If reading throws, Dispose is
             // never reached.
             tempFile.Dispose();
 
-            await Task.Run(() => this.awp());
+            await Task.Run(() => this.ListenToSentence());
         }
 
         /// <summary>
@@ -233,19 +230,19 @@ namespace EvroTro.Pages.GamePage
             });
 
             // This call is not awaited, so the picker can open before the notification completes.
-            this.NotifyServer(NotifyServerType.Play, string.Empty);
+            this.NotifyServer(NotifyServerType.AddImage, string.Empty);
 
             if (Device.RuntimePlatform == Device.Android)
             {
                 // On Android the result handling is turned off while the picker is open. It is
                 // turned back on only on the success and size-warning paths; denied permission and
                 // a cancelled pick return with it still off.
-                MainGamePageModel4.hableResult = false;
+                MainGamePageModel4.fromLoadedStage = false;
             }
 
             await CrossMedia.Current.Initialize();
 
-            var selectedWord = this.CachedPageModel?.Words[this.PackageCore];
+            var selectedWord = this.CurrentPackage?.Words[this.wordIndex];
 
             if (!await this.StorageRuntimePermission())
             {
@@ -264,23 +261,23 @@ namespace EvroTro.Pages.GamePage
 
                 if (photo != null)
                 {
-                    var sourceByte = this.fileStreamToByte(photo.GetStream());
+                    var sourceByte = this.ReadFully(photo.GetStream());
 
-                    this.compressedByteSource = this.IPictureCompressor.ImageCompressor(sourceByte);
+                    var compressedByteSource = this.imageCompress.ImageCompressor(sourceByte);
                     // The compressor returns null when the image is not accepted; in that case
                     // nothing is saved and a size warning is shown.
-                    if (this.compressedByteSource != null)
+                    if (compressedByteSource != null)
                     {
-                        using (var stream = new MemoryStream(this.compressedByteSource))
+                        using (var stream = new MemoryStream(compressedByteSource))
                         {
-                            selectedWord.UploadImagePath = this.IsFileManager.SaveImageFile(stream, StoredFileTypesExtention.jpg.ToString());
+                            selectedWord.UploadImagePath = this.packagesData.SaveImageFile(stream, StoredFileTypesExtention.jpg.ToString());
                             // The package is saved after the word's image path has been set, so
                             // the stored package refers to the new file.
-                            this.IsFileManager.SavePackage(this.CachedPageModel);
+                            this.packagesData.SavePackage(this.CurrentPackage);
                         }
 
                         // wordImageSource
-                        this.WordImageSource.Value = this.awa(this.compressedByteSource);
+                        this.WordImageSource.Value = this.CreateImageSource(compressedByteSource);
                     }
                     else
                     {
@@ -298,7 +295,7 @@ namespace EvroTro.Pages.GamePage
                 }
             }
 
-            MainGamePageModel4.hableResult = true;
+            MainGamePageModel4.fromLoadedStage = true;
 
             await Task.WhenAll(new Task<bool>[]
             {
@@ -313,22 +310,22 @@ namespace EvroTro.Pages.GamePage
         /// </summary>
         public async Task AlertGameRule()
         {
-            this.awf(true, false, false, false, false, false);
+            this.changeMarginStack(true, false, false, false, false, false);
             await this.ShowMessageBoxPage(AppResources.PlayScreenMissionMessage);
-            this.awg(GamePageAction.All);
-            this.awe(
-                       playback_button: true,
-                       toMain_button: false,
-                       next_button: true,
-                       pre_button: true,
-                       speak_button: true);
+            this.StartAction(GamePageAction.All);
+            this.FadeButtons(
+                       playbackDimmed: false,
+                       listenDimmed: false,
+                       nextDimmed: false,
+                       prevDimmed: false,
+                       speakDimmed: false);
 
             this.isPrevious = false;
             this.isSpeaking = false;
             this.isNext = false;
             this.isInit = false;
             this.isPlayback = false;
-            this.avq(this.ListenCachedImage, true);
+            this.PlayBounceAnimation(this.ListenCachedImage, true);
             this.IsPlayLottieListenTutorial.Value = true;
             this.isTriggerTutorialListen = true;
         }

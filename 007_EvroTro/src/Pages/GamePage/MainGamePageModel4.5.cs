@@ -35,11 +35,11 @@ namespace EvroTro.Pages.GamePage
 
             PlayBubbleSoundEffect();
             HideTutorial();
-            StartGameAction(GamePageAction.Previous);
+            StartAction(GamePageAction.Previous);
             // This reads the word before the current index. The guard above keeps the index above
             // zero, so this stays in range.
-            SetCurrentWord(currentPackage?.Words[currentWordIndex - 1]);
-            await InitGamePage(currentPackage, GetCurrentWord());
+            CurrentWord = CurrentPackage?.Words[wordIndex - 1];
+            await InitGamePage(CurrentPackage, CurrentWord);
 
             // After moving back, InitGamePage recomputes allowPrevious. On the first word the
             // image keeps the dimmed opacity that InitGamePage gives it.
@@ -54,7 +54,7 @@ namespace EvroTro.Pages.GamePage
             // Playback is refused while speaking, listening or moving between words.
             if (isSpeaking || isListening || isNext || isPrevious || !allowPlayback) return;
 
-            StartGameAction(GamePageAction.Playback);
+            StartAction(GamePageAction.Playback);
 
             if(Device.RuntimePlatform == Device.macOS)
             {
@@ -65,12 +65,15 @@ namespace EvroTro.Pages.GamePage
                 }
             }
 
-            playbackPlayer.Play();
+            foreach (var sample in incomingSamples)
+            {
+                voiceSpeaker.Play(sample);
+            }
             // The action stays marked as running for a fixed 2 seconds so no other action can
             // start while the recording plays.
             await Task.Delay(2000);
 
-            EndGameAction(GamePageAction.Playback);
+            EndAction(GamePageAction.Playback);
         }
 
         public async Task PlayNextImageFaded(CachedImage image)
@@ -86,11 +89,11 @@ namespace EvroTro.Pages.GamePage
             if (allowNext)
             {
                 PlayBubbleSoundEffect();
-                StartGameAction(GamePageAction.Next);
+                StartAction(GamePageAction.Next);
                 // allowNext is true only when a later word exists, so the next index stays inside
                 // Words.
-                SetCurrentWord(currentPackage?.Words[currentWordIndex + 1]);
-                await InitGamePage(currentPackage, GetCurrentWord());
+                CurrentWord = CurrentPackage?.Words[wordIndex + 1];
+                await InitGamePage(CurrentPackage, CurrentWord);
             }
             else
             {
@@ -102,7 +105,7 @@ namespace EvroTro.Pages.GamePage
             await Task.WhenAll(image.FadeTo(1d, 100));
         }
 
-        private async Task InitGamePage(EvroTro.Services.Data.Models.Package package, EvroTro.Services.Data.Models.PackageWord packageWord)
+        private async Task LoadWordData(EvroTro.Services.Data.Models.Package package, EvroTro.Services.Data.Models.PackageWord packageWord)
         {
             if (packageWord != null)
             {
@@ -111,11 +114,11 @@ namespace EvroTro.Pages.GamePage
                 ShowResultPopup.Value = false;
 
                 currentAudioPath = packageWord.OggAudioPath;
-                currentPackage = package;
+                CurrentPackage = package;
                 // The index is looked up from the word itself rather than taken from the caller.
                 // The counter text is shown one-based, for example "3/12".
-                currentWordIndex = GetWordIndex(package.Words, packageWord);
-                WordCountText.Value = $"{currentWordIndex + 1}/{package.Words.Length}";
+                wordIndex = IndexOfWord(package.Words, packageWord);
+                WordCountText.Value = $"{wordIndex + 1}/{package.Words.Length}";
                 defaultImgPath = packageWord.DefaultImagePath;
                 uploadImgPath = packageWord.UploadImagePath;
 
@@ -139,36 +142,36 @@ namespace EvroTro.Pages.GamePage
                     }
                 }
                 // UI State Changes
-                IsNextWordAvailable.Value = currentWordIndex >= 0 && currentWordIndex < package.Words.Length - 1;
+                IsNextWordAvailable.Value = wordIndex >= 0 && wordIndex < package.Words.Length - 1;
                 allowNext = IsNextWordAvailable.Value;
-                allowPrevious = currentWordIndex != 0;
+                allowPrevious = wordIndex != 0;
 
-                if (currentWordIndex == 0)
+                if (wordIndex == 0)
                 {
                     await PrevCachedImage.FadeTo(0.5, 155);
                 }
 
-                Phrase.Value = packageWord.Title.DeserializeObject();
+                Phrase.Value = TranslateExtension.DeserializeObject(packageWord.Title, "enUS");
 
                 // For Pronunciation UI Elements
                 if (packageWord.Phonetic.Contains("-"))
                 {
-                    if (currentSelectedLearningLanguage == Services.Data.Models.EnumLanguage.English)
+                    if (currentSelectedLearningLanguage == Services.Data.Models.EnumLanguage.english)
                     {
                         Phonetic.Value = $"/{packageWord.Phonetic}";
                     }
-                    else if (currentSelectedLearningLanguage == Services.Data.Models.EnumLanguage.Chinese)
+                    else if (currentSelectedLearningLanguage == Services.Data.Models.EnumLanguage.chinese)
                     {
                         Phonetic.Value = $"[{packageWord.Phonetic}";
                     }
                 }
                 else
                 {
-                    if (currentSelectedLearningLanguage == Services.Data.Models.EnumLanguage.English)
+                    if (currentSelectedLearningLanguage == Services.Data.Models.EnumLanguage.english)
                     {
                         Phonetic.Value = $"/{packageWord.Phonetic}/";
                     }
-                    else if (currentSelectedLearningLanguage == Services.Data.Models.EnumLanguage.Chinese)
+                    else if (currentSelectedLearningLanguage == Services.Data.Models.EnumLanguage.chinese)
                     {
                         Phonetic.Value = $"[{packageWord.Phonetic}/";
                     }
@@ -178,12 +181,12 @@ namespace EvroTro.Pages.GamePage
                 if (ApplicationCulture == "zh-hant" && package.LanguageId == 1)
                 {
                     IsTranslationVisible.Value = true;
-                    Translation.Value = packageWord.Title.DeserializeObject("zh-hant");
+                    Translation.Value = TranslateExtension.DeserializeObject(packageWord.Title, "zh-hant");
                 }
                 else if (ApplicationCulture == "pt" && package.LanguageId == 3)
                 {
                     IsTranslationVisible.Value = true;
-                    Translation.Value = packageWord.Title.DeserializeObject("pt");
+                    Translation.Value = TranslateExtension.DeserializeObject(packageWord.Title, "pt");
                 }
             }
         }
@@ -193,6 +196,15 @@ namespace EvroTro.Pages.GamePage
         /// 90 or more is three stars, 60 or more two, 30 or more one, otherwise none. Example: 27
         /// of 40 blocks gives 67.5, which is two stars.
         /// </summary>
+        /// <summary>
+        /// The audio file of the current word.
+        /// </summary>
+        private string currentAudioPath;
+        /// <summary>
+        /// Set once an attempt on this page has been scored.
+        /// </summary>
+        private bool isResultSaved;
+
         private async Task<StarCount> PlayResultVisualizerBubbleGame()
         {
             double block = Visualizer4.HitBlocks();
@@ -200,7 +212,7 @@ namespace EvroTro.Pages.GamePage
 
             double avgReach = 0;
             int reward = 0;
-            StarCount stars = StarCount.NoStar;
+            StarCount stars = StarCount.None;
 
             // When no block was hit, the division is skipped and avgReach stays 0, which scores no
             // star.
@@ -211,19 +223,19 @@ namespace EvroTro.Pages.GamePage
 
             if (avgReach >= 90)
             {
-                stars = StarCount.ThreeStars;
+                stars = StarCount.Star3;
             }
             else if (avgReach >= 60)
             {
-                stars = StarCount.TwoStars;
+                stars = StarCount.Star2;
             }
             else if (avgReach >= 30)
             {
-                stars = StarCount.OneStar;
+                stars = StarCount.Star1;
             }
             else
             {
-                stars = StarCount.NoStar;
+                stars = StarCount.None;
             }
 
             try
@@ -232,10 +244,10 @@ namespace EvroTro.Pages.GamePage
                 // below throws and is swallowed.
                 isResultSaved = true;
 
-                if (stars != StarCount.NoStar)
+                if (stars != StarCount.None)
                 {
                     // Check Word Star Count
-                    var restoreWordStarCount = localDataService.LoadWordStarCount().Where(x => x.WordsId == GetCurrentWord().Id).Select(x => x).SingleOrDefault();
+                    var restoreWordStarCount = packagesData.LoadWordStarCount().Where(x => x.WordsId == CurrentWord.Id).Select(x => x).SingleOrDefault();
 
                     // Found In Word Star Count
                     if (restoreWordStarCount != null)
@@ -244,27 +256,27 @@ namespace EvroTro.Pages.GamePage
                         if (stars > restoreWordStarCount.StarCount)
                         {
                             // Only the improvement counts as reward. Raising a word from one star
-                            // to three adds GetStarValue(three) minus GetStarValue(one), so
+                            // to three adds GetStarResultNumber(three) minus GetStarResultNumber(one), so
                             // replaying a word never adds its stars twice.
-                            var prevWordStarCount = GetStarValue(restoreWordStarCount.StarCount);
+                            var prevWordStarCount = GetStarResultNumber(restoreWordStarCount.StarCount);
 
-                            reward = GetStarValue(stars) - prevWordStarCount;
+                            reward = GetStarResultNumber(stars) - prevWordStarCount;
 
                             restoreWordStarCount.StarCount = stars;
-                            localDataService.SaveWordStarCount(restoreWordStarCount);
+                            packagesData.SaveWordStarCount(restoreWordStarCount);
                         }
                     }
                     else
                     {
                         var wordStarCount = new EvroTro.Services.Data.Models.WordStarCount
                         {
-                            WordsId = GetCurrentWord().Id,
+                            WordsId = CurrentWord.Id,
                             StarCount = stars,
-                            Level = GetCurrentPackage().Level,
-                            PackageId = GetCurrentPackage().Id
+                            Level = CurrentPackage.Level,
+                            PackageId = CurrentPackage.Id
                         };
 
-                        localDataService.SaveWordStarCount(wordStarCount);
+                        packagesData.SaveWordStarCount(wordStarCount);
                         // A word with no saved record gets its whole star count as reward, taken
                         // from the enum's numeric value.
                         reward = (int)stars;
@@ -272,37 +284,37 @@ namespace EvroTro.Pages.GamePage
 
                     // The reward is added to the achievement total only for English or Chinese.
                     // For any other language the record is saved back unchanged.
-                    var restoreUserAchievementV2 = achievementService.LoadUserAchievement(currentSelectedLearningLanguage);
+                    var restoreUserAchievementV2 = _userData.LoadUserAchievement(currentSelectedLearningLanguage);
 
                     // Save In UserAchievement Object
-                    if (currentSelectedLearningLanguage == Services.Data.Models.EnumLanguage.English)
+                    if (currentSelectedLearningLanguage == Services.Data.Models.EnumLanguage.english)
                     {
                         var oneValue =
-                            achievementService.UserAchievementEnglishDeserialize(restoreUserAchievementV2.UserAchievementData);
+                            _userData.UserAchievementEnglishDeserialize(restoreUserAchievementV2.UserAchievementData);
 
                         var currentStarCount = oneValue.UserTotalStarCount;
                         oneValue.UserTotalStarCount = currentStarCount + reward;
 
-                        var saveData = achievementService.UserAchievementToJson(oneValue, null,
-                            Services.Data.Models.EnumLanguage.English);
+                        var saveData = _userData.UserAchievementToJson(oneValue, null,
+                            Services.Data.Models.EnumLanguage.english);
 
                         restoreUserAchievementV2.UserAchievementData = saveData;
                     }
-                    else if (currentSelectedLearningLanguage == Services.Data.Models.EnumLanguage.Chinese)
+                    else if (currentSelectedLearningLanguage == Services.Data.Models.EnumLanguage.chinese)
                     {
                         var oneValue =
-                            achievementService.UserAchievementChineseDeserialize(restoreUserAchievementV2.UserAchievementData);
+                            _userData.UserAchievementChineseDeserialize(restoreUserAchievementV2.UserAchievementData);
 
                         var currentStarCount = oneValue.UserTotalStarCount;
                         oneValue.UserTotalStarCount = currentStarCount + reward;
 
                         var saveData =
-                            achievementService.UserAchievementToJson(null, oneValue, Services.Data.Models.EnumLanguage.Chinese);
+                            _userData.UserAchievementToJson(null, oneValue, Services.Data.Models.EnumLanguage.chinese);
 
                         restoreUserAchievementV2.UserAchievementData = saveData;
                     }
 
-                    achievementService.SaveUserAchievement(restoreUserAchievementV2, currentSelectedLearningLanguage);
+                    _userData.SaveUserAchievement(restoreUserAchievementV2, currentSelectedLearningLanguage);
                 }
 
                 // **** SAVE API ************* //
@@ -311,10 +323,10 @@ namespace EvroTro.Pages.GamePage
                     var userAchievementStarModel =
                         new EvroTro.Services.Network.Models.UserAchievementStarModel();
 
-                    userAchievementStarModel.WordsId = GetCurrentWord().Id;
+                    userAchievementStarModel.WordsId = CurrentWord.Id;
                     userAchievementStarModel.WordsStarCount = (int)stars;
 
-                    networkService.AddAchievementStar(userAchievementStarModel);
+                    _evroTroApi.AddAchievementStar(userAchievementStarModel);
                 }
             }
             catch (Exception)

@@ -1,13 +1,7 @@
-using EvroTro.Audio;
-using EvroTro.Compute;
-using EvroTro.Compute.blas;
 using EvroTro.Enums;
 using EvroTro.Helpers;
 using EvroTro.Interfaces;
-using EvroTro.ListItemTemplates;
-using EvroTro.Pages.MainPage;
 using EvroTro.Pages.PopUpPage;
-using EvroTro.Partition;
 using EvroTro.Services.Data;
 using EvroTro.Services.Data.Models;
 using EvroTro.Services.VoiceSpeaker.Abstractions;
@@ -48,7 +42,7 @@ namespace EvroTro.Pages.GamePage
             // popup is not missed.
             PopupPage parentVerificationPage = (PopupPage)FreshPageModelResolver.ResolvePageModel<ParentVerificationPageModel>();
             
-                ((parentVerificationPage.GetModel() as ParentVerificationPageModel)).TaskCompleted += ParentVerificationPageModel_TaskCompleted; ;
+                ((parentVerificationPage.GetModel() as ParentVerificationPageModel)).TaskCompleted += OnParentPopUpRequested; ;
                 await PopupNavigation.Instance.PushAsync(parentVerificationPage);
 
             // The button returns to full opacity once the push completes, not when the parent
@@ -65,7 +59,7 @@ namespace EvroTro.Pages.GamePage
             // All six game flags are cleared before recording starts, so the guards above see an
             // idle state during recording.
             SetGameFlags(false, false, false, false, false, false);
-            await OnRecoring();
+            await SetUpVisualizerData(redCachedImage, isTriggerTutorialSpeak);
 
             // During the tutorial the button stays dimmed at 0.5 after recording rather than
             // returning to full opacity.
@@ -78,26 +72,40 @@ namespace EvroTro.Pages.GamePage
         }
 
         /// <summary>
+        /// Sets the speaking, listening, next, previous, playback and running flags the taps are
+        /// checked against.
+        /// </summary>
+        private void SetGameFlags(bool speaking, bool listening, bool next, bool previous, bool playback, bool running)
+        {
+            isSpeaking = speaking;
+            isListening = listening;
+            isNext = next;
+            isPrevious = previous;
+            isPlayback = playback;
+            isRunning = running;
+        }
+
+        /// <summary>
         /// Loads the stored recording, feeds it to the visualizer, scores the attempt when the
         /// branch below runs, then shows the result.
         /// </summary>
         private async Task SetUpVisualizerData(CachedImage progressCachedImage, bool isTutorialSpeak)
         {
             bool isLoaded = false;
-            StarCount starCount = StarCount.zeroStars;
-            StartGameAction(GamePageAction.Speak);
+            StarCount starCount = StarCount.None;
+            StartAction(GamePageAction.Speak);
 
-            Stream stream = _storedPackage.LoadFile(TempPackageName, AudioFileType.ToString());
+            Stream stream = packagesData.LoadFile(currentAudioPath, StoredFileTypesExtention.ogg.ToString());
             // Samples are read in blocks of 2048; each block becomes one timestamped entry in
             // RawSamples.
-            List<float[]> storedSamples = wavUtility.ReadSamples(stream, 2048);
+            List<float[]> storedSamples = mockDataService.ReadSamples(stream, 2048);
             stream.Dispose();
 
             // Each block is stamped at divideFactor times its index, so block 10 lands at about
             // 0.464 seconds.
             float divideFactor = 0.04643991f;
 
-            ObjectNotation.Clear();
+            WaveRawData.Clear();
 
             for (int i = 0; i < storedSamples.Count; i++)
             {
@@ -105,22 +113,22 @@ namespace EvroTro.Pages.GamePage
                 RawSamples.Value = new Tuple<TimeSpan, float[]>(TimeSpan.FromSeconds(divideFactor * i), temp);
             }
 
-            _stopwatch.Stop();
-            _stopwatch.Reset();
+            recordingStopwatch.Stop();
+            recordingStopwatch.Reset();
             isLoaded = true;
 
-            Task.Run(() => RestoreVisualizerTrackLine());
+            Task.Run(() => Visualizer4.updateTrackLine());
             // DrawTrack is set true then false at once, so the track is drawn from the loaded
             // points without being left in drawing mode.
             Visualizer4.DrawTrack = true;
             Visualizer4.DrawTrack = false;
             isLoaded = false;
             Visualizer4.Position = TimeSpan.Zero;
-            Visualizer4.CreatorPointsSource = ObjectNotation.ToArray();
+            Visualizer4.CreatorPointsSource = WaveRawData.ToArray();
             Device.BeginInvokeOnMainThread(Visualizer4.InvalidateSurface);
-            ObjectNotation.Clear();
-            _stopwatch.Stop();
-            _stopwatch.Reset();
+            WaveRawData.Clear();
+            recordingStopwatch.Stop();
+            recordingStopwatch.Reset();
 
             // Only the tutorial or Android runs detection and scoring; otherwise starCount stays
             // zeroStars and the try-again result is shown.
@@ -128,24 +136,25 @@ namespace EvroTro.Pages.GamePage
                 Device.RuntimePlatform == Device.Android)
             {
                 // Android will be in this flow...
-                Task differDetection = Task.Run(() => DifferDetection());
+                Task differDetection = Task.Run(() => RenderAllImages());
                 Task.Run(() => {
-                    _stopwatch.Start();
+                    recordingStopwatch.Start();
                     Visualizer4.DrawTrack = true;
                     Visualizer4.InitialiseTrackLine = false;
-                    ObjectNotation.Clear();
-                    _speechPartitioner.Start(PartitionerBlock);
+                    WaveRawData.Clear();
+                    incomingSamples = new List<float[]>();
+                    voiceRecorder.Start(OnPlayerRawSample);
                 });
                 // Detection is awaited before the partitioner is stopped, so the partitioner keeps
                 // feeding blocks while detection runs.
                 await differDetection;
 
-                await _speechPartitioner.Stop();
+                await voiceRecorder.Stop();
                 // retrieve the star count
-                starCount = await retrieveStarCount();
+                starCount = await PlayResultVisualizerBubbleGame();
                 
-                _stopwatch.Stop();
-                _stopwatch.Reset();
+                recordingStopwatch.Stop();
+                recordingStopwatch.Reset();
                 Visualizer4.DrawTrack = false; // Refresh the visualiser
                 Device.BeginInvokeOnMainThread(Visualizer4.InvalidateSurface);
             }
@@ -154,13 +163,13 @@ namespace EvroTro.Pages.GamePage
             allowPlayback = true;
             IsLottieRecordingVisible.Value = false;
             IsPlayLottieRecording.Value = false;
-            FinishGameAction(GamePageAction.Speak);
+            EndAction(GamePageAction.Speak);
             ShowVisualizer.Value = true;
             ShowPhrasesSection.Value = false;
 
             await Task.WhenAll(progressCachedImage.FadeTo(1, 100, Easing.Linear));
             await Task.Delay(800);
-            await ShowResultMessage(starCount);
+            await PlayResultSoundEffect(starCount);
 
             ResultNextCachedImage.AbortAnimation("LoopingAnimation");
 
@@ -174,38 +183,38 @@ namespace EvroTro.Pages.GamePage
                 isTriggerTutorialSpeak = false;
 
                 // Zero to two stars count as a miss; three or more show the next result.
-                if (starCount == StarCount.zeroStars
-                    || starCount == StarCount.oneStar
-                    || starCount == StarCount.twoStars)
+                if (starCount == StarCount.None
+                    || starCount == StarCount.Star1
+                    || starCount == StarCount.Star2)
                 {
                     // Tutorial results stay for 6 seconds instead of 3 so the child has longer to
                     // read them.
                     await Task.Delay(1000);
-                    showOrHideResult(TryagainCachedImage, true);
+                    PlayBounceAnimation(TryagainCachedImage, true);
                     await Task.Delay(6000);
                     IsResult0StarTextVisible.Value = false;
                     return;
                 }
 
                 await Task.Delay(1000);
-                showOrHideResult(ResultNextCachedImage, true);
+                PlayBounceAnimation(ResultNextCachedImage, true);
                 await Task.Delay(6000);
                 IsResult3StarTextVisible.Value = false;
                 return;
             }
-            if (starCount == StarCount.zeroStars
-                    || starCount == StarCount.oneStar
-                    || starCount == StarCount.twoStars)
+            if (starCount == StarCount.None
+                    || starCount == StarCount.Star1
+                    || starCount == StarCount.Star2)
             {
                 await Task.Delay(1000);
-                showOrHideResult(TryagainCachedImage, true);
+                PlayBounceAnimation(TryagainCachedImage, true);
                 await Task.Delay(3000);
                 IsResult0StarTextVisible.Value = false;
                 return;
             }
 
             await Task.Delay(1000);
-            showOrHideResult(ResultNextCachedImage, true);
+            PlayBounceAnimation(ResultNextCachedImage, true);
             await Task.Delay(3000);
             IsResult3StarTextVisible.Value = false;
         }

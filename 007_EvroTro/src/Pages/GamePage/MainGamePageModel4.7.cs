@@ -11,6 +11,11 @@ using Xamarin.Forms;
 
 namespace EvroTro.Pages.GamePage {
     public partial class MainGamePageModel4 : PageModelBase {
+        /// <summary>
+        /// Cleared while the permission check runs, so leaving the page meanwhile does not start
+        /// the background music.
+        /// </summary>
+        private bool showBackgroundMusic = true;
 
         /// <summary>
         /// Background music stays off while the permission check runs and is allowed again once it
@@ -23,7 +28,7 @@ namespace EvroTro.Pages.GamePage {
         }
 
         private async Task NavigateToPopupPage() {
-            if (IsGamePageVisible) {
+            if (isResultSaved) {
                 var mediaPlayerPageModel =
                     (PopupPage) FreshPageModelResolver.ResolvePageModel<AchievementProgressPageModel>();
                 mediaPlayerPageModel.GetModel();
@@ -66,12 +71,12 @@ namespace EvroTro.Pages.GamePage {
             if (isRevertImage) {
                 // Clears the path before saving so the stored package no longer points at the
                 // removed upload file.
-                CurrentUlingoPackage.Words[CurrentPackageIndex].UploadImagePath = null;
-                ulingoPackagesSegments.RemoveUploadImageFile(uploadImgPath);
-                ulingoPackagesSegments.SavePackage(CurrentUlingoPackage);
+                CurrentPackage.Words[wordIndex].UploadImagePath = null;
+                packagesData.RemoveUploadImageFile(uploadImgPath);
+                packagesData.SavePackage(CurrentPackage);
                 // Falls back to the drawer image when the word has no default picture path.
                 if (defaultImgPath != null)
-                    SetWordImage(defaultImgPath, StoredFileTypesExtention.png.ToString());
+                    LoadWordImage(defaultImgPath, StoredFileTypesExtention.png.ToString());
                 else {
                     WordImageSource.Value = (ImageSource) AppResources.DrawerThankYou;
                 }

@@ -17,14 +17,12 @@ using EvroTro.Services.LoessInterpolator;
 
 using EvroTro.Services.Data;
 using EvroTro.Services.Data.Models;
-using EvroTro.Services.Network.Services.API;
 using EvroTro.Services.Auth;
 using Plugin.SimpleAudioPlayer.Abstractions;
 using EvroTro.Services.VoiceRecorder.Abstractions;
 using EvroTro.Services.VoiceSpeaker.Abstractions;
 using Rg.Plugins.Popup.Contracts;
 using Plugin.Share.Abstractions;
-using EvroTro.Pages.Main;
 using System.Web;
 using Rg.Plugins.Popup.Extensions;
 
@@ -33,15 +31,12 @@ using Plugin.Connectivity;
 using Plugin.Media;
 using Plugin.Media.Abstractions;
 using Acr.UserDialogs;
-using static EvroTro.Pages.Main.MainPageModel;
 using EvroTro.Views;
 using FFImageLoading.Forms;
 using EvroTro.ViewModels;
 using EvroTro.Interfaces;
 using FreshTinyIoC;
-using EvroTro.Pages.PopUp;
-using EvroTro.Services.VoiceSpeaker.Impl;
-using EvroTro.Models;
+using EvroTro.Pages.PopUpPage;
 
 namespace EvroTro.Pages.GamePage
 {
@@ -130,19 +125,15 @@ namespace EvroTro.Pages.GamePage
             {
                 string fileName = Guid.NewGuid().ToString();
                 string filename = $"{fileName}1.jpg";
-                string pFile = App.dataPath + "/" + fileName + "/" + filename;
+                string pFile = EvroTro.Core.AppConstants.MyDocumentsPath + "/" + fileName + "/" + filename;
                 if (!File.Exists(pFile))
                 {
-                    await CoreMethods.PushPageModel<ImageCropPageModel>(new
-                    {
-                        Word = CurrentWord,
-                        Image = e
-                    });
+                    await UploadImage(e);
                 }
             }).AddTo(Disposables);
 
             // Awaits the click effect before playing. If the word has no sound path, the sample
-            // comes from the mock service and the picture switches to Ring. Both branches enter
+            // comes from the mock service and the picture switches to the placeholder. Both branches enter
             // the listening state unless the page has been popped.
             PlayAudioCommand.Subscribe(async e =>
             {
@@ -150,11 +141,10 @@ namespace EvroTro.Pages.GamePage
                 // Connectivity is read once, before the await, so the download decision uses the
                 // state at tap time.
                 bool isConnected = CrossConnectivity.Current.IsConnected;
-                if (CurrentWord?.SoundPath == null)
+                if (CurrentWord?.OggAudioPath == null)
                 {
-                    await mockDataService.GetSampleAudio(CurrentWord, CurrentPackage);
-                    ImageSource audio = ImageSource.FromResource(Sound);
-                    WordImageSource.Value = ImageSource.FromResource(Ring);
+                    mockDataService.GetWord(CurrentWord.Id);
+                    WordImageSource.Value = AppResources.DrawerThankYou;
                     if (isConnected)
                     {
                         // Fire-and-forget, so listening starts without waiting for the download.
@@ -165,24 +155,22 @@ namespace EvroTro.Pages.GamePage
                     {
                         isListening = true;
                         isSpeaking = false;
-                        ListenWord_Tapped();
+                        ShowVisualizerViews();
                     }
                 }
                 else
                 {
-                    long time = voiceSpeaker.PlayAudio(CurrentWord.SoundPath);
                     if (IsCurrentPagePop == false)
                     {
                         isListening = true;
                         isSpeaking = false;
-                        ListenWord_Tapped();
+                        ShowVisualizerViews();
                     }
                 }
             }).AddTo(Disposables);
 
             // Tutorial triggers are cleared before moving, so they do not carry over to the next
-            // word. The success UI runs only if PhraseResult is "success" after navigation
-            // completes.
+            // word.
             NextWordCommand.Subscribe(async e =>
             {
                 isTriggerTutorialListen = false;
@@ -190,12 +178,8 @@ namespace EvroTro.Pages.GamePage
                 await performImageClick(e);
                 isNext = true;
                 isPrevious = false;
-                await NextGameWord_Tapped();
-                if (PhraseResult == "success")
-                {
-                    await SuccessResultUI();
-                }
-                I();
+                await PlayNextImageFaded(e);
+                IdlePage();
             }).AddTo(Disposables);
 
             PreviousWordCommand.Subscribe(async e =>
@@ -203,13 +187,13 @@ namespace EvroTro.Pages.GamePage
                 await performImageClick(e);
                 isNext = false;
                 isPrevious = true;
-                PreviousGameWord_Tapped();
-                I();
+                await PlayBackwardImageFaded(e);
+                IdlePage();
             }).AddTo(Disposables);
 
             PlayBackCommand.Subscribe(async e =>
             {
-                await PlayBackAudio_Tapped();
+                await PlayPlaybackImage();
             }).AddTo(Disposables);
 
             // The click effect is discarded rather than awaited, so the image change is not
@@ -217,34 +201,34 @@ namespace EvroTro.Pages.GamePage
             WordImageRevertCommand.Subscribe(async e =>
             {
                 _ = performImageClick(e);
-                Word_ChangeImage(CurrentWord, CurrentPackage);
+                await RevertToOldUploadedImage(e);
             }).AddTo(Disposables);
 
-            // The tutorial flags are reset before the animation, and I() runs only after the
+            // The tutorial flags are reset before the animation, and IdlePage() runs only after the
             // animation completes.
             TutorialCommand.Subscribe(async e =>
             {
                 _ = performImageClick(e);
                 isTriggerTutorialListen = false;
                 isTriggerTutorialSpeak = false;
-                await playTutorialAnimation();
-                I();
+                await AlertGameRule();
+                IdlePage();
             }).AddTo(Disposables);
 
             ParentCommand.Subscribe(async e =>
             {
                 _ = performImageClick(e);
-                // Both calls are discarded, so I() runs before the popup has opened.
-                _ = popUpMenu();
-                I();
+                // Both calls are discarded, so IdlePage() runs before the popup has opened.
+                _ = RedCachedImageIgnore(e);
+                IdlePage();
             }).AddTo(Disposables);
 
             ParentCloseCommand.Subscribe(async e =>
             {
                 _ = performImageClick(e);
-                // Closing is not awaited, so I() runs while the popup may still be on screen.
-                _ = CoreMethods.PopPopupPageModel<ParentPopUpModel>();
-                I();
+                // Closing is not awaited, so IdlePage() runs while the popup may still be on screen.
+                _ = Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopAsync();
+                IdlePage();
             }).AddTo(Disposables);
 
 
@@ -255,16 +239,13 @@ namespace EvroTro.Pages.GamePage
             _guidingRectangles = new ReactiveProperty<WaveRectangle[]>(mode: ReactivePropertyMode.RaiseLatestValueOnSubscribe);
             _rawSamples = new ReactiveProperty<Tuple<TimeSpan, float[]>>(mode: ReactivePropertyMode.RaiseLatestValueOnSubscribe);
 
-            // Converts each raw sample block into one waveform point: the block's largest absolute
-            // value, truncated to int, stamped with the elapsed milliseconds. For example, a block
-            // {120.5, -340.9, 15} at 1.5 s becomes WavePoint(1500, 340). Null is skipped because
-            // the property starts out null. An empty array would make Max throw.
+            // Converts each raw sample block into one waveform point: the block's level (ToLevel),
+            // smoothed against the recent levels (ToWavePoint), stamped with its elapsed time. Null
+            // is skipped because the property starts out null.
             _rawSamples
                 .Where(e => e != null)
-                .Select(
-                    e => new Tuple<TimeSpan, int>(e.Item1, (int)e.Item2.Max(_ => _ > 0 ? +_ : -_))
-                     )
-                .Select(e => new WavePoint(e.Item1.TotalMilliseconds, e.Item2))
+                .Select(ToLevel)
+                .Select(ToWavePoint)
                 .Subscribe(e => WaveRawData.Add(e))
                 .AddTo(Disposables);
         }
@@ -361,6 +342,32 @@ namespace EvroTro.Pages.GamePage
         public ReactiveProperty<bool> IsLottieListenTutorialVisible { get; } = new ReactiveProperty<bool>();
         public ReactiveProperty<bool> IsLottieSpeakTutorialVisible { get; } = new ReactiveProperty<bool>();
         public ReactiveProperty<bool> IsLottieResult0StarVisible { get; } = new ReactiveProperty<bool>();
+
+        /// <summary>
+        /// The tap effect of the page's image buttons: a short press-in and release.
+        /// </summary>
+        private async System.Threading.Tasks.Task performImageClick(CachedImage image)
+        {
+            await image.ScaleTo(0.9, 50);
+            await image.ScaleTo(1, 50);
+        }
+
+        /// <summary>
+        /// Fetches the word's audio from the server and stores it with the package, so later
+        /// listens play the word's own recording.
+        /// </summary>
+        private async System.Threading.Tasks.Task DownloadSoundFileFromWeb(PackageWord word, Package package)
+        {
+            var details = await _evroTroApi.GetDownloadWordsDetails(new EvroTro.Services.Network.Models.PackageIdModel { Id = package.Id });
+            var audioLink = details.Data?.WordsDetails?.FirstOrDefault(e => e.WordsId == word.Id)?.WordsAudio?.AudioFile;
+            if (audioLink == null)
+            {
+                return;
+            }
+
+            word.OggAudioPath = await packagesData.SaveAudioFileAsync(EvroTro.Helpers.GetOSSData.GetAudioFromAPI(audioLink), EvroTro.Enums.StoredFileTypesExtention.ogg.ToString());
+            packagesData.SavePackage(package);
+        }
     }
 
 

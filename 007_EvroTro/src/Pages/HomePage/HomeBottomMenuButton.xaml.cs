@@ -1,7 +1,6 @@
 using System.Windows.Input;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using EvroTro.Resources;
 using EvroTro.Pages.GamePage;
 
 namespace EvroTro.Pages.HomePage

@@ -11,13 +11,9 @@ using Xamarin.Forms;
 using Plugin.SimpleAudioPlayer.Abstractions;
 
 
-using EvroTro.Controls;
-using EvroTro.Converters;
 using EvroTro.Enums;
 using EvroTro.Helpers;
-using EvroTro.Message;
 using EvroTro.Pages.GamePage;
-using EvroTro.Pages.WizardPage;
 using EvroTro.Pages.PopUpPage;
 using EvroTro.ViewModels;
 using EvroTro.Services.Data;
@@ -32,20 +28,16 @@ using System.Security.Cryptography;
 using Plugin.Connectivity;
 using System.Collections.Generic;
 using Acr.UserDialogs;
-using EvroTro.Services.StampPlan;
 using EvroTro.Core;
-using EvroTro.Pages.LanguageLevelPackages;
 using System.Security.Cryptography.X509Certificates;
 using SkiaSharp;
 using FFImageLoading;
 using static EvroTro.Services.Data.Models.UserProfileV2;
 
-using FreshIOC;
 using System.Runtime.InteropServices;
 using System.Diagnostics.Contracts;
 using Plugin.Share;
 using Plugin.Share.Abstractions;
-using EvroTro.Pages.MiniGame;
 using Plugin.Media;
 
 namespace EvroTro.Pages.HomePage
@@ -54,56 +46,56 @@ namespace EvroTro.Pages.HomePage
     {
         #region - Observable Properties -
 
-        public ReactiveProperty<bool> IsEnglishLearningLanguageSelected => bhd;
+        public ReactiveProperty<bool> IsEnglishLearningLanguageSelected => _isCommunityPageVisible;
 
-        public ReactiveProperty<bool> IsVipActivated => bhe;
+        public ReactiveProperty<bool> IsVipActivated => _isMiniGameTabSelected;
 
-        public ReactiveProperty<bool> IsBindAccount => bhf;
+        public ReactiveProperty<bool> IsBindAccount => _isGameTabSelected;
 
-        public ReactiveProperty<bool> IsEnableParentCommand => bhg;
+        public ReactiveProperty<bool> IsEnableParentCommand => _isEnableParentCommand;
 
-        public AsyncReactiveCommand MainTabCommand => bhh;
-        public AsyncReactiveCommand ParentCommand => bhi;
+        public AsyncReactiveCommand MainTabCommand => _mainTabCommand;
+        public AsyncReactiveCommand ParentCommand => _meTabCommand;
 
-        public AsyncReactiveCommand GameCommand => bhj;
-        public AsyncReactiveCommand VideoLibraryCommand => bhk;
-        public AsyncReactiveCommand MiniGameCommand => bhl;
-        public AsyncReactiveCommand PurchaseVIPCommand => bhm;
+        public AsyncReactiveCommand GameCommand => _gameTabCommand;
+        public AsyncReactiveCommand VideoLibraryCommand => _videoLibraryTabCommand;
+        public AsyncReactiveCommand MiniGameCommand => _miniGameTabCommand;
+        public AsyncReactiveCommand PurchaseVIPCommand => _onRefreshingCommand;
 
-        public ReactiveProperty<bool> IsPracticePageVisible => bhn;
+        public ReactiveProperty<bool> IsPracticePageVisible => _isPracticePageVisible;
 
-        public ReactiveProperty<bool> IsCompactMainPageVisible => bho;
+        public ReactiveProperty<bool> IsCompactMainPageVisible => _isCompactMainPageVisible;
 
-        public AsyncReactiveCommand<EnumLanguage> SelectEnglishLearningLanguageCommand => bhp;
+        public AsyncReactiveCommand<EnumLanguage> SelectEnglishLearningLanguageCommand => _selectEnglishLearningLanguageCommand;
 
-        public AsyncReactiveCommand<EnumLanguage> SelectChineseLearningLanguageCommand => bhq;
+        public AsyncReactiveCommand<EnumLanguage> SelectChineseLearningLanguageCommand => _selectChineseLearningLanguageCommand;
 
-        public AsyncReactiveCommand<EnumLanguage> SelectKoreanLearningLanguageCommand => bhr;
+        public AsyncReactiveCommand<EnumLanguage> SelectKoreanLearningLanguageCommand => _selectKoreanLearningLanguageCommand;
 
-        public AsyncReactiveCommand<LanguageLevelPackageViewModel> NavigateToLanguagePackagesCommand => bhs;
+        public AsyncReactiveCommand<LanguageLevelPackageViewModel> NavigateToLanguagePackagesCommand => _navigateToLanguagePackagesCommand;
 
-        public AsyncReactiveCommand<Minigame> NavigateToMiniGameCommand => bht;
+        public AsyncReactiveCommand<Minigame> NavigateToMiniGameCommand => _navigateToMiniGameCommand;
 
-        public AsyncReactiveCommand<string> NavigateToMiniGameMainPageCommand => bhu;
+        public AsyncReactiveCommand<string> NavigateToMiniGameMainPageCommand => _navigateToMiniGameMainPageCommand;
 
 
-        public ReactiveProperty<IEnumerable<LanguageLevelPackageViewModel>> LanguageLevelPackageItem => bhv;
+        public ReactiveProperty<IEnumerable<LanguageLevelPackageViewModel>> LanguageLevelPackageItem => _packages;
 
-        private ReactiveProperty<PracticeActiveTab> GetPracticeActiveTab() => bhw;
+        private ReactiveProperty<PracticeActiveTab> GetPracticeActiveTab() => _currentPresentedTab;
 
-        public ReactiveProperty<string> Name => bhx;
+        public ReactiveProperty<string> Name => _btnChineseLanguageTabBarIcon;
 
-        public ReactiveProperty<string> BindAccountTitle => bhy;
+        public ReactiveProperty<string> BindAccountTitle => _btnEnglishLanguageTabBarIcon;
 
-        public ReactiveProperty<string> BindAccountImage => bhz;
+        public ReactiveProperty<string> BindAccountImage => _btnKoreanLanguageTabBarIcon;
 
-        public ReactiveProperty<string> BindAccountUsername => bia;
+        public ReactiveProperty<string> BindAccountUsername => _txtChineseLanguageLearningSummaryText;
 
-        public ReactiveProperty<string> VersionInfo => bib;
+        public ReactiveProperty<string> VersionInfo => _txtEnglishLanguageLearningSummaryText;
 
-        public ReactiveProperty<string> btnChineseLanguageImageSource => bic;
+        public ReactiveProperty<string> btnChineseLanguageImageSource => _btnChineseLanguageImageSource;
 
-        public ReactiveProperty<string> LabelVipStatus => bid;
+        public ReactiveProperty<string> LabelVipStatus => _txtGameSummaryText;
 
         #endregion
 
@@ -112,12 +104,12 @@ namespace EvroTro.Pages.HomePage
         public Command BindAccountCommand => new Command(() =>
         {
 
-            AppMessageCenter.Instance.TriggerBindAccountSuccessful(this);
+            OpenParentVerificationForBindAccount();
         });
 
         public Command ResetAllWordsStarCommand
         {
-            get { return new Command(async () => await Task.CompletedTask); }
+            get { return new Command(() => ActionResetStarPopUpModel()); }
         }
 
         private void OnProfileMessageReceived(string message)
@@ -147,33 +139,17 @@ namespace EvroTro.Pages.HomePage
         /// </summary>
         public Command RefreshCommand => new Command(() =>
         {
-            PopupNavigation.Instance.PushAsync(new VerificationPopupPage(), true);
+            ExecuteRefreshCommand();
         });
 
-        public Command LanguageCommand => new Command(() => { DisplayMainLevelList(); });
+        public Command LanguageCommand => new Command(() => { ShowChooseAppCulture(); });
 
         /// <summary>
         /// 執行登出程序的命令。
         /// </summary>
         public Command LogoutCommand => new Command(async () =>
         {
-            Mixpanel.Track(MixpanelEvent.UserLogout);
-
-            // The using block disposes the loading dialog even if a sign-out step throws.
-            using (var dialog = UserDialogs.Instance.Loading(AppResources.hnLogoutMessage, maskType: MaskType.Black))
-            {
-                await Hulk.TrackSignOutAsync();
-                await Task.Delay(3000);
-                Settings.cleanAllPreferences();
-                BgMusicHelper.Instance.Stop();
-                await StateContainer.Instance.DeviceLogSignOutAsync();
-                Xamarin.Forms.Application.Current.Properties.Clear();
-                bgq.Clear();
-                // The main configuration is replaced only after every local store above has been
-                // cleared, so the new root starts without user data.
-                App.ChangeMainConfiguration(new RootBrandingConfiguration());
-                dialog.Hide();
-            }
+            await DoLogOut();
         });
 
         public Command FBKeyHashCommand => new Command(() =>
@@ -190,9 +166,7 @@ namespace EvroTro.Pages.HomePage
         /// </summary>
         public Command RestorePurchase => new Command(() =>
         {
-#pragma warning disable CS0168 // The variable 'purchaseKey' is declared but never used
-            var purchaseKey = AppConstants.EvroTroApiToken;
-#pragma warning restore CS0168 // The variable 'purchaseKey' is declared but never used
+            myTime();
         });
 
         #endregion
@@ -222,14 +196,13 @@ namespace EvroTro.Pages.HomePage
             MiniGameCommand.Subscribe(() => PerformActionIfParent(HomePage2Tab.MiniGame));
 
             IsPracticeMainActive.Inverse();
-            VersionInfo.Value = bgt;
-            Task.Run(async () => await Hulk.TrackViewLoadedAsync(PageName));
+            VersionInfo.Value = _referrer;
 
 
             //播放背景音樂
             if (Helpers.Settings.IsBgMusicOn)
             {
-                Task.Run(async () => await Hulk.TrackSwitchBackgroundMusicAction("OpenEyes.mp3", true));
+                Task.Run(async () => await StartBackgroundMusic());
             }
 
             // Network data is refreshed only when the last package fetch is at least 24 hours old.
@@ -238,7 +211,7 @@ namespace EvroTro.Pages.HomePage
             {
                 Device.BeginInvokeOnMainThread(async () =>
                 {
-                    await RefreshNetworkData();
+                    await CheckContentUpdateAvailable();
                 });
             }
 
@@ -246,12 +219,12 @@ namespace EvroTro.Pages.HomePage
 
             // Only English and Chinese set these flags. Any other language leaves both flags as
             // they were.
-            if (this.currentSelectedLearningLanguage == EnumLanguage.English)
+            if (this.currentSelectedLearningLanguage == EnumLanguage.english)
             {
                 this.IsChineseLearningLanguageSelected.Value = false;
                 this.IsEnglishLearningLanguageSelected.Value = true;
             }
-            else if (this.currentSelectedLearningLanguage == EnumLanguage.Chinese)
+            else if (this.currentSelectedLearningLanguage == EnumLanguage.chinese)
             {
                 this.IsChineseLearningLanguageSelected.Value = true;
                 this.IsEnglishLearningLanguageSelected.Value = false;
@@ -283,8 +256,12 @@ namespace EvroTro.Pages.HomePage
             var popupModal = popup.GetModel() as ParentVerificationPageModel;
 
 
-            popupModal.TaskCompleted += (object sender, EventArgs e) =>
-                                             AppMessageCenter.Instance.TriggerBindAccountSuccessful(this, new LeftSideMenuMessage());
+            // A passed check opens the Me tab with the profile reloaded.
+            popupModal.TaskCompleted += async (object sender, EventArgs e) =>
+            {
+                PageModelBase.CurrentPresentedTab.Value = HomePage2Tab.Me;
+                await LoadMyProfile();
+            };
 
             // This is the only place that re-enables the Me button after a parent check has been
             // opened.
@@ -315,7 +292,7 @@ namespace EvroTro.Pages.HomePage
                 {
                     PageModelBase.CurrentPresentedTab.Value = tabSelected;
 
-                    LoadingMiniGameMainMenu();
+                    DisplayMinigameList();
                 }
 
                 if (tabSelected == HomePage2Tab.VideoLibrary)
@@ -346,13 +323,37 @@ namespace EvroTro.Pages.HomePage
         }
 
         /// <summary>
+        /// Brings the content version up to date from the server when online, then reloads the
+        /// page's profile, level cards and videos.
+        /// </summary>
+        private async Task SyncLatestPackageVersion()
+        {
+            if (CrossConnectivity.Current.IsConnected)
+            {
+                await CheckContentVersionV2();
+            }
+
+            await InitializeAsync();
+        }
+
+        /// <summary>
+        /// Reloads the whole home page: profile, level cards and videos.
+        /// </summary>
+        private async Task InitializeAsync()
+        {
+            await LoadMyProfile();
+            await LoadContentPage();
+            await LoadVideoLibrarySection();
+        }
+
+        /// <summary>
         /// 這是遷移到用戶配置文件的方法，清理 UserAccount 數據
         /// </summary>
         void MoveGuestBasicUserData()
         {
-            EvroTro.Services.Data.Models.UserAccount useraccount = this.bgq.LoadAccountInfo();
+            EvroTro.Services.Data.Models.UserAccount useraccount = this._userData.LoadAccountInfo();
             // Load profile,第一次Load是空
-            this.Profile.Value = this.bgq.LoadProfile();
+            this.Profile.Value = this._userData.LoadProfile();
 
             // With no old account record, nothing is copied. The move flag is still set below, so
             // a device without an old record does not try the move again.
@@ -378,8 +379,8 @@ namespace EvroTro.Pages.HomePage
 
                 // The profile is saved before the old record is removed, so if saving throws, the
                 // old record is kept.
-                this.bgq.SaveProfile(this.Profile.Value);
-                this.bgq.RemoveAccountInfo();
+                this._userData.SaveProfile(this.Profile.Value);
+                this._userData.RemoveAccountInfo();
             }
             Settings.IsMoveToProfile = true;
         }
@@ -395,7 +396,7 @@ namespace EvroTro.Pages.HomePage
                     Task.Run(() => MoveGuestBasicUserData());
                 }
 
-                this.Profile.Value = this.bgq.LoadProfile();
+                this.Profile.Value = this._userData.LoadProfile();
                 //Load profile
 
                 if (!string.IsNullOrEmpty(this.Profile.Value.BindAccountUserId))
@@ -404,9 +405,9 @@ namespace EvroTro.Pages.HomePage
                     this.BindAccountTitle.Value = AppResources.UnbindAccountTitle;
                     this.BindAccountUsername.Value = this.Profile.Value.BindAccountUsername;
                     //Set bind account image
-                    if (this.Profile.Value.BindAccountTypeId == BindAccountType.WeChat)
+                    if (this.Profile.Value.BindAccountTypeId == BindAccountType.Wechat)
                         this.BindAccountImage.Value = "wechat_logo.png";
-                    else if (this.Profile.Value.BindAccountTypeId == BindAccountType.AppleID)
+                    else if (this.Profile.Value.BindAccountTypeId == BindAccountType.AppleId)
                     {
                         this.BindAccountImage.Value = "apple_logo.png";
                         // For Apple ID, the success message is used only when the unbind title
@@ -452,17 +453,11 @@ namespace EvroTro.Pages.HomePage
         /// <returns>The immersive main level list.</returns>
         public async Task DisplayMainLevelList()
         {
-            Mixpanel.Track(MixpanelEvent.HomePageLoaded);
+            Profile.Value = _userData.LoadProfile();
 
-            // Both flags are cleared before the profile is reloaded and the level page is pushed.
-            this._isMainTabActive.Value = false;
-            IsPracticePageVisible.Value = false;
-
-            Profile.Value = bgq.LoadProfile();
-
-            Mixpanel.Track(MixpanelEvent.ClickJuniorClassTab);
-
-            await Navigation.PushAsync(FreshPageModelResolver.ResolvePageModel<v12.PathTabPageModel>());
+            // The level cards of the practice page are rebuilt for the current tab and learning
+            // language.
+            await LoadContentPage();
         }
         #endregion
 

@@ -1,26 +1,10 @@
 using Acr.UserDialogs;
-using EvroTro.Constants;
 using EvroTro.Core;
 using EvroTro.Enums;
 using EvroTro.Helpers;
-using EvroTro.Pages.ArPage;
-using EvroTro.Pages.AuthenticationPage;
-using EvroTro.Pages.AvatarPage;
-using EvroTro.Pages.CreditPage;
-using EvroTro.Pages.DashBoardPage;
 using EvroTro.Pages.GamePage;
-using EvroTro.Pages.ListeningPage;
 using EvroTro.Pages.MiniGamePage;
-using EvroTro.Pages.ParentPage.ProfileParent;
-using EvroTro.Pages.PracticePage;
-using EvroTro.Pages.PressureTest;
-using EvroTro.Pages.SearchPage;
-using EvroTro.Pages.SettingPage;
-using EvroTro.Pages.StoryPage;
-using EvroTro.Services.Auth.Interface;
-using EvroTro.Services.Data.DataManagers.Interface;
 using EvroTro.Services.Data.Models;
-using EvroTro.Services.Network.Interface;
 using EvroTro.ViewModels;
 using FreshMvvm;
 using LiteDB;
@@ -60,86 +44,73 @@ namespace EvroTro.Pages.HomePage
 
         public override async Task NavigateToLanguagePackages(LanguageLevelPackageViewModel languageLevelModel)
         {
-            // The tab is set to Unknown before the push, so the home page is left without a
-            // current tab while the packages page is open.
-            CurrentPresentedTab.Value = HomePage2Tab.Unknown;
-
-            // Packages are matched on LanguageLevelId, with the view-model Id cast to long. A
-            // level with no packages pushes an empty list.
-            var packageDataItems = LiteDBStaticData.LanguagePackagesList.Where(e => e.LanguageLevelId == (long)languageLevelModel.Id).ToList();
-
-            var languageLevelPackagesParameter = new LanguageLevelPackagesParameter()
-            {
-                LanguageLevelModel = languageLevelModel,
-                PackagesModelList = packageDataItems
-            };
-
-            await CoreMethods.PushPageModel<LanguagePackagesPageModel>(languageLevelPackagesParameter);
+            // A level card opens the IPA levels or the level's packages for the current tab.
+            await OnPagePackageTapped(languageLevelModel);
         }
 
 
 
 
 
-        public ReactiveProperty<IEnumerable<VideoLibrary>> VideoLibraryDataItem => bie;
-        public ReactiveProperty<IEnumerable<VideoLibrary>> VideoLibraryPhonicsDataItem => bif;
-        public ReactiveProperty<IEnumerable<VideoLibrary>> VideoLibraryNumbersDataItem => big;
-        public ReactiveProperty<IEnumerable<VideoLibrary>> VideoLibraryAlphabetDataItem => bih;
-        public ReactiveProperty<IEnumerable<VideoLibrary>> VideoLibraryPinyinDataItem => bii;
-        public ReactiveProperty<IEnumerable<VideoLibrary>> VideoLibrarySongDataItem => bij;
-        public ReactiveProperty<IEnumerable<VideoLibrary>> VideoLibraryRoadSafetyDataItem => bik;
-        public ReactiveProperty<IEnumerable<VideoLibrary>> VideoLibraryAlphaBlockDataItem => bil;
-        public ReactiveProperty<IEnumerable<VideoLibrary>> VideoLibraryCocoMelonDataItem => bim;
-        public ReactiveProperty<IEnumerable<VideoLibrary>> VideoLibraryPinkFongDataItem => bin;
-        public ReactiveProperty<IEnumerable<VideoLibrary>> VideoLibraryBabyBusDataItem => bip;
-        public ReactiveProperty<IEnumerable<VideoLibrary>> VideoLibraryBedTimeStoryDataItem => biq;
+        public ReactiveProperty<IEnumerable<VideoLibrary>> VideoLibraryDataItem => _filteredVideoLibrary1;
+        public ReactiveProperty<IEnumerable<VideoLibrary>> VideoLibraryPhonicsDataItem => _filteredVideoLibrary2;
+        public ReactiveProperty<IEnumerable<VideoLibrary>> VideoLibraryNumbersDataItem => _filteredVideoLibrary3;
+        public ReactiveProperty<IEnumerable<VideoLibrary>> VideoLibraryAlphabetDataItem => _filteredShortsVideoLibrary;
+        public ReactiveProperty<IEnumerable<VideoLibrary>> VideoLibraryPinyinDataItem => _travelVideoLibrary;
+        public ReactiveProperty<IEnumerable<VideoLibrary>> VideoLibrarySongDataItem => _songForEnglishLesson;
+        public ReactiveProperty<IEnumerable<VideoLibrary>> VideoLibraryRoadSafetyDataItem => _personalAdvancement;
+        public ReactiveProperty<IEnumerable<VideoLibrary>> VideoLibraryAlphaBlockDataItem => _course;
+        public ReactiveProperty<IEnumerable<VideoLibrary>> VideoLibraryCocoMelonDataItem => _englishVoiceActingVideoLibrary;
+        public ReactiveProperty<IEnumerable<VideoLibrary>> VideoLibraryPinkFongDataItem => _englishGrammar;
+        public ReactiveProperty<IEnumerable<VideoLibrary>> VideoLibraryBabyBusDataItem => _englishPronunciation;
+        public ReactiveProperty<IEnumerable<VideoLibrary>> VideoLibraryBedTimeStoryDataItem => _learnFromMovie;
 
-        public AsyncReactiveCommand<VideoLibrary> OpenVideoUrlCommand => bir;
+        public AsyncReactiveCommand<VideoLibrary> OpenVideoUrlCommand => _openVideoUrlCommand;
 
-        public AsyncReactiveCommand<string> OpenVideoUrlMainPageCommand => bis;
+        public AsyncReactiveCommand<string> OpenVideoUrlMainPageCommand => _openVideoUrlMainPageCommand;
 
-        public AsyncReactiveCommand<string> GoToVideoCategoryViewCommand => bit;
+        public AsyncReactiveCommand<string> GoToVideoCategoryViewCommand => _goToVideoCategoryViewCommand;
 
 
-        public ReactiveProperty<bool> IsSectionVideoPhonicsVisible => biu;
-        public ReactiveProperty<bool> IsSectionVideoNumbersVisible => biv;
-        public ReactiveProperty<bool> IsSectionVideoAlphabetVisible => biw;
-        public ReactiveProperty<bool> IsSectionVideoPinyinVisible => bix;
-        public ReactiveProperty<bool> IsSectionVideoSongVisible => biy;
-        public ReactiveProperty<bool> IsSectionVideoRoadSafetyVisible => biz;
-        public ReactiveProperty<bool> IsSectionVideoAlphaBlocksVisible => bja;
-        public ReactiveProperty<bool> IsSectionVideoCocoMelonVisible => bjb;
-        public ReactiveProperty<bool> IsSectionVideoPinkFongVisible => bjc;
-        public ReactiveProperty<bool> IsSectionVideoBabyBusVisible => bjd;
-        public ReactiveProperty<bool> IsSectionVideoBedTimeStoryVisible => bje;
+        public ReactiveProperty<bool> IsSectionVideoPhonicsVisible => _isChineseFunctionSetVisible;
+        public ReactiveProperty<bool> IsSectionVideoNumbersVisible => _isEnglishFunctionSetVisible;
+        public ReactiveProperty<bool> IsSectionVideoAlphabetVisible => _isKoreanFunctionSetVisible;
+        public ReactiveProperty<bool> IsSectionVideoPinyinVisible => _isGameFunctionSetVisible;
+        public ReactiveProperty<bool> IsSectionVideoSongVisible => _isTreatmentVisible;
+        public ReactiveProperty<bool> IsSectionVideoRoadSafetyVisible => _isChildProtectionVisible;
+        public ReactiveProperty<bool> IsSectionVideoAlphaBlocksVisible => _isCBTVisible;
+        public ReactiveProperty<bool> IsSectionVideoCocoMelonVisible => _isHolisticViewOfMentalHealthVisible;
+        public ReactiveProperty<bool> IsSectionVideoPinkFongVisible => _isStressAndHealthEffectVisible;
+        public ReactiveProperty<bool> IsSectionVideoBabyBusVisible => _isMeSelected;
+        public ReactiveProperty<bool> IsSectionVideoBedTimeStoryVisible => _isVideoLibraryTabSelected;
 
         public async Task DisplayVideoLibraryList()
         {
-            // Reloads from the database only when nothing is shown yet and cached data exists. In
-            // every other case, including a list that is already filled, the main video list is
-            // set to null.
-            if ((bie.Value == null || !bie.Value.Any()) && await IsCachedMainVideoListDataAvailable())
-            {
-                await LoadMainPageVideoLibraryListFromDB();
-            }
-            else
-            {
-                bie.Value = null;
-            }
+            // The video sections are filled from the built-in library.
+            await LoadVideoLibrarySection();
+        }
+
+        /// <summary>
+        /// The main tab outside the Chinese market: back to the practice page with its level cards,
+        /// then the main page's videos.
+        /// </summary>
+        public async Task DisplayVideoLibraryList21()
+        {
+            await NavigateToPracticeTab();
+            await DisplayVideoLibraryList();
         }
 
         private async Task DisplayVideoDialog(VideoLibrary dataItem)
         {
-            // The video item and this page model are sent over the message bus, and the dialog is
-            // shown by whatever handles that payload.
-            await TinyMessageBus.Send(new TinyMessagePayloadFile(dataItem, control: this));
+            // The video item opens in the video player.
+            await AnnouncementItemTappedHandler(dataItem);
         }
 
-        public ReactiveProperty<IEnumerable<Minigame>> MinigameList => bjg;
+        public ReactiveProperty<IEnumerable<Minigame>> MinigameList => _newlyDevelopedMiniGames;
 
-        public ReactiveProperty<IEnumerable<Minigame>> NewMinigameList => bjh;
+        public ReactiveProperty<IEnumerable<Minigame>> NewMinigameList => _excellentPracticeGames;
 
-        public ReactiveProperty<bool> isShowNewMinigameList => bji;
+        public ReactiveProperty<bool> isShowNewMinigameList => _isWizardTipsVisible;
 
         private async Task InitMiniGameList()
         {
@@ -265,9 +236,10 @@ namespace EvroTro.Pages.HomePage
             return Convert.ToBase64String(encrypted);
         }
 
-        public AsyncReactiveCommand<string> NavigateToGamePageWithPackageMainPageCommand => bjj;
-        public AsyncReactiveCommand NavigateToIPAPageMainPageCommand => bjk;
+        public AsyncReactiveCommand<string> NavigateToGamePageWithPackageMainPageCommand => _navigateToGamePageWithPackageMainPageCommand;
+        public AsyncReactiveCommand NavigateToIPAPageMainPageCommand => _navigateToIPAPageMainPageCommand;
 
+#if OTHER_APP_VERSION // from another app version (GameViewPageModel, toasts); nothing here calls it
         private async Task NavigateToMinigameWebViewWithPackageMainPage(string e)
         {
             Dictionary<string, bool> param = new Dictionary<string, bool>
@@ -300,49 +272,52 @@ namespace EvroTro.Pages.HomePage
                 await CoreMethods.PushPageModel<GameViewPageModel>(e);
             }
         }
+#endif
 
 
 
         private void ReLoadDbClick()
         {
-            ReloadDB();
+            InitializeAsync();
         }
 
+#if OTHER_APP_VERSION // from another app version; nothing here calls it
         private void OnLongClickingHomePage()
         {
             LearningPackageLongClicked();
         }
+#endif
 
 
         #region NavigationBar
 
         /// <summary>
-        /// All tab switches go through SwitchToTab. The compact main layout is the one used for the
-        /// main tab.
+        /// All tab switches go through PerformActionIfParent. The compact main layout is the one used
+        /// for the main tab, and MainMenu is its practice page.
         /// </summary>
         private Task NavigateToMainTab()
         {
-            return SwitchToTab(HomePage2Tab.Main_Compact);
+            return PerformActionIfParent(HomePage2Tab.Main_Compact);
         }
 
         private Task NavigateToPracticeTab()
         {
-            return SwitchToTab(HomePage2Tab.Practice);
+            return PerformActionIfParent(HomePage2Tab.MainMenu);
         }
 
         private Task NavigateToGameTab()
         {
-            return SwitchToTab(HomePage2Tab.Game);
+            return PerformActionIfParent(HomePage2Tab.Game);
         }
 
         private Task NavigateToVideoLibraryTab()
         {
-            return SwitchToTab(HomePage2Tab.VideoLibrary);
+            return PerformActionIfParent(HomePage2Tab.VideoLibrary);
         }
 
         private Task NavigateToMiniGameTab()
         {
-            return SwitchToTab(HomePage2Tab.MiniGame);
+            return PerformActionIfParent(HomePage2Tab.MiniGame);
         }
         #endregion
 

@@ -3,21 +3,7 @@ using System.Linq;
 using System.Reactive.Linq;
 using System.Threading.Tasks;
 using EvroTro.Helpers;
-using EvroTro.Models;
-using EvroTro.Pages.BetaPage;
-using EvroTro.Pages.DictionaryPage;
-using EvroTro.Pages.ExamPage;
-using EvroTro.Pages.ExamResultPage;
-using EvroTro.Pages.GrammarPage;
-using EvroTro.Pages.LanguageSelectorPage;
-using EvroTro.Pages.LearnedWordsPlayerPage;
-using EvroTro.Pages.MinigameListPage;
-using EvroTro.Pages.MyAccountPage;
-using EvroTro.Pages.RecordsPage;
 using EvroTro.Pages.VideoLibraryPage;
-using EvroTro.Pages.WordPlayerPage;
-using EvroTro.Pages.WordsLibraryPage.SubLibrary;
-using EvroTro.PopupModels;
 using EvroTro.Services.Data.Models;
 using EvroTro.Services.Network.Models;
 using EvroTro.ViewModels;
@@ -42,6 +28,7 @@ namespace EvroTro.Pages.HomePage
             await DisplayMainLevelList();
         }
 
+#if OTHER_APP_VERSION // from another app version (userPackageProvider); ComfirmedLanguage does this here
         private async void SwitchLanguageHandler(EnumLanguage result)
         {
             PlayBubbleSoundEffect();
@@ -92,6 +79,7 @@ namespace EvroTro.Pages.HomePage
                 });
             }
         }
+#endif
         public async void ShowSwitchLanguagePage()
         {
             if (await ShowMessageBoxPage(AppResources.msgSwitchLanguage)) { }
@@ -104,6 +92,7 @@ namespace EvroTro.Pages.HomePage
             return languagePackageList.Contains(e.PackageId);
         }
 
+#if OTHER_APP_VERSION // from another app version (MyAccountPageModel, contentProvider); nothing here calls them
         void ShowMyAccountPageCommand()
         {
             CoreMethods.PushPageModel<MyAccountPageModel>();
@@ -132,13 +121,14 @@ namespace EvroTro.Pages.HomePage
 
             await CoreMethods.PushPageModel<VideoLibraryWebPlayerPageModel>(list2, modal: false, animate: true);
         }
+#endif
 
         public async Task AnnouncementItemTappedHandler(VideoLibrary videoLibrary)
         {
             PlayBubbleSoundEffect();
             if (await Common.ConnectivityHandler() == false) return;
             
-            NotifyServer(NotifyServerType.VideoLibraryViewed, Newtonsoft.Json.JsonConvert.SerializeObject(new
+            NotifyServer(NotifyServerType.Video, Newtonsoft.Json.JsonConvert.SerializeObject(new
             {
                 category = videoLibrary.VideoID,
             }));
@@ -151,11 +141,11 @@ namespace EvroTro.Pages.HomePage
             // match.
             MinigameList.Value = null;
             MinigameList.Value = LiteDBStaticData.MinigameList()
-                .Where(e => !e.IsNew)
+                .Where(e => !e.isNew)
                 .OrderBy(e => e.Sequence)
                 .ToList();
             NewMinigameList.Value = LiteDBStaticData.MinigameList()
-                .Where(e => e.IsNew)
+                .Where(e => e.isNew)
                 .OrderBy(e => e.Sequence)
                 .ToList();
             // The new-minigames section is shown only when at least one minigame is flagged IsNew.
@@ -167,6 +157,7 @@ namespace EvroTro.Pages.HomePage
             PlayBubbleSoundEffect();
             await CoreMethods.DisplayAlert(AppResources.Star, AppResources.WordStarAboutText, AppResources.TextOk);
         }
+#if OTHER_APP_VERSION // repeats of DisplayMainLevelList (.2) and DisplayVideoLibraryList (.3) and a feedback popup from another app version
         async Task DisplayMainLevelList()
         {
             // Only the first pass runs, because the loop always breaks after it, so this always
@@ -207,5 +198,6 @@ namespace EvroTro.Pages.HomePage
             if (isAnnouncement) CheckAnnouncement();
             else CheckFeedBack();
         }
+#endif
     }
 }

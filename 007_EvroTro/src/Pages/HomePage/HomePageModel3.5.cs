@@ -3,7 +3,6 @@ using System.Threading.Tasks;
 using Acr.UserDialogs;
 using EvroTro.Core;
 using EvroTro.Enums;
-using EvroTro.Handlers;
 using EvroTro.Helpers;
 using Xamarin.Forms;
 using Rg.Plugins.Popup.Pages;
@@ -69,7 +68,7 @@ namespace EvroTro.Pages.HomePage
         {
             // A non-empty BindAccountUserId means an account is already bound, so the unbind popup
             // opens; null or empty falls through to the privacy policy agreement.
-            if (!string.IsNullOrEmpty(_preferences.LoadProfile().BindAccountUserId))
+            if (!string.IsNullOrEmpty(_userData.LoadProfile().BindAccountUserId))
             {
                 await PopupNavigation.Instance.PushAsync((PopupPage)FreshPageModelResolver.ResolvePageModel<UnbindAccountPageModel>());
             }

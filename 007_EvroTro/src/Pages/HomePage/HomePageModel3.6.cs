@@ -3,6 +3,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using Acr.UserDialogs;
 using EvroTro.Core;
+using EvroTro.Helpers;
 using EvroTro.Pages.CreatorPackagesPage;
 using EvroTro.Pages.PurchasePage;
 using EvroTro.Services.Data.Models;
@@ -35,16 +36,21 @@ namespace EvroTro.Pages.HomePage
                 LoadSelectedLearningLanguagePackages();
                 // Where is deferred, so the HasData filter runs again each time a view model
                 // enumerates the star counts. LoadWordStarCount itself is called only once here.
-                var wordStarCounts = dataService.LoadWordStarCount().Where(HasData);
+                var wordStarCounts = _packagesData.LoadWordStarCount().Where(HasData);
                 // ToList builds the view models once, so the bound value is a fixed list and not a
                 // query that runs again.
-                LanguageLevelPackageItem.Value = LoadLanguageLevels().Select(x => new LanguageLevelPackageViewModel(x, wordStarCounts, CoreMethods)).ToList();
+                LanguageLevelPackageItem.Value = FilteredLanguageLevelsList().Select(x => new LanguageLevelPackageViewModel(x, selectedLearningLanguagePackagesList, wordStarCounts, Settings.ShowHomepageTutorial)).ToList();
             }
             catch (Exception e)
             {
                 throw e;
             }
         }
+
+        /// <summary>
+        /// A star count has data once the word has earned at least one star.
+        /// </summary>
+        private static bool HasData(WordStarCount wordStarCount) => wordStarCount.StarCount != StarCount.None;
 
         private async Task OnPagePackageTapped(LanguageLevelPackageViewModel model)
         {
@@ -56,7 +62,7 @@ namespace EvroTro.Pages.HomePage
             }
             else
             {
-                await DisplayIndividualLevelBadgesPackage(model);
+                await GoToPackagesDetailPage(model);
             }
         }
 
@@ -89,12 +95,25 @@ namespace EvroTro.Pages.HomePage
             }
         }
 
+        /// <summary>
+        /// Stores the new learning language and its flags, and drops the cached packages of the old
+        /// one, so the next load reads the new language.
+        /// </summary>
+        private void OnLearningLangaugeChanged(EnumLanguage newLanguage)
+        {
+            Settings.SelectedLearningLanguageId = (int)newLanguage;
+            currentSelectedLearningLanguage = newLanguage;
+            IsEnglishLearningLanguageSelected.Value = newLanguage == EnumLanguage.english;
+            IsChineseLearningLanguageSelected.Value = newLanguage == EnumLanguage.chinese;
+            selectedLearningLanguagePackagesList = null;
+        }
+
         public async Task LoadVideoLibrarySection()
         {
             try
             {
                 // The library is always requested for English, whatever the learning language is.
-                VideoLibraryDataItem.Value = dataService.GetVideoLibraries(EnumLanguage.English);
+                VideoLibraryDataItem.Value = LiteDBStaticData.VideoLibraryList.Where(e => e.LanguageId == EnumLanguage.english);
                 // A null library leaves every category list and visibility flag with its previous
                 // value.
                 if (VideoLibraryDataItem.Value != null )
@@ -115,7 +134,7 @@ namespace EvroTro.Pages.HomePage
                     VideoLibraryPinyinDataItem.Value = VideoLibraryDataItem.Value.Where(e => e.CategoryId == EnumVideoLibraryCategory.Phonics);
                     IsSectionVideoPinyinVisible.Value = VideoLibraryPinyinDataItem.Value.Count() > 0;
 
-                    VideoLibrarySongDataItem.Value = VideoLibraryDataItem.Value.Where(e => e.CategoryId == EnumVideoLibraryCategory.Songs);
+                    VideoLibrarySongDataItem.Value = VideoLibraryDataItem.Value.Where(e => e.CategoryId == EnumVideoLibraryCategory.Song);
                     IsSectionVideoSongVisible.Value = VideoLibrarySongDataItem.Value.Count() > 0;
 
                     VideoLibraryRoadSafetyDataItem.Value = VideoLibraryDataItem.Value.Where(e => e.CategoryId == EnumVideoLibraryCategory.RoadSafety);
@@ -133,7 +152,7 @@ namespace EvroTro.Pages.HomePage
                     VideoLibraryBabyBusDataItem.Value = VideoLibraryDataItem.Value.Where(e => e.CategoryId == EnumVideoLibraryCategory.BabyBus);
                     IsSectionVideoBabyBusVisible.Value = VideoLibraryBabyBusDataItem.Value.Count() > 0;
 
-                    VideoLibraryBedTimeStoryDataItem.Value = VideoLibraryDataItem.Value.Where(e => e.CategoryId == EnumVideoLibraryCategory.BedTimeStoriesVideo);
+                    VideoLibraryBedTimeStoryDataItem.Value = VideoLibraryDataItem.Value.Where(e => e.CategoryId == EnumVideoLibraryCategory.BedTimeStory);
                     IsSectionVideoBedTimeStoryVisible.Value = VideoLibraryBedTimeStoryDataItem.Value.Count() > 0;
                 }
             }

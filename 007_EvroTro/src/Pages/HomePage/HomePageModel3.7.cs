@@ -8,18 +8,11 @@ using EvroTro.InAppPurchase;
 using EvroTro.Pages.GamePage;
 using EvroTro.Services.Data.Models;
 using static EvroTro.Helpers.LiteDBStaticData;
-using EvroTro.Pages.LanguagePackage;
 using EvroTro.Pages.PopUpPage;
-using EvroTro.Settings.Infrastructure;
 using EvroTro.Services.Network.Models;
 using Newtonsoft.Json;
-using static EvroTro.Helpers.LinkGenerator;
-using Language = EvroTro.Services.Data.Models.Language;
-using EvroTro.User.Controllers;
 using EvroTro.ViewModels;
 using EvroTro.Core;
-using EvroTro.Pages.MainPage.FragmentHome;
-using EvroTro.Pages.MainPage;
 using EvroTro.Pages.MiniGamePage;
 using EvroTro.Pages.VideoLibraryPage;
 using FreshMvvm;
@@ -27,6 +20,8 @@ using EvroTro.Helpers;
 using Acr.UserDialogs;
 using Plugin.Media;
 using Plugin.Media.Abstractions;
+using System.Security.Cryptography;
+using System.Text;
 
 namespace EvroTro.Pages.HomePage
 {
@@ -44,7 +39,7 @@ namespace EvroTro.Pages.HomePage
 
         private async void ActionRateUs()
         {
-            NotifyServer(NotifyServerType.CLICKED_ON_RATE_US, string.Empty);
+            NotifyServer(NotifyServerType.Rating, string.Empty);
 
             Helpers.Common.StoreReview();
         }
@@ -62,7 +57,7 @@ namespace EvroTro.Pages.HomePage
             PlayBubbleSoundEffect();
             // Finds the package that contains the tapped word; if none does, selectedpackage is
             // null and the next line throws.
-            var selectedpackage = selectedLearningLanguagePackagesList.Where(e => e.Words.Where(k => k.WordID == WordID).Any()).FirstOrDefault();
+            var selectedpackage = selectedLearningLanguagePackagesList.Where(e => e.Words.Where(k => k.Id == WordID).Any()).FirstOrDefault();
 
             var packageID = selectedpackage.Words;
 
@@ -98,7 +93,7 @@ namespace EvroTro.Pages.HomePage
             Helpers.Settings.UserOpenMiniGameCount++;
 
 
-            var userProfile = _userProfileController.LoadProfile();
+            var userProfile = _userData.LoadProfile();
 
             string secretSlice = string.Empty;
 
@@ -122,10 +117,23 @@ namespace EvroTro.Pages.HomePage
                 minigame.MinigameURL += "&sku=" + System.Web.HttpUtility.UrlEncode(secretSlice);
             }
 
-            NotifyServer(NotifyServerType.CLICKED_ON_MINI_GAME, JsonConvert.SerializeObject(new { minigameName = minigame.Log_name }));
+            NotifyServer(NotifyServerType.Minigame, JsonConvert.SerializeObject(new { minigameName = minigame.Log_name }));
 
             await CoreMethods.PushPageModel<MiniGamePageModel>(minigame, false, true);
 
+        }
+
+        /// <summary>
+        /// The SHA-384 hash of the text as lowercase hex; PlayMiniGame2 sends it as the sku of a VIP
+        /// game (of the VIP product id for VIP users, of a random string otherwise).
+        /// </summary>
+        private static string GenerateRandomTextFromSha384(string text)
+        {
+            using (var sha384 = SHA384.Create())
+            {
+                var hash = sha384.ComputeHash(Encoding.UTF8.GetBytes(text));
+                return BitConverter.ToString(hash).Replace("-", string.Empty).ToLowerInvariant();
+            }
         }
 
         private async Task MiniGameClick(string miniGameGuidToString)
@@ -140,14 +148,14 @@ namespace EvroTro.Pages.HomePage
 
             // Matches on LanguageLevelId compared as text; with no match a null minigame is
             // pushed.
-            var minigame = MinigameList().Where(e => e.LanguageLevelId.ToString() == miniGameGuidToString).FirstOrDefault();
+            var minigame = LiteDBStaticData.MinigameList().Where(e => e.LanguageLevelId.ToString() == miniGameGuidToString).FirstOrDefault();
 
             await CoreMethods.PushPageModel<MiniGamePageModel>(minigame, false, true);
         }
 
         private async void ActionReload()
         {
-            await ReloadAsync();
+            await InitializeAsync();
         }
 
         private async void ShowNoPurchaseFoundMessage()
@@ -158,7 +166,7 @@ namespace EvroTro.Pages.HomePage
         private async void ActionResetStarPopUpModel()
         {
             // Passes the ids of every selected learning package to the reset-star popup.
-            var PackageID = selectedLearningLanguagePackagesList.Select(e => e.PackageID);
+            var PackageID = selectedLearningLanguagePackagesList.Select(e => e.Id);
             var resetStarPage = (PopupPage)FreshMvvm.FreshPageModelResolver.ResolvePageModel<ResetStarPageModel>(PackageID);
             await PopupNavigation.Instance.PushAsync(resetStarPage);
 

@@ -37,7 +37,7 @@ namespace EvroTro.Pages.HomePage
         {
 			try
 			{
-                var userProfile = mUserDataService.LoadProfile();
+                var userProfile = _userData.LoadProfile();
                 bool isInitialVip = userProfile.IsUserVip;
                 bool isRestoreProcessEnabled = true;
 
@@ -53,7 +53,7 @@ namespace EvroTro.Pages.HomePage
                             return;
                         }
 
-                        var result = await mEvroTroRemoteApi.GetUserPurchase(new BindAccountModel() { bind_account_user_id = userProfile.BindAccountUserId });
+                        var result = await _evroTroApi.GetUserPurchase(new BindAccountModel() { bind_account_user_id = userProfile.BindAccountUserId });
                         var purchaseList = result.Data;
 
                         if (purchaseList == null || !purchaseList.Any())
@@ -72,7 +72,7 @@ namespace EvroTro.Pages.HomePage
                     {
                         if(Xamarin.Forms.Device.RuntimePlatform == Xamarin.Forms.Device.Android)
                         {
-                            bool isconnected = await mInAppBillingService.ConnectBillingAsync();
+                            bool isconnected = await _inAppPurchase.ConnectBillingAsync();
 
                             if (!isconnected)
                             {
@@ -81,7 +81,7 @@ namespace EvroTro.Pages.HomePage
                             }
                         }
 
-                        IEnumerable<InAppBillingPurchase> purchases = await mInAppBillingService.RestorePurchase(EvroTro.InAppPurchase.ItemType.InAppPurchase);
+                        IEnumerable<InAppBillingPurchase> purchases = await _inAppPurchase.RestorePurchase(EvroTro.InAppPurchase.ItemType.InAppPurchase);
 
                         if (purchases == null || !purchases.Any())
                         {
@@ -108,13 +108,13 @@ namespace EvroTro.Pages.HomePage
                                         PurchaseToken = purchase.PurchaseToken,
                                         ProductId = purchase.ProductId
                                     };
-                                    await mEvroTroRemoteApi.GooglePlayBillingVerify(verifyModel);
+                                    await _evroTroApi.GooglePlayBillingVerify(verifyModel);
                                 }
                             }
                         }
                     }
 
-                    mUserDataService.SaveProfile(userProfile);
+                    _userData.SaveProfile(userProfile);
 
                     await LoadMyProfile();
 
@@ -134,7 +134,7 @@ namespace EvroTro.Pages.HomePage
 			}
 			finally 
 			{
-				await mInAppBillingService.DisconnectBillingAsync();
+				await _inAppPurchase.DisconnectBillingAsync();
             }
 
         }
@@ -149,6 +149,11 @@ namespace EvroTro.Pages.HomePage
             }
 
             await CoreMethods.DisplayAlert("Facebook Share:", alertTitle, AppResources.ok);
+        }
+
+        async void DisplayAlertForFailedRestorePurchase(string reason)
+        {
+            await ShowMessageBoxPage(reason);
         }
 
         async void DisplayAlertForSuccessRestorePurchase()

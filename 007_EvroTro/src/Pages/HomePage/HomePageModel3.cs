@@ -2,24 +2,13 @@ using EvroTro.Enums;
 using EvroTro.Helpers;
 using EvroTro.Interfaces;
 using EvroTro.InAppPurchase;
-using EvroTro.Pages.Expressions;
-using EvroTro.Pages.Game;
-using EvroTro.Pages.Game.Games;
-using EvroTro.Pages.HomePage.BottomTabs.ContentPages.Maintab;
-using EvroTro.Pages.HomePage.BottomTabs.ContentPages.VideoLibraryTab;
-using EvroTro.Pages.NotificationRequestPages;
-using EvroTro.Pages.Packages;
-using EvroTro.Pages.Popups;
-using EvroTro.Pages.SentencePractice;
-using EvroTro.Pages.SentencePractice.VideoLibraryTab;
+using IInAppPurchase = EvroTro.InAppPurchase.IInAppPurchase;
 using EvroTro.Pages.WeChat;
-using EvroTro.Pages.Wizard;
 using EvroTro.Services.Data;
 using EvroTro.Services.Data.Models;
 using EvroTro.Services.Network;
 using EvroTro.ViewModels;
 using EvroTro.Services.VoiceSpeaker;
-using EvroTro.Helpers.MetricsTags;
 using Plugin.StoreReview;
 using Newtonsoft.Json;
 using Plugin.Settings;
@@ -33,15 +22,9 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Net.Http;
-using EvroTro.Pages.WebNavigation;
 using System.Reactive.Linq;
 using System.Reactive.Threading.Tasks;
-using EvroTro.Pages.Popups.WebViewPopupPage;
-using EvroTro.Pages.EvaluationView;
-using EvroTro.Logic;
-using EvroTro.Resx;
 using EvroTro.Services.Auth;
-using EvroTro.Pages.Popups.AwesomeMessagePopup;
 
 namespace EvroTro.Pages.HomePage
 {
@@ -357,77 +340,46 @@ namespace EvroTro.Pages.HomePage
 
             // The English, Chinese and Korean commands all share one handler. The EnumLanguage
             // parameter, not the command used, tells it which language was picked.
-            SelectEnglishLearningLanguageCommand.Subscribe(SelectLearningLanguage)
+            SelectEnglishLearningLanguageCommand.Subscribe(ComfirmedLanguage)
                 .AddTo(Disposables);
 
-            SelectChineseLearningLanguageCommand.Subscribe(SelectLearningLanguage)
+            SelectChineseLearningLanguageCommand.Subscribe(ComfirmedLanguage)
                 .AddTo(Disposables);
 
-            SelectKoreanLearningLanguageCommand.Subscribe(SelectLearningLanguage)
+            SelectKoreanLearningLanguageCommand.Subscribe(ComfirmedLanguage)
                 .AddTo(Disposables);
 
             NavigateToLanguagePackagesCommand.Subscribe(NavigateToLanguagePackages)
                 .AddTo(Disposables);
 
-            NavigateToMiniGameCommand.Subscribe(NavigateToMiniGame)
+            NavigateToMiniGameCommand.Subscribe(PlayMiniGame2)
                 .AddTo(Disposables);
 
             // The main-page variant passes a string rather than a Minigame, so a different
-            // overload of NavigateToMiniGame handles it.
-            NavigateToMiniGameMainPageCommand.Subscribe(NavigateToMiniGame)
+            // handler, MiniGameClick, takes it.
+            NavigateToMiniGameMainPageCommand.Subscribe(MiniGameClick)
                 .AddTo(Disposables);
 
-            OpenVideoUrlCommand.Subscribe(OpenVideoUrl)
+            OpenVideoUrlCommand.Subscribe(AnnouncementItemTappedHandler)
                 .AddTo(Disposables);
 
-            // A category view is built from the category string alone. Videos opened from the main
-            // page also get the shared _videoLibraryPageFunction.
-            GoToVideoCategoryViewCommand.Subscribe(async e =>
-            {
-                var vlibrary = new VideoLibraryPage(e);
-                await CoreMethods.PushPageModel<VideoLibraryPageModel>(vlibrary);
-            })
+            // A category view is built from the category string alone.
+            GoToVideoCategoryViewCommand.Subscribe(OpenVideoWithCategoryId)
                 .AddTo(Disposables);
 
-            // The premium offer is always shown through the shared popup, which is given the user
-            // data and purchase service it needs.
-            PurchaseVIPCommand.Subscribe(async () =>
-            {
-                await HurrySaleVipPopupPage.SharedPopup(_userData, _inAppPurchase);
-            })
+            // The premium offer is always shown through the purchase popup.
+            PurchaseVIPCommand.Subscribe(DisplayPurchasePopup)
                 .AddTo(Disposables);
 
-            OpenVideoUrlMainPageCommand.Subscribe(async e =>
-            {
-                // Every page on the modal stack is closed before the video library is pushed, so
-                // it opens on the main navigation and not behind a popup. The foreach casts each
-                // modal page to PageBase, so a modal page of any other type throws
-                // InvalidCastException.
-                foreach (PageBase page in Navigation.ModalStack)
-                {
-                    await page.ClosePopUpPage();
-                }
-
-                // The same _videoLibraryPageFunction instance goes to every video library page
-                // opened from the main page.
-                var vlibrary = new VideoLibraryPage(_videoLibraryPageFunction, e);
-
-                await CoreMethods.PushPageModel<VideoLibraryPageModel>(vlibrary);
-            })
+            // Videos opened from the main page open the same category view.
+            OpenVideoUrlMainPageCommand.Subscribe(OpenVideoWithCategoryId)
                 .AddTo(Disposables);
 
-            NavigateToGamePageWithPackageMainPageCommand.Subscribe(NavigateToGamePageWithPackage)
+            NavigateToGamePageWithPackageMainPageCommand.Subscribe(ActionPackageClick)
                 .AddTo(Disposables);
 
-            NavigateToIPAPageMainPageCommand.Subscribe(async () =>
-            {
-                // When IPA is not available, the command returns without navigating and shows
-                // nothing to the user.
-                if (Common.IsIPAAvailability())
-                {
-                    await CoreMethods.PushPageModel<IPSpeechPageModel>();
-                }
-            })
+            // The IPA entry of the main page opens the IPA levels.
+            NavigateToIPAPageMainPageCommand.Subscribe(ExecuteClickStartNowButtonCommand)
                 .AddTo(Disposables);
 
             // When a sentence is removed, the whole home page is reloaded through InitializeAsync.

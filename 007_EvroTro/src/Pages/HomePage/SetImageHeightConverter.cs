@@ -53,5 +53,11 @@ namespace EvroTro.Pages.HomePage
             }
             return height;
         }
+
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            // One-way only: a height cannot be mapped back to the flag.
+            throw new NotSupportedException();
+        }
     }
 }

@@ -5,6 +5,11 @@ using EvroTro.Services.Data;
 using EvroTro.Services.Data.Models;
 using EvroTro.Services.Network;
 using EvroTro.ViewModels;
+using EvroTro.Pages.HomePage;
+using EvroTro.Pages.PurchasePage;
+using FreshMvvm;
+using Rg.Plugins.Popup.Pages;
+using Rg.Plugins.Popup.Services;
 using Reactive.Bindings;
 using Xamarin.Forms;
 
@@ -46,7 +51,7 @@ namespace EvroTro.Pages.MenuPage
 
             // Only Android gets the purchases entry. Other platforms list the remaining four
             // entries in the same order.
-            if (Device.RuntimePlatform == TrackerConstants.Normal.AndroidName)
+            if (Device.RuntimePlatform == Device.Android)
             {
                 this.menuItems = new[]
                 {
@@ -85,7 +90,7 @@ namespace EvroTro.Pages.MenuPage
 
             LoadProfile();
             // Reload the profile whenever user data reports a successful profile update.
-            MessagingCenter.Subscribe<IUserData>(this, EventNames.ProfileUpdateSucced,
+            MessagingCenter.Subscribe<IUserData>(this, Constants.LocalDataUpdateMessage,
                 ProfileDataChanged);
             NavigateToProfileCommand.Subscribe(() => OpenOperation(MenuItemOperation.Profile));
         }
@@ -171,7 +176,20 @@ namespace EvroTro.Pages.MenuPage
 			{
 				case MenuItemOperation.Achievements:
 				// These entries only close the drawer.
+					break;
 				case MenuItemOperation.RateUs:
+					Helpers.Common.StoreReview();
+					break;
+				case MenuItemOperation.Purchases:
+					// The purchase popup runs its own parent check before buying.
+					await PopupNavigation.Instance.PushAsync((PopupPage)FreshPageModelResolver.ResolvePageModel<PurchasePageModel>());
+					break;
+				case MenuItemOperation.Settings:
+				case MenuItemOperation.Profile:
+					// Settings and profile live in the Me area of the home page, opened through its
+					// parent check.
+					var homePage = (masterDetailPage?.Detail as NavigationPage)?.RootPage;
+					(homePage?.GetModel() as HomePageModel3)?.ParentCommand.Execute();
 					break;
                 case MenuItemOperation.Share:
                     this.sharingAppService.ShareApp();

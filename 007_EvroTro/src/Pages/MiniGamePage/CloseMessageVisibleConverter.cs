@@ -12,5 +12,11 @@ namespace EvroTro.Pages.MiniGamePage
 			// throws.
 			return !(bool)value;
 		}
+
+		public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+		{
+			// The same inversion maps the flag back.
+			return !(bool)value;
+		}
 	}
 }

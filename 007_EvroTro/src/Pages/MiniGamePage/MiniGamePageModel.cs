@@ -116,7 +116,7 @@ namespace EvroTro.Pages.MiniGamePage
             }
             else
             {
-                NotifyServer(NotifyServerType.LeavingMinigame, JsonConvert.SerializeObject(new { GameName = _miniGame.Log_name }));
+                NotifyServer(NotifyServerType.CloseWebView, JsonConvert.SerializeObject(new { GameName = _miniGame.Log_name }));
                 Settings.IsAllowPlayBgMusic = true;
                 await CoreMethods.PopPageModel(false);
             }

@@ -146,9 +146,9 @@ namespace EvroTro.Pages.PackageDetailsPages
 				  else
 				  {
 					  array = (from x in words
-							   select new MyPackageWord2(word: x.Id, title: this.GetTitleWithLanguage(x.Title, myPackage.Package.LanguageId), wordStarCount: (from y in wordStarCount
+							   select new MyPackageWord2(id: x.Id, title: this.GetTitleWithLanguage(x.Title, myPackage.Package.LanguageId), starCount: (from y in wordStarCount
 																																					  where y.WordsId == x.Id
-																																					  select y.StarCount).SingleOrDefault<StarCount>(), imagePath: (x.UploadImagePath == null) ? this.LoadDefaultImage(x.DefaultImagePath, "png") : this.LoadDefaultImage(x.UploadImagePath, "jpg"), nextPlay: isLearned)).ToArray<MyPackageWord2>();
+																																					  select y.StarCount).SingleOrDefault<StarCount>(), packageDetailWordImage: (x.UploadImagePath == null) ? this.LoadDefaultImage(x.DefaultImagePath, "png") : this.LoadDefaultImage(x.UploadImagePath, "jpg"), isStarCountVisible: isLearned)).ToArray<MyPackageWord2>();
 				  }
 				  wordsArray = array;
 				  MyPackageWords.Value = wordsArray;

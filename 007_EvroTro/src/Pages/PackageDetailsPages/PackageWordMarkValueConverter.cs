@@ -48,19 +48,25 @@ namespace EvroTro.Pages.PackageDetailsPages
             // The value must be a boxed StarCount. A null value throws on this unboxing cast.
             switch ((StarCount) value)
             {
-                case StarCount.Empty:
+                case StarCount.None:
                     return Star0Icon;
-                case StarCount.OneStar:
+                case StarCount.Star1:
                     return Star1Icon;
-                case StarCount.TwoStars:
+                case StarCount.Star2:
                     return Star2Icon;
-                case StarCount.ThreeStars:
+                case StarCount.Star3:
                     return Star3Icon;
                 // Any value not matching one of the four named ratings ends up here and throws
                 // instead of picking an icon.
                 default:
                     throw new ArgumentOutOfRangeException();
             }
+        }
+
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            // One-way only: the shown value cannot be mapped back.
+            throw new System.NotSupportedException();
         }
     }
 }

@@ -59,9 +59,9 @@ namespace EvroTro.Pages.PopUpPage
             progressBar = CurrentPage.FindByName<ProgressBar>("progress_bar_id");
 
             var userData = _user.LoadUserAchievement(currentSelectedLearningLanguage);
-            if (currentSelectedLearningLanguage == EnumLanguage.ENG)
+            if (currentSelectedLearningLanguage == EnumLanguage.english)
             {
-                var deserializeData = AchievementV2.UserAchievementEnglishDeserialize(userData.UserAchievementData);
+                var deserializeData = _user.UserAchievementEnglishDeserialize(userData.UserAchievementData);
                 CurrentStarCount.Value = $"{deserializeData.UserTotalStarCount}";
                 BadgeGoal.Value = $"{deserializeData.NextBadgeGoal}";
                 CheckUserTotalStarsEN();
@@ -69,9 +69,9 @@ namespace EvroTro.Pages.PopUpPage
                 // 0.5.
                 progressValue.Value = (float)deserializeData.UserTotalStarCount / (float)deserializeData.NextBadgeGoal;
             }
-            else if (currentSelectedLearningLanguage == EnumLanguage.ZH)
+            else if (currentSelectedLearningLanguage == EnumLanguage.chinese)
             {
-                var deserializeData = AchievementV2.UserAchievementChineseDeserialize(userData.UserAchievementData);
+                var deserializeData = _user.UserAchievementChineseDeserialize(userData.UserAchievementData);
                 CurrentStarCount.Value = $"{deserializeData.UserTotalStarCount}";
                 BadgeGoal.Value = $"{deserializeData.NextBadgeGoal}";
                 CheckUserTotalStarsZH();

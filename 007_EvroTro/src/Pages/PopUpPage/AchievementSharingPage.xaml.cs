@@ -1,4 +1,3 @@
-using EvroTro.Styles;
 using FreshMvvm;
 using Rg.Plugins.Popup.Pages;
 using Xamarin.Forms;

@@ -8,6 +8,7 @@ using Xamarin.Forms.PlatformConfiguration;
 
 namespace EvroTro.Pages.PopUpPage
 {
+#if AGREEMENT_POPUP_XAML_VARIANT
     public partial class AgreementPopupBasePage
     {
         private StackLayout _RootStackLayout;
@@ -26,6 +27,7 @@ namespace EvroTro.Pages.PopUpPage
             AgreementInfo = this.FindByName<Label>("AgreementInfo");
         }
     }
+#endif
 
     public class AgreementPopupBasePageInitParameters
     {

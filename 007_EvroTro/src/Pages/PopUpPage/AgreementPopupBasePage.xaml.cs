@@ -6,6 +6,7 @@ using FFImageLoading.Forms;
 using Rg.Plugins.Popup.Extensions;
 using Rg.Plugins.Popup.Pages;
 using Xamarin.Forms;
+using Xamarin.Forms.Internals;
 using Xamarin.Forms.Xaml;
 
 namespace EvroTro.Pages.PopUpPage
@@ -111,7 +112,7 @@ namespace EvroTro.Pages.PopUpPage
                 Text = (string)ProvideTranslation("TermsOfService"),
                 Style = (Style)Resources["LinkLabelStyle"]
             };
-            termsSpan.GestureRecognizers.Add(CreateTap("TermsCommand"));
+            termsSpan.GestureRecognizers.Add(CreateTap("OpenTosCommand"));
             var andSpan = new Span
             {
                 Text = (string)ProvideTranslation("And"),
@@ -122,7 +123,7 @@ namespace EvroTro.Pages.PopUpPage
                 Text = (string)ProvideTranslation("PrivacyPolicy"),
                 Style = (Style)Resources["LinkLabelStyle"]
             };
-            privacySpan.GestureRecognizers.Add(CreateTap("PrivacyPolicyCommand"));
+            privacySpan.GestureRecognizers.Add(CreateTap("OpenPrivacyCommand"));
             var suffixSpan = new Span
             {
                 Text = (string)ProvideTranslation("AgreementSuffix"),
@@ -159,7 +160,7 @@ namespace EvroTro.Pages.PopUpPage
                 LineHeight = 1,
                 MaxLines = 1
             };
-            errorLabel.SetBinding(VisualElement.IsVisibleProperty, "IsErrorVisible");
+            errorLabel.SetBinding(VisualElement.IsVisibleProperty, "ShowNoticeUserAgreePolicy.Value");
             checkGrid.Children.Add(errorLabel, 0, 0);
 
             checkBoxLayout = new StackLayout
@@ -181,7 +182,7 @@ namespace EvroTro.Pages.PopUpPage
                 VerticalOptions = LayoutOptions.FillAndExpand,
                 HorizontalOptions = LayoutOptions.FillAndExpand,
                 Margin = new Thickness(10, 0, 25, 0),
-                Source = (ImageSource)ProvideTranslation("AgreementCheckImage"),
+                Source = (ImageSource)(string)ProvideTranslation("AgreementCheckImage"),
                 Scale = 1.05
             };
             checkBoxLayout.Children.Add(checkImage);
@@ -202,7 +203,7 @@ namespace EvroTro.Pages.PopUpPage
                 Orientation = StackOrientation.Horizontal,
                 HorizontalOptions = LayoutOptions.FillAndExpand
             };
-            agreementButtons.Children.Add(CreateButton("Cancel", "CancelCommand", false, CornerRadiusFor(22f, 25f)));
+            agreementButtons.Children.Add(CreateButton("Cancel", "DisagreeCommand", false, CornerRadiusFor(22f, 25f)));
             agreementButtons.Children.Add(CreateButton("Agree", "AgreeCommand", true, CornerRadiusFor(22f, 25f)));
             agreementGrid.Children.Add(agreementButtons, 0, 5);
 
@@ -217,7 +218,7 @@ namespace EvroTro.Pages.PopUpPage
                 BackgroundColor = Color.White,
                 Content = agreementGrid
             };
-            agreementFrame.SetBinding(VisualElement.IsVisibleProperty, "IsAgreementStep");
+            agreementFrame.SetBinding(VisualElement.IsVisibleProperty, "IsBindAccountAgreementPage.Value");
 
             // Message step
             var messageGrid = new Grid
@@ -231,7 +232,7 @@ namespace EvroTro.Pages.PopUpPage
             };
 
             var agreementTextRow = new RowDefinition();
-            agreementTextRow.SetBinding(RowDefinition.HeightProperty, new Binding("IsAgreementTextVisible", converter: (IValueConverter)Resources["AgreementTextRowHeightConverter"]));
+            agreementTextRow.SetBinding(RowDefinition.HeightProperty, new Binding("ShowAgreementTextPopup.Value", converter: (IValueConverter)Resources["AgreementTextRowHeightConverter"]));
             var contentGrid = new Grid
             {
                 VerticalOptions = LayoutOptions.CenterAndExpand,
@@ -278,7 +279,7 @@ namespace EvroTro.Pages.PopUpPage
                 VerticalTextAlignment = TextAlignment.Center,
                 FontFamily = (string)FindAppResource("BoldFont")
             };
-            titleLabel.SetBinding(Label.TextProperty, "Title");
+            titleLabel.SetBinding(Label.TextProperty, "agreementTitle.Value");
             titleLayout.Children.Add(titleLabel);
             contentGrid.Children.Add(titleLayout, 0, 0);
 
@@ -295,7 +296,7 @@ namespace EvroTro.Pages.PopUpPage
                 VerticalScrollBarVisibility = ScrollBarVisibility.Always,
                 BackgroundColor = Color.Transparent
             };
-            agreementTextList.SetBinding(ItemsView.ItemsSourceProperty, "AgreementTexts");
+            agreementTextList.SetBinding(ItemsView.ItemsSourceProperty, "agreementTextList.Value");
             agreementTextList.ItemTemplate = new DataTemplate(CreateAgreementTextItem);
             var agreementTextFrame = new Frame
             {
@@ -307,7 +308,7 @@ namespace EvroTro.Pages.PopUpPage
                 BorderColor = Color.Silver,
                 Content = agreementTextList
             };
-            agreementTextFrame.SetBinding(VisualElement.IsVisibleProperty, "IsAgreementTextVisible");
+            agreementTextFrame.SetBinding(VisualElement.IsVisibleProperty, "ShowAgreementTextPopup.Value");
             agreementTextGrid.Children.Add(agreementTextFrame, 0, 0);
             contentGrid.Children.Add(agreementTextGrid, 0, 1);
 
@@ -328,7 +329,7 @@ namespace EvroTro.Pages.PopUpPage
                 BorderColor = Color.Silver,
                 Content = messageLabel
             };
-            messageFrame.SetBinding(VisualElement.IsVisibleProperty, "IsMessageVisible");
+            messageFrame.SetBinding(VisualElement.IsVisibleProperty, "ShowDisagreeAgreementTextPopup.Value");
             contentGrid.Children.Add(messageFrame, 0, 1);
 
             var confirmButtons = new StackLayout
@@ -337,8 +338,8 @@ namespace EvroTro.Pages.PopUpPage
                 HorizontalOptions = LayoutOptions.FillAndExpand,
                 Margin = new Thickness(10, 0, 10, 10)
             };
-            confirmButtons.SetBinding(VisualElement.IsVisibleProperty, new Binding("IsAlreadyAgreed", converter: revertBoolConverter));
-            confirmButtons.Children.Add(CreateButton("Cancel", "CancelCommand", false, CornerRadiusFor(16f, 25f)));
+            confirmButtons.SetBinding(VisualElement.IsVisibleProperty, new Binding("ShowCloseButton.Value", converter: revertBoolConverter));
+            confirmButtons.Children.Add(CreateButton("Cancel", "DisagreeCommand", false, CornerRadiusFor(16f, 25f)));
             confirmButtons.Children.Add(CreateButton("Agree", "AgreeCommand", true, CornerRadiusFor(16f, 25f)));
             contentGrid.Children.Add(confirmButtons, 0, 2);
 
@@ -348,8 +349,8 @@ namespace EvroTro.Pages.PopUpPage
                 HorizontalOptions = LayoutOptions.FillAndExpand,
                 Margin = new Thickness(10, 0, 10, 10)
             };
-            closeButtons.SetBinding(VisualElement.IsVisibleProperty, "IsMessageVisible");
-            closeButtons.Children.Add(CreateButton("Close", "CancelCommand", true, CornerRadiusFor(16f, 25f)));
+            closeButtons.SetBinding(VisualElement.IsVisibleProperty, "ShowDisagreeAgreementTextPopup.Value");
+            closeButtons.Children.Add(CreateButton("Close", "DisagreeCommand", true, CornerRadiusFor(16f, 25f)));
             contentGrid.Children.Add(closeButtons, 0, 2);
 
             var contentFrame = new Frame
@@ -361,7 +362,7 @@ namespace EvroTro.Pages.PopUpPage
                 Margin = new Thickness(10, 30, 10, 10),
                 Content = contentGrid
             };
-            contentFrame.SetBinding(VisualElement.IsVisibleProperty, new Binding("IsAgreementStep", converter: revertBoolConverter));
+            contentFrame.SetBinding(VisualElement.IsVisibleProperty, new Binding("IsBindAccountAgreementPage.Value", converter: revertBoolConverter));
             messageGrid.Children.Add(contentFrame, 0, 0);
 
             var closeImage = new CachedImage
@@ -370,14 +371,35 @@ namespace EvroTro.Pages.PopUpPage
                 HorizontalOptions = LayoutOptions.EndAndExpand,
                 VerticalOptions = LayoutOptions.StartAndExpand
             };
-            closeImage.SetBinding(VisualElement.IsVisibleProperty, "IsAlreadyAgreed");
-            closeImage.GestureRecognizers.Add(CreateTap("CloseCommand"));
+            closeImage.SetBinding(VisualElement.IsVisibleProperty, "ShowCloseButton.Value");
+            closeImage.GestureRecognizers.Add(CreateTap("ClosePopUpCommand"));
             messageGrid.Children.Add(closeImage, 0, 0);
 
             var rootLayout = new StackLayout();
             rootLayout.Children.Add(agreementFrame);
             rootLayout.Children.Add(messageGrid);
             Content = rootLayout;
+
+            // The page model's Init looks the check box and its layout up by these names.
+            var nameScope = new NameScope();
+            NameScope.SetNameScope(this, nameScope);
+            ((INameScope)nameScope).RegisterName("checkNoticeAgreement", agreementCheckBox);
+            ((INameScope)nameScope).RegisterName("stackViewToAnimate", checkBoxLayout);
+        }
+
+        /// <summary>
+        /// One row of the agreement text list; the item is the message text itself.
+        /// </summary>
+        private static object CreateAgreementTextItem()
+        {
+            var label = new Label
+            {
+                FontSize = 14,
+                TextColor = Color.Black,
+                Margin = new Thickness(10)
+            };
+            label.SetBinding(Label.TextProperty, ".");
+            return label;
         }
 
         /// <summary>

@@ -6,9 +6,7 @@ using Rg.Plugins.Popup.Pages;
 using Rg.Plugins.Popup.Services;
 using Reactive.Bindings;
 using EvroTro.Helpers;
-using EvroTro.Resources;
 using System.Runtime.CompilerServices;
-using EvroTro.DataServices.Mapper;
 
 namespace EvroTro.Pages.PopUpPage
 {

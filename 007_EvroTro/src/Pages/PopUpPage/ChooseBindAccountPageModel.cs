@@ -124,13 +124,13 @@ namespace EvroTro.Pages.PopUpPage
 
                             // bind_account_info carries the type name and the whole Apple account
                             // as JSON.
-                            var accountInfo = new { accountType = BindAccountType.Apple.ToString(), appleAccount };
+                            var accountInfo = new { accountType = BindAccountType.AppleId.ToString(), appleAccount };
 
-                            var result = await _apiService.BindAccount(new BindAccountModel
+                            var result = await _evroTroApi.BindAccount(new BindAccountModel
                             {
                                 bind_account_user_id = uuid,
                                 bind_account_username = name,
-                                bind_account_type_id = (int)BindAccountType.Apple,
+                                bind_account_type_id = (int)BindAccountType.AppleId,
                                 bind_account_info = JsonConvert.SerializeObject(accountInfo),
                             });
 
@@ -187,7 +187,7 @@ namespace EvroTro.Pages.PopUpPage
                                     // Without a restore, the current guest profile is kept and
                                     // only the Apple identity is attached.
                                     profile.BindAccountUserId = uuid;
-                                    profile.BindAccountTypeId = BindAccountType.Apple;
+                                    profile.BindAccountTypeId = BindAccountType.AppleId;
                                     profile.BindAccountUsername = name;
 
                                     _userData.SaveProfile(profile);

@@ -73,21 +73,21 @@ namespace EvroTro.Pages.PopUpPage
                     {
                         PlayBubbleSoundEffect();
 
-                        if (currentType == EnumLanguage.English)
+                        if (currentType == EnumLanguage.english)
                         {
                             selectedLearningLaguageId = 1;
                             isEnglishLearningLanguageSelected.Value = true;
                             isChineseLearningLanguageSelected.Value = !isEnglishLearningLanguageSelected.Value;
                             isKoreanLearningLanguageSelected.Value = !isEnglishLearningLanguageSelected.Value;
                         }
-                        else if (currentType == EnumLanguage.Chinese)
+                        else if (currentType == EnumLanguage.chinese)
                         {
                             selectedLearningLaguageId = 3;
                             isChineseLearningLanguageSelected.Value = true;
                             isEnglishLearningLanguageSelected.Value = !isChineseLearningLanguageSelected.Value;
                             isKoreanLearningLanguageSelected.Value = !isChineseLearningLanguageSelected.Value;
                         }
-                        else if(currentType == EnumLanguage.Korean)
+                        else if(currentType == EnumLanguage.korean)
                         {
                             selectedLearningLaguageId = 2;
                             isKoreanLearningLanguageSelected.Value = true;

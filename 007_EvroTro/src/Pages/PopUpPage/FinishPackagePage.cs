@@ -1,8 +1,7 @@
 #pragma warning disable RECS0165 // Asynchronous methods should return a Task instead of void
 namespace EvroTro.Pages.PopUpPage
 {
-	[Xamarin.Forms.Xaml.XamlCompilation(Xamarin.Forms.Xaml.XamlCompilationOptions.Compile)]
-	[Xamarin.Forms.Xaml.XamlFilePath("Pages\\PopUpPage\\FinishPackagePage.xaml")]
+	[Xamarin.Forms.Xaml.XamlCompilation(Xamarin.Forms.Xaml.XamlCompilationOptions.Skip)]
 	public partial class FinishPackagePage : Rg.Plugins.Popup.Pages.PopupPage
 	{
 		/// <summary>

@@ -1,7 +1,6 @@
 #pragma warning disable RECS0165 // Asynchronous methods should return a Task instead of void
 namespace EvroTro.Pages.PopUpPage
 {
-	[Xamarin.Forms.Xaml.XamlFilePath("Pages\\PopUpPage\\MessageBoxPage.xaml")]
 	public partial class MessageBoxPage : Rg.Plugins.Popup.Pages.PopupPage
 	{
 		public MessageBoxPage()

@@ -11,7 +11,6 @@ using Rg.Plugins.Popup.Pages;
 using Rg.Plugins.Popup.Services;
 using Xamarin.Forms;
 using EvroTro.Helpers;
-using VoiceSpeaker;
 
 namespace EvroTro.Pages.PopUpPage
 {

@@ -1,7 +1,6 @@
 using Xamarin.Forms;
 using System.Resources;
 using EvroTro.Helpers;
-using EvroTro.Styles;
 using Rg.Plugins.Popup.Pages;
 
 namespace EvroTro.Pages.PopUpPage

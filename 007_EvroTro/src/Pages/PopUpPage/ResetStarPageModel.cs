@@ -58,21 +58,21 @@ namespace EvroTro.Pages.PopUpPage
                 _UserAchievement = new UserAchievementV2();
                 // Only English and ZhCN get their achievements replaced by a newly constructed
                 // set; other languages still have their word stars cleared below.
-                if (_EnumLanguage == EnumLanguage.English)
+                if (_EnumLanguage == EnumLanguage.english)
                 {
                     var enLang = new UserAchievementEnglishLanguage();
                     
-                    _UserAchievement.LanguageId = EnumLanguage.English;
+                    _UserAchievement.LanguageId = EnumLanguage.english;
                     // The English object goes in the first argument and the Chinese one in the
                     // second; the unused one is null.
                     _UserAchievement.UserAchievementData = _UserData.UserAchievementToJson(enLang, null, _EnumLanguage);
                     _UserData.SaveUserAchievement(_UserAchievement, _EnumLanguage);
                 }
-                else if (_EnumLanguage == EnumLanguage.ZhCN)
+                else if (_EnumLanguage == EnumLanguage.chinese)
                 {
                     var chLang = new UserAchievementChineseLanguage();
 
-                    _UserAchievement.LanguageId = EnumLanguage.ZhCN;
+                    _UserAchievement.LanguageId = EnumLanguage.chinese;
                     _UserAchievement.UserAchievementData = _UserData.UserAchievementToJson(null, chLang, _EnumLanguage);
                     _UserData.SaveUserAchievement(_UserAchievement, _EnumLanguage);
                 }

@@ -11,6 +11,7 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using Xamarin.Forms;
 using EvroTro.Interfaces;
+using EvroTro.Shared.Models;
 
 namespace EvroTro.Pages.PopUpPage
 {

@@ -1,6 +1,5 @@
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using EvroTro.ViewModels.PopUpPageVM;
 using EvroTro.Pages.Abstractions;
 
 namespace EvroTro.Pages.PopUpPage

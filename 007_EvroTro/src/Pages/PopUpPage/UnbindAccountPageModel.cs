@@ -4,7 +4,6 @@ using Acr.UserDialogs;
 using EvroTro.Enums;
 using EvroTro.Helpers;
 using EvroTro.Pages.Abstractions;
-using EvroTro.Pages.RootPage;
 using EvroTro.Services.Data;
 using EvroTro.Services.Network;
 using EvroTro.Services.Network.Models;

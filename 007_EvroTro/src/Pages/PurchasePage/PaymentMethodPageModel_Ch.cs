@@ -5,6 +5,7 @@ using EvroTro.Pages.WeChat;
 using System.Threading.Tasks;
 using EvroTro.Services.Data;
 using Reactive.Bindings;
+using Reactive.Bindings.Extensions;
 using EvroTro.ViewModels;
 using EvroTro.Services.Network;
 using EvroTro.Helpers;

@@ -227,7 +227,7 @@ namespace EvroTro.Pages.PurchasePage
 
                             // The server order is created before the store purchase. A failed or
                             // empty order ends the flow before anyone is charged.
-                            var createUserOrderResponse = await _packagesData.GetNewOrder(new UserOrderModel
+                            var createUserOrderResponse = await _evroTroApi.GetNewOrder(new UserOrderModel
                             {
                                 ProductId = accountProduct
                             });
@@ -280,11 +280,11 @@ namespace EvroTro.Pages.PurchasePage
 
                                 if (Device.RuntimePlatform == Device.Android)
                                 {
-                                    purchaseVerification = await _packagesData.GooglePlayBillingVerify(appPurchase);
+                                    purchaseVerification = await _evroTroApi.GooglePlayBillingVerify(appPurchase);
                                 }
                                 else if (Device.RuntimePlatform == Device.iOS)
                                 {
-                                    purchaseVerification = await _packagesData.ApplePurchaseVerify(appPurchase);
+                                    purchaseVerification = await _evroTroApi.ApplePurchaseVerify(appPurchase);
                                 }
 
                                 var purchaseVerificationCheckApiError = await Common.ApiErrorHandler(purchaseVerification);
@@ -326,7 +326,7 @@ namespace EvroTro.Pages.PurchasePage
                                 // Pending purchases are always checked through the Google Play
                                 // endpoint, on iOS as well.
                                 var purchaseVerificationPending =
-                                    await _packagesData.GooglePlayBillingVerify(appPurchase);
+                                    await _evroTroApi.GooglePlayBillingVerify(appPurchase);
 
                                 var purchaseVerificationPendingCheckApiError =
                                     await Common.ApiErrorHandler(purchaseVerificationPending);
@@ -407,7 +407,7 @@ namespace EvroTro.Pages.PurchasePage
 
             try
             {
-                var createUserOrderResponse = await _packagesData.GetNewOrder(new UserOrderModel
+                var createUserOrderResponse = await _evroTroApi.GetNewOrder(new UserOrderModel
                 {
                     ProductId = accountProduct
                 });
@@ -446,7 +446,7 @@ namespace EvroTro.Pages.PurchasePage
                     user_order_id = paymentOrderID
                 };
 
-                var createAlipayOrderResponse = await _packagesData.GenerateAliPayOrder(alipayOrderModel);
+                var createAlipayOrderResponse = await _evroTroApi.GenerateAliPayOrder(alipayOrderModel);
 
                 var createAlipayOrderCheckApiError = await Common.ApiErrorHandler(createAlipayOrderResponse);
 
@@ -504,7 +504,7 @@ namespace EvroTro.Pages.PurchasePage
 
             try
             {
-                var createUserOrderResponse = await _packagesData.GetNewOrder(new UserOrderModel
+                var createUserOrderResponse = await _evroTroApi.GetNewOrder(new UserOrderModel
                 {
                     ProductId = accountProduct
                 });
@@ -547,7 +547,7 @@ namespace EvroTro.Pages.PurchasePage
                         userOrderId = paymentOrderID
                     };
 
-                    var createWechatOrderResponse = await _packagesData.GenerateWechatOrder(wechatPayOrderModel);
+                    var createWechatOrderResponse = await _evroTroApi.GenerateWechatOrder(wechatPayOrderModel);
 
                     var createWechatOrderCheckApiError = await Common.ApiErrorHandler(createWechatOrderResponse);
 

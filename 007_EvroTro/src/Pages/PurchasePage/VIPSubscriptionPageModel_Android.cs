@@ -296,8 +296,8 @@ namespace EvroTro.Pages.PurchasePage
 						// The VIP fields below are overwritten only for VIP users, so a free
 						// result keeps the previously stored receipt and product id.
 						profile.UserVip.SubscriptionType = isVipUser 
-								                         ? AccountSubscriptionType.Vip 
-								                         : AccountSubscriptionType.Free;
+								                         ? AccountSubscriptionType.VIP 
+								                         : AccountSubscriptionType.Normal;
 
 						if (isVipUser)
 						{

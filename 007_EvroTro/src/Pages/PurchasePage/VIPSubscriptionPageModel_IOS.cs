@@ -9,6 +9,7 @@ using Plugin.DeviceInfo;
 using FFImageLoading.Forms;
 using FFImageLoading;
 using System;
+using EvroTro.Core;
 using EvroTro.Interfaces;
 using EvroTro.ViewModels;
 using EvroTro.Services.Data;
@@ -16,8 +17,6 @@ using EvroTro.Services.Network;
 using Plugin.Settings;
 using EvroTro.Services.LoessInterpolator;
 using Plugin.Settings.Abstractions;
-using EvroTro.Pages.MainTabbedPage;
-using EvroTro.Pages.OnboardingPage;
 
 namespace EvroTro.Pages.PurchasePage
 {
@@ -204,7 +203,7 @@ namespace EvroTro.Pages.PurchasePage
             if (result.Contains(AppConstants.InAppPurchase_SuccessMessage))
             {
                 // The completion message is sent before the page is popped.
-                MessagingCenter.Send(AppConstants.VIPPurchaseCompleteMsg, EvroTro.AppConstants.PurchaseCompleteSubMsg);
+                MessagingCenter.Send(AppConstants.VIPPurchaseCompleteMsg, EvroTro.Core.AppConstants.PurchaseCompleteSubMsg);
                 await CoreMethods.PopPageModel(false, true);
             }
         }

@@ -2,12 +2,8 @@ using EvroTro.Pages.Abstractions;
 using Xamarin.Forms.Xaml;
 using EvroTro.Helpers;
 using Xamarin.Forms;
-using EvroTro.Resources;
 using FreshMvvm;
-using EvroTro.App.Core.Services.Auth;
-using EvroTro.App.Core.Services.Auth.Facebook;
 using Lottie.Forms;
-using EvroTro.Utility;
 using EvroTro.Services.Data;
 using FFImageLoading.Forms;
 

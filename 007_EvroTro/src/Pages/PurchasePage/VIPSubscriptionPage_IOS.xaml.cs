@@ -3,12 +3,8 @@ using Lottie.Forms;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using EvroTro.Pages.Abstractions;
-using EvroTro.App.Core.Services.Auth.Facebook;
 using Plugin.Connectivity;
 using EvroTro.Helpers;
-using EvroTro.Resources;
-using EvroTro.App.Core.Services.Auth;
-using EvroTro.Utility;
 using EvroTro.Services.Data;
 using FFImageLoading.Forms;
 

@@ -1,4 +1,3 @@
-using EvroTro.Models.Scenario;
 using EvroTro.Services;
 using Xamarin.Forms;
 

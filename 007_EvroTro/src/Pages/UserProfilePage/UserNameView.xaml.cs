@@ -5,7 +5,6 @@ using Rg.Plugins.Popup.Extensions;
 using Xamarin.Forms;
 using EvroTro.Interfaces;
 using EvroTro.Helpers;
-using EvroTro.Pages.EditProfilePage;
 using EvroTro.ViewModels;
 using EvroTro.Views;
 using Plugin.SimpleAudioPlayer;

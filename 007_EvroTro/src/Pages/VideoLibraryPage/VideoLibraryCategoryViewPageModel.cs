@@ -32,7 +32,7 @@ namespace EvroTro.Pages.VideoLibraryPage
                 {
                     // The view is reported before the player opens, with a JSON body such as
                     // {"VideoId":12}.
-                    this.NotifyServer(NotifyServerType.ViewedVideo, JsonConvert.SerializeObject(new{ VideoId = video.VideoID}));
+                    this.NotifyServer(NotifyServerType.Video, JsonConvert.SerializeObject(new{ VideoId = video.VideoID}));
                     // The tapped video is handed to the player page model as its init data.
                     await CoreMethods.PushPageModel<VideoLibraryWebPlayerPageModel>(video);
                 }

@@ -3,7 +3,7 @@ using EvroTro.Helpers;
 using EvroTro.Views;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using static EvroTro.Pages.MiniGamePage;
+using EvroTro.Pages.MiniGamePage;
 
 namespace EvroTro.Pages.VideoLibraryPage
 {

@@ -31,7 +31,7 @@ namespace EvroTro.Pages.VideoLibraryPage
 				}
 				else
 				{
-					NotifyServer(NotifyServerType.videolibraryplaybtn, JsonConvert.SerializeObject(new { videoid = videoLibrary.VideoID }));
+					NotifyServer(NotifyServerType.Video, JsonConvert.SerializeObject(new { videoid = videoLibrary.VideoID }));
                     // Set before popping so that ViewIsDisappearing, which runs during the pop,
                     // sees the flag and may restart background music.
                     Settings.IsAllowPlayBgMusic = true;

@@ -169,7 +169,7 @@ namespace EvroTro.Pages.WelcomePage
                         {
                             ((App)Application.Current).Login();
                             
-                            CoreMethods.SwitchOutRootNavigation(nameof(Pages.MainPage.MainPageModel));
+                            CoreMethods.SwitchOutRootNavigation("MenuAndMainPage");
                         }
                     });
                 }
@@ -192,7 +192,7 @@ namespace EvroTro.Pages.WelcomePage
         {
             PlayBubbleSoundEffect();
             await Task.WhenAll(image.FadeTo(0.5, 100));
-           await ShowAgreementPopupPage(AppConstants.TermOfServieText);
+           await ShowAgreementPopupPage(AppConstants.TermOfServieText, false, false);
             await Task.WhenAll(image.FadeTo(1, 100));
         });
 
@@ -200,7 +200,7 @@ namespace EvroTro.Pages.WelcomePage
         {
             PlayBubbleSoundEffect();
             await Task.WhenAll(image.FadeTo(0.5, 100));
-            await ShowAgreementPopupPage(AppConstants.PrivacyPolicyText);
+            await ShowAgreementPopupPage(AppConstants.PrivacyPolicyText, false, false);
             await Task.WhenAll(image.FadeTo(1, 100));
         });
 

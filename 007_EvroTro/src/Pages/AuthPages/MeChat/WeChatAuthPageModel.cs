@@ -1,5 +1,6 @@
 using System;
 using EvroTro.Pages.WeChat;
+using EvroTro.ViewModels;
 using EvroTro.Services.Auth;
 using EvroTro.Services.Auth.Models;
 using EvroTro.Services.Data;
@@ -11,7 +12,7 @@ using Xamarin.Forms;
 
 namespace EvroTro.Pages.AuthPages.MeChat
 {
-    public class WeChatAuthPageModel : AuthPageModelBase
+    public class WeChatAuthPageModel : PageModelBase
     {
         private readonly IEvroTroAuth _evroTroAuth;
         public readonly IWeixin _weixin;

@@ -1,13 +1,10 @@
 using System.IO;
 using System.Collections.Generic;
 using System.Linq;
-using EvroTro.Models;
-using EvroTro.Models.InputModel;
 using EvroTro.Services.Network;
 using IO = System.IO;
 using System.Reflection;
 using NVorbis;
-using EvroTro.Models.Api;
 using Newtonsoft.Json;
 using EvroTro.Enums;
 using EvroTro.Core;

@@ -1,0 +1,11 @@
+using Xamarin.Forms;
+
+namespace EvroTro.Views
+{
+    /// <summary>
+    /// A label whose Android renderer shows it on four lines.
+    /// </summary>
+    public class MultiDotsLabel : Label
+    {
+    }
+}
