@@ -56,11 +56,77 @@ namespace EvroTro.Tests
 
         public static EvroTro.Droid.MainActivity Start()
         {
+            if (Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopupStack.Count > 0)
+            {
+                Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopAllAsync(false).Wait();
+            }
             ActivityHost.Reset();
             ActivityHost.LaunchMain(typeof(EvroTro.Droid.MainActivity).Assembly);
             var main = ActivityHost.WaitFor<EvroTro.Droid.MainActivity>(TimeSpan.FromSeconds(30));
             Assert.NotNull(main);
             return main;
+        }
+    
+        /// <summary>
+        /// A fresh device whose guest, created on the replacement server, is stored as the app's
+        /// profile, learning the given language, so the app starts in the home shell.
+        /// </summary>
+        public static string NewSignedInDevice(int learningLanguageId = 1)
+        {
+            var documents = NewDevice();
+            var guest = EvroTro.Services.Network.EvroTroApiFactory.BuildApiService().AddNewGuest("Android", "device-" + Guid.NewGuid().ToString("N"), 0).Result.Data;
+            new EvroTro.Services.Data.UserData().SaveProfile(new EvroTro.Services.Data.Models.UserProfileV2 { GuestId = guest.guest_Id, AccessToken = guest.token });
+            EvroTro.Helpers.Settings.SelectedLearningLanguageId = learningLanguageId;
+            return documents;
+        }
+
+        /// <summary>
+        /// Waits until the condition holds (the app works on timers and background tasks).
+        /// </summary>
+        public static void WaitUntil(Func<bool> condition, int seconds = 15)
+        {
+            var deadline = DateTime.UtcNow.AddSeconds(seconds);
+            while (!condition())
+            {
+                Assert.True(DateTime.UtcNow < deadline, "timed out waiting");
+                System.Threading.Thread.Sleep(20);
+            }
+        }
+
+        /// <summary>
+        /// The page a person sees: the top popup, else the top modal page, else the current page of
+        /// the root navigation (the Detail of the home shell).
+        /// </summary>
+        public static Xamarin.Forms.Page ShownPage
+        {
+            get
+            {
+                var popups = Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopupStack;
+                if (popups.Count > 0)
+                {
+                    return popups[popups.Count - 1];
+                }
+                var page = Xamarin.Forms.Application.Current.MainPage;
+                if (page.Navigation.ModalStack.Count > 0)
+                {
+                    page = page.Navigation.ModalStack[page.Navigation.ModalStack.Count - 1];
+                }
+                if (page is Xamarin.Forms.MasterDetailPage shell)
+                {
+                    page = shell.Detail;
+                }
+                return page is Xamarin.Forms.NavigationPage navigation ? navigation.CurrentPage : page;
+            }
+        }
+
+        /// <summary>
+        /// The page model of the shown page, once it is of type T.
+        /// </summary>
+        public static T ShownModel<T>(int seconds = 15) where T : class
+        {
+            T model = null;
+            WaitUntil(() => (model = ShownPage?.BindingContext as T) != null, seconds);
+            return model;
         }
     }
 }

@@ -6,6 +6,7 @@ using EvroTro.Effects;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: ExportEffect(typeof(EvroTro.Droid.Effects.AndroidLongPressedEffect), nameof(LongPressedEffect))]
 namespace EvroTro.Droid.Effects
 {
     /// <summary>

@@ -4,7 +4,7 @@ using EvroTro.Droid.Effects;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 [assembly: ResolutionGroupName("EvroTro")]
-[assembly: ExportEffect(typeof(UnderlineLabelTextPlatformEffect), nameof(UnderlineLabelTextPlatformEffect))]
+[assembly: ExportEffect(typeof(UnderlineLabelTextPlatformEffect), nameof(EvroTro.Effects.UnderlineLabelTextEffect))]
 namespace EvroTro.Droid.Effects
 {
     public class UnderlineLabelTextPlatformEffect : PlatformEffect

@@ -5,6 +5,7 @@ using EvroTro.Views;
 using Android.Content;
 using Android.Graphics.Drawables;
 
+[assembly: ExportRenderer(typeof(CustomProgressBar), typeof(EvroTro.Droid.Renderers.CustomProgressBarRenderer))]
 namespace EvroTro.Droid.Renderers
 {
     /// <summary>

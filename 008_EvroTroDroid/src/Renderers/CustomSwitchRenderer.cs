@@ -6,6 +6,7 @@ using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 using Color = Android.Graphics.Color;
 
+[assembly: ExportRenderer(typeof(EvroTro.Views.CustomSwitch), typeof(CustomSwitchRenderer))]
 namespace EvroTro.Droid.Renderers
 {
     public class CustomSwitchRenderer : SwitchRenderer

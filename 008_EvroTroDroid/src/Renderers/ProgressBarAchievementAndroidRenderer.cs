@@ -10,7 +10,7 @@ using Rect = Android.Graphics.Rect;
 using Color = Android.Graphics.Color;
 using EvroTro.Droid.Renderers;
 
-[assembly: ExportRenderer(typeof(Xamarin.Forms.ProgressBar), typeof(ProgressBarAchievementAndroidRenderer))]
+[assembly: ExportRenderer(typeof(EvroTro.Views.ProgressBarAchievementAndroid), typeof(ProgressBarAchievementAndroidRenderer))]
 namespace EvroTro.Droid.Renderers
 {
     /// <summary>

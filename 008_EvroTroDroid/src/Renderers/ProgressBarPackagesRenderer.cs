@@ -10,7 +10,7 @@ using Rect = Android.Graphics.Rect;
 using Color = Android.Graphics.Color;
 using EvroTro.Droid.Renderers;
 
-[assembly: ExportRenderer(typeof(Xamarin.Forms.ProgressBar), typeof(ProgressBarPackagesRenderer))]
+[assembly: ExportRenderer(typeof(EvroTro.Views.ProgressBarPackages), typeof(ProgressBarPackagesRenderer))]
 namespace EvroTro.Droid.Renderers
 {
     /// <summary>

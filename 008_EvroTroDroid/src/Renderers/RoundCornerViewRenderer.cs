@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using Xamarin.Forms;
 
+[assembly: ExportRenderer(typeof(RoundCornerView), typeof(EvroTro.Droid.Renderers.RoundCornerViewRenderer))]
 namespace EvroTro.Droid.Renderers
 {
     /// <summary>
