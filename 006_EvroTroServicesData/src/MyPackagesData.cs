@@ -129,8 +129,12 @@ namespace EvroTro.Services.Data
                 {
                     var word = words[i];                                        
                     db.Database.FileStorage.Delete(word.OggAudioPath.Replace(AppFileConstants.OggDirectory, string.Empty).Replace(AppFileConstants.MusicType, string.Empty));
-                    db.Database.FileStorage.Delete(word.Mp3AudioPath.Replace(AppFileConstants.OggDirectory, string.Empty).Replace(AppFileConstants.AudioFileEnder, string.Empty));                    
-                    File.Delete(Path.Combine(AppConstants.MyDocumentsPath, word.Mp3AudioPath.Replace(AppFileConstants.OggDirectory, string.Empty)));
+                    // Downloads store only the .ogg file; an .mp3 exists only where a word names one.
+                    if (word.Mp3AudioPath != null)
+                    {
+                        db.Database.FileStorage.Delete(word.Mp3AudioPath.Replace(AppFileConstants.OggDirectory, string.Empty).Replace(AppFileConstants.AudioFileEnder, string.Empty));                    
+                        File.Delete(Path.Combine(AppConstants.MyDocumentsPath, word.Mp3AudioPath.Replace(AppFileConstants.OggDirectory, string.Empty)));
+                    }
                 }
 
             }            

@@ -184,10 +184,11 @@ namespace EvroTro
         public void Login()
         {
             this.IsLoggedIn = true;
-            this.OnStart();
 
             this.MainContainer.Master = FreshPageModelResolver.ResolvePageModel<MenuPageModel>();
             this.MainContainer.Detail = new FreshNavigationContainer(FreshPageModelResolver.ResolvePageModel<HomePageModel3>());
+            // After the rebuild, so the splash OnStart shows lands on the new Detail.
+            this.OnStart();
         }
 
         private bool IsVersionNewer()

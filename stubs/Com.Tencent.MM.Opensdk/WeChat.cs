@@ -1,7 +1,8 @@
 // Stand-in for the WeChat open SDK Android binding (Com.Tencent.MM.Opensdk.*). WeChat counts as installed.
 // SendReq answers the way WeChat does, by starting the app's own entry activity with the answer in the intent
 // (on a thread-pool thread, as the app switch back would): SendAuth.Req → <package>.wxapi.WXEntryActivity
-// with a SendAuth.Resp (errCode 0, a fresh code); SendMessageToWX.Req → WXEntryActivity with errCode 0;
+// with a SendAuth.Resp (errCode 0, a fresh code, or SignedInPerson's own when a test names the person signed in
+// to WeChat); SendMessageToWX.Req → WXEntryActivity with errCode 0;
 // PayReq → <package>.wxapi.WXPayEntryActivity with a PayResp errCode -2 (cancelled). HandleIntent reads the
 // answer back and calls the handler's OnResp. No payment ever succeeds.
 using System;
@@ -206,6 +207,10 @@ namespace Com.Tencent.MM.Opensdk.Openapi
         // Not in the SDK: every request sent, in order.
         public static IReadOnlyList<BaseReq> SentRequests { get { lock (sent) { return sent.ToArray(); } } }
 
+        // Not in the SDK: the person signed in to WeChat on this phone; each sign-in answers a code the server
+        // knows as that person's. Null: every sign-in is a new person (a fresh code).
+        public static string SignedInPerson { get; set; }
+
         public static IWXAPI CreateWXAPI(Context context, string appId, bool checkSignature) => new WXApiStandIn(context, appId);
 
         internal static void Record(BaseReq req)
@@ -269,7 +274,7 @@ namespace Com.Tencent.MM.Opensdk.Openapi
                 case SendAuth.Req auth:
                     entry = "WXEntryActivity";
                     answer.PutExtra(ErrCodeKey, BaseResp.ErrCode.ErrOk);
-                    answer.PutExtra(CodeKey, Guid.NewGuid().ToString("N"));
+                    answer.PutExtra(CodeKey, WXAPIFactory.SignedInPerson ?? Guid.NewGuid().ToString("N"));
                     answer.PutExtra(StateKey, auth.State ?? string.Empty);
                     break;
                 case PayReq pay:

@@ -23,6 +23,7 @@ namespace EvroTroServer
         public static void Map(WebApplication app)
         {
             app.MapGet("/Profile/AddNewGuest", (RequestDelegate)AddNewGuest);
+            app.MapPost("/register", (RequestDelegate)Register);
 
             Post(app, "/profile/UpdateUser", UpdateUser);
             Post(app, "/Profile/LogoutUser", Logout);
@@ -74,6 +75,33 @@ namespace EvroTroServer
             int.TryParse(query["pIs_CN"], out var isCn);
             var player = ServerState.AddGuest(query["pMobilePlatform"], query["pDeviceId"], isCn != 0);
             await ServerHost.Ok(new { token = player.Token, guest_Id = player.GuestId }).ExecuteAsync(http);
+        }
+
+        // 001 EvroTroAuth: registers the device with the first sign-in id it names (mobile, Google, Facebook, WeChat); the
+        // same id again gets its player back. Answers the profile 001 reads (Token, Player_Id, UserName, AvatarName, Email).
+        static async Task Register(HttpContext http)
+        {
+            var body = await ServerHost.ReadBody(http.Request);
+            var signInId = new[] { "Mobile", "Google", "Facebook_User_Id", "WeChat_User_Id" }
+                .Select(n => Call.Text(body, n)).FirstOrDefault(t => !string.IsNullOrEmpty(t) && t != "0");
+            Player player;
+            lock (ServerState.Gate)
+            {
+                player = signInId == null ? null : ServerState.Players.FirstOrDefault(p => p.SignInId == signInId);
+            }
+            if (player == null)
+            {
+                player = ServerState.AddGuest(null, Call.Text(body, "Device_Id"), false);
+            }
+            object profile;
+            lock (ServerState.Gate)
+            {
+                player.SignInId = signInId;
+                player.UserName ??= signInId;
+                player.Token ??= ServerState.NewToken();
+                profile = new { player.Token, Player_Id = player.Id, player.UserName, AvatarName = player.ProfileImage ?? string.Empty, Email = string.Empty };
+            }
+            await ServerHost.Ok(profile).ExecuteAsync(http);
         }
 
         static IResult UpdateUser(Call c)

@@ -45,6 +45,7 @@ namespace EvroTroServer
             var app = builder.Build();
             _ = ServerState.Catalogue;
             ApiRoutes.Map(app);
+            SinchService.Map(app);
             app.MapGet("/media/{kind}/{name}", (RequestDelegate)ServeMedia);
             return app;
         }

@@ -21,6 +21,7 @@ namespace EvroTroServer
         public string BindUsername;
         public string BindAccessToken;
         public string BindInfo;
+        public string SignInId;
         public readonly HashSet<int> Library = new HashSet<int>();
         public readonly Dictionary<int, int> Stars = new Dictionary<int, int>();
         public readonly List<Purchase> Purchases = new List<Purchase>();

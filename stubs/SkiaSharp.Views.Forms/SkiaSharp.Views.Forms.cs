@@ -21,7 +21,9 @@ namespace SkiaSharp.Views.Forms
 
     /// <summary>
     /// A view drawn with SkiaSharp. InvalidateSurface paints at once into a new raster surface of the view's
-    /// size (one pixel per device-independent unit, at least 1x1), valid until the paint call returns.
+    /// size (one pixel per device-independent unit, at least 1x1), valid until the paint call returns. The
+    /// headless host lays no page out, so a view it never sized paints at its requested size, else at the
+    /// screen's, as a view filling its page would on the device.
     /// </summary>
     public class SKCanvasView : View
     {
@@ -29,7 +31,8 @@ namespace SkiaSharp.Views.Forms
 
         public void InvalidateSurface()
         {
-            var info = new SKImageInfo(ToPixels(Width), ToPixels(Height), SKImageInfo.PlatformColorType, SKAlphaType.Premul);
+            var screen = Device.Info.ScaledScreenSize;
+            var info = new SKImageInfo(ToPixels(Width, WidthRequest, screen.Width), ToPixels(Height, HeightRequest, screen.Height), SKImageInfo.PlatformColorType, SKAlphaType.Premul);
             using (var surface = SKSurface.Create(info))
             {
                 if (surface == null)
@@ -46,8 +49,9 @@ namespace SkiaSharp.Views.Forms
             PaintSurface?.Invoke(this, e);
         }
 
-        private static int ToPixels(double size)
+        private static int ToPixels(double size, double requested, double screen)
         {
+            size = size >= 0 ? size : requested >= 0 ? requested : screen;
             return double.IsNaN(size) || size < 1 ? 1 : (int)Math.Ceiling(size);
         }
     }

@@ -172,12 +172,45 @@ namespace Xamarin.Forms.Platform.Android
         }
     }
 
-    // Signals animations every 16 ms from a thread-pool timer while Forms has them running.
+    // Signals animations every 16 ms from a thread-pool timer while Forms has them running. Animations start
+    // and stop on any thread here (main-thread calls run where they are made), so adding, removing and
+    // signalling take turns: Forms' list of running animations is not thread-safe.
     sealed class HeadlessTicker : Ticker
     {
+        readonly object gate = new object();
         Timer timer;
 
-        protected override void EnableTimer() => timer = new Timer(_ => SendSignals(-1), null, 0, 16);
+        public override int Insert(Func<long, bool> timeout)
+        {
+            lock (gate)
+            {
+                return base.Insert(timeout);
+            }
+        }
+
+        public override void Remove(int handle)
+        {
+            lock (gate)
+            {
+                base.Remove(handle);
+            }
+        }
+
+        public override void Remove(int handle, IDispatcher dispatcher)
+        {
+            lock (gate)
+            {
+                base.Remove(handle, dispatcher);
+            }
+        }
+
+        protected override void EnableTimer() => timer = new Timer(_ =>
+        {
+            lock (gate)
+            {
+                SendSignals(-1);
+            }
+        }, null, 0, 16);
 
         protected override void DisableTimer()
         {

@@ -23,7 +23,14 @@ namespace Xamarin.Forms.Platform.Android
         {
             this.application = application ?? throw new ArgumentNullException(nameof(application));
             Xamarin.Forms.Application.Current = application;
-            MessagingCenter.Subscribe<Page, Xamarin.Forms.Internals.AlertArguments>(this, Page.AlertSignalName, (page, alert) => alert.SetResult(false));
+            // Only the activity hosting the current application answers (an earlier one still alive must not).
+            MessagingCenter.Subscribe<Page, Xamarin.Forms.Internals.AlertArguments>(this, Page.AlertSignalName, (page, alert) =>
+            {
+                if (Xamarin.Forms.Application.Current == this.application)
+                {
+                    alert.SetResult(false);
+                }
+            });
             application.DescendantAdded += (sender, e) => Enable(e.Element);
             application.PageAppearing += (sender, page) => Enable(page);
             application.PropertyChanged += (sender, e) =>

@@ -25,7 +25,7 @@ namespace EvroTro.Helpers
         }
 
        
-        public static int[] DEFAULT_PACKAGE_IDS = { }; 
+        public static int[] DEFAULT_PACKAGE_IDS = { 100101, 100102, 100301 }; 
        
         public static int[] VOWEL1_PACKAGED_ID = { 100190, 100281, 100282 };
         
@@ -114,7 +114,7 @@ namespace EvroTro.Helpers
         public static string LastVersion
         {
             // Returns this fixed version string until a value has been stored.
-            get => AppSettings.GetValueOrDefault(LAST_VERSION, "1.3.2(9)");
+            get => AppSettings.GetValueOrDefault(LAST_VERSION, "1.3.2");
             set => AppSettings.AddOrUpdateValue(LAST_VERSION, value);
         }
 

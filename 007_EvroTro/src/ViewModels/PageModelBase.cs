@@ -265,11 +265,12 @@ public abstract partial class PageModelBase : FreshBasePageModel, IDisposable
     public async Task RefreshStoreData(IProgress<double> progress, DailyPackageUpdateModel packagesInfo)
     {
         progress?.Report(0);
-        if (packagesInfo.CurrentVerionNo == 0)
+        // A null packagesInfo (the first launch's default download) loads the store unconditionally.
+        if (packagesInfo?.CurrentVerionNo == 0)
         {
             return;
         }
-        if (!(packagesInfo.CurrentVerionNo != Settings.ContentVersionNo || Settings.ForceReloadPackages))
+        if (!(packagesInfo?.CurrentVerionNo != Settings.ContentVersionNo || Settings.ForceReloadPackages))
             return;
 
         progress?.Report(0.2);
@@ -284,7 +285,7 @@ public abstract partial class PageModelBase : FreshBasePageModel, IDisposable
         LoadSelectedLearningLanguagePackages();
         progress?.Report(1);
 
-        if (packagesInfo.CurrentVerionNo != 0)
+        if ((packagesInfo?.CurrentVerionNo ?? 0) != 0)
         {
             Settings.ContentVersionNo = packagesInfo.CurrentVerionNo;
             Settings.ForceReloadPackages = false;

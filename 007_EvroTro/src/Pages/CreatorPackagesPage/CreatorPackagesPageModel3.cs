@@ -171,7 +171,7 @@ namespace EvroTro.Pages.CreatorPackagesPage
                 .Where(e => e.LanguageId == Settings.SelectedLearningLanguageId)
                 .Where(e => e.Level == _level)
                 .OrderBy(e => e.PackagesSequence)
-                .Select(e => new PackageSamanthaItemViewModel(e, wordStarCounts, _homePageTab, GetWordImage(e)))
+                .Select(e => new PackageSamanthaItemViewModel(e, wordStarCounts, _homePageTab, e.Words == null ? null : GetWordImage(e)))
                 .ToList();
             SamanthaPackageItemV2.Value = samantha;
             IsEmpty.Value = !samantha.Any();

@@ -163,7 +163,7 @@ namespace EvroTro.Pages.CreatorPackagesPage
             var ipaPackages = (from package in this.packagesData.LoadPackages()
                                where this.IsMatchLevel(package)
                                orderby package.Level, package.PackagesSequence
-                               select new PackageSamanthaItemViewModel(package, couterWord, this.homePage2Tab, this.GetLevelPackageImagesource(package))).ToList();
+                               select new PackageSamanthaItemViewModel(package, couterWord, this.homePage2Tab, package.Words == null ? null : this.GetLevelPackageImagesource(package))).ToList();
 
             var styleIndex = 1;
             foreach (var item in ipaPackages)

@@ -330,7 +330,7 @@ namespace EvroTro.Pages.HomePage
         {
             if (CrossConnectivity.Current.IsConnected)
             {
-                await CheckContentVersionV2();
+                await CheckContentUpdateAvailable();
             }
 
             await InitializeAsync();

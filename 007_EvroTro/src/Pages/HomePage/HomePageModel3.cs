@@ -393,6 +393,11 @@ namespace EvroTro.Pages.HomePage
             MessagingCenter.Subscribe<string>(this, MessageBroadCastParameters.GAME_COMPLETE,
                 async (notification) => { });
 
+            // The bind popup ("TaskCompleted") and the unbind popup ("") announce a changed profile; the Me
+            // area shows it again.
+            MessagingCenter.Subscribe<string>(this, "TaskCompleted", async (notification) => await LoadMyProfile());
+            MessagingCenter.Subscribe<string>(this, "", async (notification) => await LoadMyProfile());
+
             // The Chinese language button image goes through the China-version lookup, so both
             // markets share a single resource key.
             _btnChineseLanguageImageSource.Value =

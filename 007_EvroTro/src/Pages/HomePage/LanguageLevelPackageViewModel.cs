@@ -47,8 +47,8 @@ namespace EvroTro.Pages.HomePage
             // packages. For example, packages of 10 and 5 words give 45.
             levelTotalStarCount =
                 new ReactiveProperty<int>(pack.Where(e => e.Level.Equals(languageLevel.Level)).Sum(e =>
-                                                                                                       e.Words
-                                                                                                        .Count() * 3));
+                                                                                                       (e.Words?
+                                                                                                        .Count() ?? 0) * 3));
 
             // This reads the properties backed by the two fields set just above, so they must be
             // assigned first. For example, 30 of 45 gives about 0.667. With no packages and no

@@ -14,14 +14,14 @@ namespace EvroTro.Pages.HomePage
 
         /// <summary>
         /// The base item is built from the package title, translations, description, word count and
-        /// creator details. Package, Words and Creator must be non-null, or a
-        /// NullReferenceException is thrown before the body runs.
+        /// creator details. Package must be non-null; a store package not downloaded yet has no Words
+        /// (count 0) and may have no Creator.
         /// </summary>
         public PackageItemViewModel(Package package, DownloadState downloadState,bool isNew)
-            : base(package.Title, package.TanslationTitle, package.Description, package.Words.Length,package.Creator.Id,
-                   package.Creator.Name, package.Creator.AvatarUrl, package.Creator.Bio,package.Creator.ImgBackground,
-                   package.Creator.SupportedLanguageTranslation,
-                   package.Creator.SupportedLanguage,package.Creator.NameTranslation)
+            : base(package.Title, package.TanslationTitle, package.Description, package.Words?.Length ?? 0,package.Creator?.Id ?? 0,
+                   package.Creator?.Name, package.Creator?.AvatarUrl, package.Creator?.Bio,package.Creator?.ImgBackground,
+                   package.Creator?.SupportedLanguageTranslation,
+                   package.Creator?.SupportedLanguage,package.Creator?.NameTranslation)
         {
             this.package = package;
             // The new badge and download state come from the caller, not the package. Only the VIP

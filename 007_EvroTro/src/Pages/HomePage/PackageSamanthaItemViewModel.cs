@@ -25,7 +25,7 @@ namespace EvroTro.Pages.HomePage
         /// </summary>
         public PackageSamanthaItemViewModel(Package package, IEnumerable<WordStarCount> wordStarCounts, HomePage2Tab homePageTabType, ImageSource packageImage)
             : base(package.Title, package.TanslationTitle, package.Description,
-                   wordStarCounts.Where(e => e.PackageId == package.Id).Sum(e => (int)e.StarCount), package.Words.Length,
+                   wordStarCounts.Where(e => e.PackageId == package.Id).Sum(e => (int)e.StarCount), (package.Words?.Length ?? 0),
                    package.Creator?.Id ?? 0, package.Creator?.Name, package.Creator?.AvatarUrl, package.Creator?.Bio,
                    package.Creator?.ImgBackground, package.IsIPA, package.Creator?.SupportedLanguageTranslation,
                    package.Creator?.SupportedLanguage, package.Creator?.NameTranslation, package.PackagesSequence,
@@ -35,7 +35,7 @@ namespace EvroTro.Pages.HomePage
             this.isVip = new ReactiveProperty<bool>(package.IsVip);
             this.homePageTabType = new ReactiveProperty<HomePage2Tab>(homePageTabType);
             this.isShowLearnCompletedFrame = new ReactiveProperty<bool>(
-                wordStarCounts.Count(e => e.PackageId == package.Id && e.IsWordLearnCompleted) >= package.Words.Length);
+                wordStarCounts.Count(e => e.PackageId == package.Id && e.IsWordLearnCompleted) >= (package.Words?.Length ?? 0));
             this.packageImage = new ReactiveProperty<ImageSource>(packageImage);
         }
 

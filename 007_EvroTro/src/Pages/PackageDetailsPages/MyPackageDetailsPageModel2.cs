@@ -211,13 +211,13 @@ namespace EvroTro.Pages.PackageDetailsPages
 			if (word != null && _model.Package != null)
 			{
 				// The tab given at navigation picks the screen: Game opens the game page and
-				// Recent the learn page, while any other tab does nothing.
+				// Practice the learn page, while any other tab does nothing.
 				switch (_homePage2Tab)
 				{
 					case HomePage2Tab.Game:
 						await CoreMethods.PushPageModel<MainGamePageModel4>(MainGamePageModel4.CreateNavigationParameters(_model.Package.Id, word.Id));
 						break;
-					case HomePage2Tab.Recent:
+					case HomePage2Tab.Practice:
 						await CoreMethods.PushPageModel<LearnPageModel>(LearnPageModel.CreateNavigationParameters(_model.Package.Id, word.Id));
 						break;
 				}

@@ -91,6 +91,9 @@ namespace EvroTro.Pages.SplashScreenPage
                 {
                     await GetContentVersion();
                     await DownloadDefaultPackagesAsync(progress);
+                    // The first launch ends with its default packages in place; later starts upgrade
+                    // and notify the server (App.OnStart).
+                    Settings.IsFirstLaunch = false;
                 });
             }
             else if (_model != null)

@@ -1,0 +1,156 @@
+// Jobs of the VIP purchase: Google Play billing outside the Chinese market, Alipay inside it, restore from the Me area.
+// Every payment stand-in answers cancelled; only ServerState.RecordPurchase makes a purchase exist.
+using System;
+using System.Linq;
+using EvroTro.Core;
+using EvroTro.Helpers;
+using EvroTro.Pages.HomePage;
+using EvroTro.Pages.PopUpPage;
+using EvroTro.Pages.PurchasePage;
+using EvroTro.Services.Data;
+using EvroTro.Services.Network;
+using EvroTro.Services.Network.Models;
+using EvroTroServer;
+using FFImageLoading.Forms;
+using FreshMvvm;
+using Xamarin.Forms;
+using Xunit;
+
+namespace EvroTro.Tests
+{
+    [Collection(ServerCollection.Name)]
+    public class PurchaseTests
+    {
+        public PurchaseTests(ServerFixture server)
+        {
+        }
+
+        [Fact]
+        public void UnpaidGooglePlayPurchaseLeavesProfileNonVip()
+        {
+            AppHost.NewSignedInDevice();
+            AppHost.Start();
+            var player = ServerState.FindByToken(AppConstants.EvroTroApiToken);
+            var launched = Com.Android.Billingclient.Api.BillingClient.LaunchedSkus.Count;
+
+            var purchase = OpenPurchasePageAndBuy();
+            var message = AppHost.ShownModel<MessageBoxPageModel>();
+
+            Assert.Equal(Com.Android.Billingclient.Api.BillingClient.ListedPrice, purchase.ProductPrice.Value);
+            Assert.Equal(AppConstants.VIPAccountProductId, Com.Android.Billingclient.Api.BillingClient.LaunchedSkus.Skip(launched).Single());
+            lock (ServerState.Gate)
+            {
+                Assert.Contains(ServerState.Orders.Values, o => o.PlayerId == player.Id && o.ProductId == AppConstants.VIPAccountProductId);
+            }
+            Assert.False(string.IsNullOrEmpty(message.Message.Value));
+            Assert.False(new UserData().LoadProfile().IsUserVip);
+            message.OKCommand.Execute();
+            AppHost.WaitUntil(() => AppHost.ShownPage is HomePage3);
+        }
+
+        [Fact]
+        public void AlipayPurchaseRecordedOnServerMakesProfileVip()
+        {
+            AppHost.NewSignedInDevice();
+            AppHost.Start();
+            BindOnServer();
+            ServerState.RecordPurchase(AppConstants.EvroTroApiToken, AppConstants.VIPAccountProductId, null);
+            Settings.IsChineseMarket = true;
+            try
+            {
+                var purchase = OpenPurchasePageAndBuy();
+                AppHost.WaitUntil(() => purchase.IsShowBottomSheet.Value);
+                Assert.Equal(AppConstants.ProductChinesePrice, purchase.ProductPrice.Value);
+
+                purchase.AlipayCommand.Execute((Xamarin.Forms.View)purchase.CurrentPage.FindByName("FirstPaymentButton"));
+
+                AppHost.WaitUntil(() => AppHost.ShownModel<MessageBoxPageModel>().Message.Value == AppResources.msgPurchaseSuccess);
+                Assert.True(new UserData().LoadProfile().IsUserVip);
+            }
+            finally
+            {
+                Settings.IsChineseMarket = false;
+            }
+        }
+
+        [Fact]
+        public void ChineseMarketSendsUnboundPlayerToBindBeforePaying()
+        {
+            AppHost.NewSignedInDevice();
+            AppHost.Start();
+            var player = ServerState.FindByToken(AppConstants.EvroTroApiToken);
+            Settings.IsChineseMarket = true;
+            try
+            {
+                OpenPurchasePageAndBuy();
+                var agreement = AppHost.ShownModel<AgreementPopupBasePageModel>();
+
+                Assert.True(agreement.IsBindAccountAgreementPage.Value);
+                lock (ServerState.Gate)
+                {
+                    Assert.DoesNotContain(ServerState.Orders.Values, o => o.PlayerId == player.Id);
+                }
+                agreement.CurrentPage.FindByName<Xamarin.Forms.CheckBox>("checkNoticeAgreement").IsChecked = true;
+                agreement.AgreeCommand.Execute();
+                AppHost.ShownModel<ChooseBindAccountPageModel>();
+            }
+            finally
+            {
+                Settings.IsChineseMarket = false;
+            }
+        }
+
+        [Fact]
+        public void RestoreFromServerMakesVipOnlyForTheVipProduct()
+        {
+            AppHost.NewSignedInDevice();
+            AppHost.Start();
+            var home = AppHost.ShownModel<HomePageModel3>();
+            BindOnServer();
+            Settings.IsChineseMarket = true;
+            try
+            {
+                ServerState.RecordPurchase(AppConstants.EvroTroApiToken, AppConstants.GoogleProductId1Month, null);
+                home.RestorePurchase.Execute(null);
+                AppHost.ShownModel<MessageBoxPageModel>().OKCommand.Execute();
+                Assert.False(new UserData().LoadProfile().IsUserVip);
+
+                ServerState.RecordPurchase(AppConstants.EvroTroApiToken, AppConstants.VIPAccountProductId, null);
+                AppHost.WaitUntil(() => AppHost.ShownPage is HomePage3);
+                home.RestorePurchase.Execute(null);
+                AppHost.WaitUntil(() => new UserData().LoadProfile().IsUserVip);
+            }
+            finally
+            {
+                Settings.IsChineseMarket = false;
+            }
+        }
+
+        // Me area → buy VIP → Buy → the parent gate answered right; returns the purchase page's model.
+        static PurchasePageModel OpenPurchasePageAndBuy()
+        {
+            AppHost.ShownModel<HomePageModel3>().PurchaseVIPCommand.Execute();
+            var purchase = AppHost.ShownModel<PurchasePageModel>();
+            AppHost.WaitUntil(() => purchase.ProductPrice.Value != null);
+            purchase.ProcessPurchaseCommand.Execute(purchase.CurrentPage.FindByName<CachedImage>("BuyButton"));
+            var gate = AppHost.ShownModel<ParentVerificationPageModel>();
+            var words = new[] { AppResources.One, AppResources.Two, AppResources.Three, AppResources.Four, AppResources.Five, AppResources.Six, AppResources.Seven, AppResources.Eight, AppResources.Nine };
+            foreach (var word in gate.verificationAnswer.Value.Split(','))
+            {
+                gate.VerificationCommand.Execute((Array.IndexOf(words, word) + 1).ToString());
+            }
+            return purchase;
+        }
+
+        // The player binds a WeChat account on the server, and the app's profile keeps the bound id (as a bind does).
+        static void BindOnServer()
+        {
+            var id = "wx-" + Guid.NewGuid().ToString("N");
+            Assert.True(EvroTroApiFactory.BuildApiService().BindAccount(new BindAccountModel { bind_account_type_id = 2, bind_account_user_id = id }).Result.Data.IsBindSuccess);
+            var userData = FreshIOC.Container.Resolve<IUserData>();
+            var profile = userData.LoadProfile();
+            profile.BindAccountUserId = id;
+            userData.SaveProfile(profile);
+        }
+    }
+}
