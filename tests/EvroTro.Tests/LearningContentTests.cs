@@ -81,9 +81,9 @@ namespace EvroTro.Tests
             }
             Assert.NotNull(new MyPackagesData().LoadPackage(100101));
 
-            // Tapped again, the downloaded package opens Learn (the practice tab).
+            // Tapped again, the downloaded package opens Learn (the practice tab) on the home stack.
             list.NavigateToGamePageWithPackageCommand.Execute(package);
-            AppHost.ShownModel<LearnPageModel>();
+            AppHost.WaitUntil(() => ((Xamarin.Forms.MasterDetailPage)Xamarin.Forms.Application.Current.MainPage).Detail is Xamarin.Forms.NavigationPage stack && stack.CurrentPage.BindingContext is LearnPageModel, 30);
         }
 
         [Fact]
