@@ -31,13 +31,6 @@ namespace EvroTro.Tests
             WXAPIFactory.SignedInPerson = null;
         }
 
-        // The gate shows 1 to 9 as these words.
-        static string[] Words => new[]
-        {
-            AppResources.One, AppResources.Two, AppResources.Three, AppResources.Four, AppResources.Five,
-            AppResources.Six, AppResources.Seven, AppResources.Eight, AppResources.Nine,
-        };
-
         static HomePageModel3 StartHome()
         {
             AppHost.NewSignedInDevice();
@@ -58,7 +51,7 @@ namespace EvroTro.Tests
             var form = AppHost.ShownPage.FindByName<Grid>("ParentVerificationForm");
             var shaken = false;
             form.PropertyChanged += (s, e) => shaken |= e.PropertyName == nameof(VisualElement.TranslationX) && form.TranslationX != 0;
-            var digits = Digits(gate);
+            var digits = AppHost.ParentGateDigits(gate);
 
             TapAll(gate, Wrong(digits));
             AppHost.WaitUntil(() => gate.userAnswer.Value == null && gate.VerificationCommand.CanExecute());
@@ -76,7 +69,7 @@ namespace EvroTro.Tests
             var home = StartHome();
             home.ParentCommand.Execute();
             var gate = AppHost.ShownModel<ParentVerificationPageModel>();
-            var wrong = Wrong(Digits(gate));
+            var wrong = Wrong(AppHost.ParentGateDigits(gate));
 
             for (int i = 0; i < 2; i++)
             {
@@ -239,9 +232,6 @@ namespace EvroTro.Tests
             Assert.DoesNotContain(id, player.Library);
             Assert.False(new PackagesData().LoadPackage(id).Downloaded);
         }
-
-        static int[] Digits(ParentVerificationPageModel gate) =>
-            gate.verificationAnswer.Value.Split(',').Select(w => Array.IndexOf(Words, w) + 1).ToArray();
 
         static int[] Wrong(int[] digits) => digits.Select((d, i) => i == 0 ? d % 9 + 1 : d).ToArray();
 

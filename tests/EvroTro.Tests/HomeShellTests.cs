@@ -158,18 +158,8 @@ namespace EvroTro.Tests
         static void OpenMe(HomePageModel3 home)
         {
             home.ParentCommand.Execute();
-            AnswerGate(AppHost.ShownModel<ParentVerificationPageModel>());
+            AppHost.AnswerParentGate(AppHost.ShownModel<ParentVerificationPageModel>());
             AppHost.WaitUntil(() => home.IsMeActive.Value && AppHost.ShownPage is HomePage3);
-        }
-
-        // Taps the digits the gate spells out as words, in order, as a parent would.
-        static void AnswerGate(ParentVerificationPageModel gate)
-        {
-            var names = new[] { AppResources.One, AppResources.Two, AppResources.Three, AppResources.Four, AppResources.Five, AppResources.Six, AppResources.Seven, AppResources.Eight, AppResources.Nine };
-            foreach (var digit in gate.verificationAnswer.Value.Split(',').Select(e => Array.IndexOf(names, e) + 1).ToList())
-            {
-                gate.VerificationCommand.Execute(digit.ToString());
-            }
         }
 
         // A person answers the app's alerts with yes until disposed (the Android stand-in answers them as dismissed).

@@ -120,12 +120,7 @@ namespace EvroTro.Tests
             var photo = Path.Combine(Catalogue.SeedFolder, "media", "images", "avatar.png");
 
             learn.ParentCommand.Execute((CachedImage)page.FindByName("ParentButton"));
-            var gate = AppHost.ShownModel<ParentVerificationPageModel>();
-            string[] digits = { AppResources.One, AppResources.Two, AppResources.Three, AppResources.Four, AppResources.Five, AppResources.Six, AppResources.Seven, AppResources.Eight, AppResources.Nine };
-            foreach (var word in gate.verificationAnswer.Value.Split(','))
-            {
-                gate.VerificationCommand.Execute((Array.IndexOf(digits, word) + 1).ToString());
-            }
+            AppHost.AnswerParentGate(AppHost.ShownModel<ParentVerificationPageModel>());
             AppHost.WaitUntil(() => learn.IsParentPopUpVisible.Value);
             var add = (CachedImage)page.FindByName("WordImageAddButton");
             var revert = (CachedImage)page.FindByName("WordImageRevertButton");

@@ -128,12 +128,8 @@ namespace EvroTro.Tests
         // for the VIP product; the Me area's restore asks the server (the branch of the Chinese market).
         static void RestoreVipFromServer(HomePageModel3 home)
         {
-            var id = "wx-" + Guid.NewGuid().ToString("N");
-            Assert.True(EvroTroApiFactory.BuildApiService().BindAccount(new BindAccountModel { bind_account_type_id = 2, bind_account_user_id = id }).Result.Data.IsBindSuccess);
+            AppHost.BindOnServer();
             var userData = FreshIOC.Container.Resolve<IUserData>();
-            var profile = userData.LoadProfile();
-            profile.BindAccountUserId = id;
-            userData.SaveProfile(profile);
             Assert.True(ServerState.RecordPurchase(AppConstants.EvroTroApiToken, AppConstants.VIPAccountProductId, null));
             Settings.IsChineseMarket = true;
             try

@@ -53,7 +53,7 @@ namespace EvroTro.Tests
         {
             AppHost.NewSignedInDevice();
             AppHost.Start();
-            BindOnServer();
+            AppHost.BindOnServer();
             ServerState.RecordPurchase(AppConstants.EvroTroApiToken, AppConstants.VIPAccountProductId, null);
             Settings.IsChineseMarket = true;
             try
@@ -106,7 +106,7 @@ namespace EvroTro.Tests
             AppHost.NewSignedInDevice();
             AppHost.Start();
             var home = AppHost.ShownModel<HomePageModel3>();
-            BindOnServer();
+            AppHost.BindOnServer();
             Settings.IsChineseMarket = true;
             try
             {
@@ -133,24 +133,8 @@ namespace EvroTro.Tests
             var purchase = AppHost.ShownModel<PurchasePageModel>();
             AppHost.WaitUntil(() => purchase.ProductPrice.Value != null);
             purchase.ProcessPurchaseCommand.Execute(purchase.CurrentPage.FindByName<CachedImage>("BuyButton"));
-            var gate = AppHost.ShownModel<ParentVerificationPageModel>();
-            var words = new[] { AppResources.One, AppResources.Two, AppResources.Three, AppResources.Four, AppResources.Five, AppResources.Six, AppResources.Seven, AppResources.Eight, AppResources.Nine };
-            foreach (var word in gate.verificationAnswer.Value.Split(','))
-            {
-                gate.VerificationCommand.Execute((Array.IndexOf(words, word) + 1).ToString());
-            }
+            AppHost.AnswerParentGate(AppHost.ShownModel<ParentVerificationPageModel>());
             return purchase;
-        }
-
-        // The player binds a WeChat account on the server, and the app's profile keeps the bound id (as a bind does).
-        static void BindOnServer()
-        {
-            var id = "wx-" + Guid.NewGuid().ToString("N");
-            Assert.True(EvroTroApiFactory.BuildApiService().BindAccount(new BindAccountModel { bind_account_type_id = 2, bind_account_user_id = id }).Result.Data.IsBindSuccess);
-            var userData = FreshIOC.Container.Resolve<IUserData>();
-            var profile = userData.LoadProfile();
-            profile.BindAccountUserId = id;
-            userData.SaveProfile(profile);
         }
     }
 }

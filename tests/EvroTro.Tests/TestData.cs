@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using EvroTro.Core;
 using Xunit;
 
@@ -78,6 +79,40 @@ namespace EvroTro.Tests
             new EvroTro.Services.Data.UserData().SaveProfile(new EvroTro.Services.Data.Models.UserProfileV2 { GuestId = guest.guest_Id, AccessToken = guest.token });
             EvroTro.Helpers.Settings.SelectedLearningLanguageId = learningLanguageId;
             return documents;
+        }
+
+        /// <summary>
+        /// The digits the parental gate spells out as words, in order.
+        /// </summary>
+        public static int[] ParentGateDigits(EvroTro.Pages.PopUpPage.ParentVerificationPageModel gate)
+        {
+            var names = new[] { AppResources.One, AppResources.Two, AppResources.Three, AppResources.Four, AppResources.Five, AppResources.Six, AppResources.Seven, AppResources.Eight, AppResources.Nine };
+            return gate.verificationAnswer.Value.Split(',').Select(e => Array.IndexOf(names, e) + 1).ToArray();
+        }
+
+        /// <summary>
+        /// Taps the digits the parental gate asks for, as a parent would.
+        /// </summary>
+        public static void AnswerParentGate(EvroTro.Pages.PopUpPage.ParentVerificationPageModel gate)
+        {
+            foreach (var digit in ParentGateDigits(gate))
+            {
+                gate.VerificationCommand.Execute(digit.ToString());
+            }
+        }
+
+        /// <summary>
+        /// The player binds a WeChat account on the server, and the app's profile keeps the bound id
+        /// (as a bind does).
+        /// </summary>
+        public static void BindOnServer()
+        {
+            var id = "wx-" + Guid.NewGuid().ToString("N");
+            Assert.True(EvroTro.Services.Network.EvroTroApiFactory.BuildApiService().BindAccount(new EvroTro.Services.Network.Models.BindAccountModel { bind_account_type_id = 2, bind_account_user_id = id }).Result.Data.IsBindSuccess);
+            var userData = FreshMvvm.FreshIOC.Container.Resolve<EvroTro.Services.Data.IUserData>();
+            var profile = userData.LoadProfile();
+            profile.BindAccountUserId = id;
+            userData.SaveProfile(profile);
         }
 
         /// <summary>
