@@ -9,6 +9,7 @@ namespace EvroTro.Pages.AuthPages
 {
     public class AuthPageModelBase : PageModelBase
     {
+#if EVROTRO_OTHER_VERSION
         protected void CheckUpdateUserProfile(UserProfile evroTroProfile, IUserData userData,
             RegistrationMethod regMethod, string phoneNumber, string weChatUsername, string facebookUserName)
         {
@@ -39,5 +40,6 @@ namespace EvroTro.Pages.AuthPages
             var localUserData = userData.GetUserProfileInfo();
             userData.UpdateUserProfileInfo(evroTroProfile, regMethod, phoneNumber, weChatUsername, facebookUserName);
         }
+#endif
     }
 }

@@ -239,7 +239,7 @@ namespace EvroTro.Pages.HomePage
         public AsyncReactiveCommand<string> NavigateToGamePageWithPackageMainPageCommand => _navigateToGamePageWithPackageMainPageCommand;
         public AsyncReactiveCommand NavigateToIPAPageMainPageCommand => _navigateToIPAPageMainPageCommand;
 
-#if OTHER_APP_VERSION // from another app version (GameViewPageModel, toasts); nothing here calls it
+#if EVROTRO_OTHER_VERSION // from another app version (GameViewPageModel, toasts); nothing here calls it
         private async Task NavigateToMinigameWebViewWithPackageMainPage(string e)
         {
             Dictionary<string, bool> param = new Dictionary<string, bool>
@@ -281,7 +281,7 @@ namespace EvroTro.Pages.HomePage
             InitializeAsync();
         }
 
-#if OTHER_APP_VERSION // from another app version; nothing here calls it
+#if EVROTRO_OTHER_VERSION // from another app version; nothing here calls it
         private void OnLongClickingHomePage()
         {
             LearningPackageLongClicked();

@@ -28,7 +28,7 @@ namespace EvroTro.Pages.HomePage
             await DisplayMainLevelList();
         }
 
-#if OTHER_APP_VERSION // from another app version (userPackageProvider); ComfirmedLanguage does this here
+#if EVROTRO_OTHER_VERSION // from another app version (userPackageProvider); ComfirmedLanguage does this here
         private async void SwitchLanguageHandler(EnumLanguage result)
         {
             PlayBubbleSoundEffect();
@@ -92,7 +92,7 @@ namespace EvroTro.Pages.HomePage
             return languagePackageList.Contains(e.PackageId);
         }
 
-#if OTHER_APP_VERSION // from another app version (MyAccountPageModel, contentProvider); nothing here calls them
+#if EVROTRO_OTHER_VERSION // from another app version (MyAccountPageModel, contentProvider); nothing here calls them
         void ShowMyAccountPageCommand()
         {
             CoreMethods.PushPageModel<MyAccountPageModel>();
@@ -157,7 +157,7 @@ namespace EvroTro.Pages.HomePage
             PlayBubbleSoundEffect();
             await CoreMethods.DisplayAlert(AppResources.Star, AppResources.WordStarAboutText, AppResources.TextOk);
         }
-#if OTHER_APP_VERSION // repeats of DisplayMainLevelList (.2) and DisplayVideoLibraryList (.3) and a feedback popup from another app version
+#if EVROTRO_OTHER_VERSION // repeats of DisplayMainLevelList (.2) and DisplayVideoLibraryList (.3) and a feedback popup from another app version
         async Task DisplayMainLevelList()
         {
             // Only the first pass runs, because the loop always breaks after it, so this always

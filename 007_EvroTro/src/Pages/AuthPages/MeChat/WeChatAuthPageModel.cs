@@ -1,6 +1,5 @@
 using System;
 using EvroTro.Pages.WeChat;
-using EvroTro.ViewModels;
 using EvroTro.Services.Auth;
 using EvroTro.Services.Auth.Models;
 using EvroTro.Services.Data;
@@ -12,7 +11,7 @@ using Xamarin.Forms;
 
 namespace EvroTro.Pages.AuthPages.MeChat
 {
-    public class WeChatAuthPageModel : PageModelBase
+    public class WeChatAuthPageModel : AuthPageModelBase
     {
         private readonly IEvroTroAuth _evroTroAuth;
         public readonly IWeixin _weixin;
