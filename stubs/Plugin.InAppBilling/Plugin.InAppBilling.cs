@@ -1,11 +1,8 @@
 // Stand-in for Plugin.InAppBilling (v2 API), the app store's billing service, written from EvroTro's call
-// sites only. The store here sells nothing until a test says otherwise: it lists no products, the account
-// owns no purchases, and every purchase is cancelled by the user (InAppBillingPurchaseException with
-// PurchaseError.UserCancelled). Tests change that only through the static hooks of
-// InAppBillingImplementation (Products, OwnedPurchases, PurchaseAnswer).
+// sites only. The store here sells nothing: it lists no products, the account owns no purchases, and every
+// purchase is cancelled by the user (InAppBillingPurchaseException with PurchaseError.UserCancelled).
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using System.Threading.Tasks;
 using Plugin.InAppBilling.Abstractions;
 
@@ -97,20 +94,6 @@ namespace Plugin.InAppBilling
     /// <summary>The store is always reachable here, so connecting succeeds and disconnecting releases nothing.</summary>
     public sealed class InAppBillingImplementation : IInAppBilling
     {
-        private static readonly object Gate = new object();
-
-        /// <summary>Test hook: the store's listing; GetProductInfoAsync answers the entries whose id is asked for.</summary>
-        public static List<InAppBillingProduct> Products { get; } = new List<InAppBillingProduct>();
-
-        /// <summary>Test hook: the purchases the store account owns, answered by GetPurchasesAsync.</summary>
-        public static List<InAppBillingPurchase> OwnedPurchases { get; } = new List<InAppBillingPurchase>();
-
-        /// <summary>
-        /// Test hook: the user's answer to a purchase (product id, item type, payload); null, or an answer
-        /// returning null, means the user cancels. A Purchased answer joins OwnedPurchases.
-        /// </summary>
-        public static Func<string, ItemType, string, InAppBillingPurchase> PurchaseAnswer { get; set; }
-
         public Task<bool> ConnectAsync(ItemType itemType)
         {
             return Task.FromResult(true);
@@ -123,38 +106,17 @@ namespace Plugin.InAppBilling
 
         public Task<IEnumerable<InAppBillingProduct>> GetProductInfoAsync(ItemType itemType, params string[] productIds)
         {
-            var wanted = new HashSet<string>(productIds ?? Array.Empty<string>());
-            lock (Gate)
-            {
-                return Task.FromResult<IEnumerable<InAppBillingProduct>>(Products.Where(p => wanted.Contains(p.ProductId)).ToList());
-            }
+            return Task.FromResult<IEnumerable<InAppBillingProduct>>(new List<InAppBillingProduct>());
         }
 
         public Task<IEnumerable<InAppBillingPurchase>> GetPurchasesAsync(ItemType itemType)
         {
-            lock (Gate)
-            {
-                return Task.FromResult<IEnumerable<InAppBillingPurchase>>(OwnedPurchases.ToList());
-            }
+            return Task.FromResult<IEnumerable<InAppBillingPurchase>>(new List<InAppBillingPurchase>());
         }
 
         public Task<InAppBillingPurchase> PurchaseAsync(string productId, ItemType itemType, string payload)
         {
-            var purchase = PurchaseAnswer?.Invoke(productId, itemType, payload);
-            if (purchase == null)
-            {
-                return Task.FromException<InAppBillingPurchase>(new InAppBillingPurchaseException(PurchaseError.UserCancelled));
-            }
-
-            if (purchase.State == PurchaseState.Purchased)
-            {
-                lock (Gate)
-                {
-                    OwnedPurchases.Add(purchase);
-                }
-            }
-
-            return Task.FromResult(purchase);
+            return Task.FromException<InAppBillingPurchase>(new InAppBillingPurchaseException(PurchaseError.UserCancelled));
         }
     }
 }
