@@ -72,13 +72,18 @@ namespace Rg.Plugins.Popup.Services
                 {
                     throw new InvalidOperationException("The page has been pushed already. Pop or remove the page before pushing it again.");
                 }
-
-                _stack.Add(page);
             }
 
-            if (page.Parent == null && Application.Current != null)
+            // Parented before it is on the stack, where a pop may take it at once.
+            var application = Application.Current;
+            if (page.Parent == null && application != null)
             {
-                page.Parent = Application.Current;
+                page.Parent = application;
+            }
+
+            lock (_stack)
+            {
+                _stack.Add(page);
             }
 
             page.SendAppearing();

@@ -46,7 +46,7 @@ namespace EvroTro.Tests
         public void ParentGateAllowsNewTryAfterWrongAnswerThenOpensMe()
         {
             var home = StartHome();
-            home.ParentCommand.Execute();
+            AppHost.Tap(home.ParentCommand);
             var gate = AppHost.ShownModel<ParentVerificationPageModel>();
             var form = AppHost.ShownPage.FindByName<Grid>("ParentVerificationForm");
             var shaken = false;
@@ -60,14 +60,14 @@ namespace EvroTro.Tests
 
             TapAll(gate, digits);
             AppHost.WaitUntil(() => home.IsMeActive.Value);
-            Assert.Empty(PopupNavigation.Instance.PopupStack);
+            AppHost.WaitUntil(() => PopupNavigation.Instance.PopupStack.Count == 0);
         }
 
         [Fact]
         public void ParentGateClosesWithoutActionOnThirdWrongAnswer()
         {
             var home = StartHome();
-            home.ParentCommand.Execute();
+            AppHost.Tap(home.ParentCommand);
             var gate = AppHost.ShownModel<ParentVerificationPageModel>();
             var wrong = Wrong(AppHost.ParentGateDigits(gate));
 
@@ -93,10 +93,10 @@ namespace EvroTro.Tests
         public void BindAgreementNeedsTickAndChoiceOffersNoSignInOnAndroid()
         {
             var home = StartHome();
-            home.BindAccountCommand.Execute(null);
+            AppHost.Tap(home.BindAccountCommand, null);
             var agreement = AppHost.ShownModel<AgreementPopupBasePageModel>();
 
-            agreement.AgreeCommand.Execute();
+            AppHost.Tap(agreement.AgreeCommand);
             AppHost.WaitUntil(() => agreement.ShowNoticeUserAgreePolicy.Value && agreement.AgreeCommand.CanExecute());
             Assert.Same(agreement, AppHost.ShownPage.BindingContext);
 
@@ -126,16 +126,15 @@ namespace EvroTro.Tests
             Assert.Equal(player.BindUsername, bound.BindAccountUsername);
             Assert.Equal(BindAccountType.Wechat, bound.BindAccountTypeId);
             Assert.Equal(first.AccessToken, bound.AccessToken);
-            Assert.True(home.IsBindAccount.Value);
-            Assert.Equal(bound.BindAccountUsername, home.BindAccountUsername.Value);
+            AppHost.WaitUntil(() => home.IsBindAccount.Value && home.BindAccountUsername.Value == bound.BindAccountUsername);
 
             home = StartHome();
             var guest = new UserData().LoadProfile();
             BindWeChat(home);
 
+            AppHost.WaitUntil(() => new UserData().LoadProfile().AccessToken == first.AccessToken);
             var restored = new UserData().LoadProfile();
             Assert.NotEqual(guest.AccessToken, restored.AccessToken);
-            Assert.Equal(first.AccessToken, restored.AccessToken);
             Assert.Equal(first.GuestId, restored.GuestId);
             Assert.Equal(bound.BindAccountUserId, restored.BindAccountUserId);
             Assert.Equal(first.AccessToken, AppConstants.EvroTroApiToken);
@@ -158,10 +157,9 @@ namespace EvroTro.Tests
 
             BindWeChat(home);
 
-            var restored = new UserData().LoadProfile();
-            Assert.Equal(owner.Token, restored.AccessToken);
-            Assert.True(restored.IsUserVip);
-            Assert.True(home.IsVipActivated.Value);
+            AppHost.WaitUntil(() => new UserData().LoadProfile().AccessToken == owner.Token);
+            AppHost.WaitUntil(() => new UserData().LoadProfile().IsUserVip);
+            AppHost.WaitUntil(() => home.IsVipActivated.Value);
         }
 
         /// <summary>
@@ -188,8 +186,8 @@ namespace EvroTro.Tests
             var home = AppHost.ShownModel<HomePageModel3>();
             AppHost.WaitUntil(() => home.IsBindAccount.Value);
 
-            home.BindAccountCommand.Execute(null);
-            AppHost.ShownModel<UnbindAccountPageModel>().OkCommand.Execute();
+            AppHost.Tap(home.BindAccountCommand, null);
+            AppHost.Tap(AppHost.ShownModel<UnbindAccountPageModel>().OkCommand);
             AppHost.WaitUntil(() => !home.IsBindAccount.Value);
 
             Assert.False(player.IsBound);
@@ -211,12 +209,12 @@ namespace EvroTro.Tests
         {
             var home = StartHome();
             AppHost.WaitUntil(() => home.LanguageLevelPackageItem.Value != null);
-            home.NavigateToLanguagePackagesCommand.Execute(home.LanguageLevelPackageItem.Value.First(e => e.Level.Value == 1));
+            AppHost.Tap(home.NavigateToLanguagePackagesCommand, home.LanguageLevelPackageItem.Value.First(e => e.Level.Value == 1));
             var packages = AppHost.ShownModel<CreatorPackagesPageModel3>(20);
             AppHost.WaitUntil(() => packages.SamanthaPackageItemV2.Value != null && packages.SamanthaPackageItemV2.Value.Any());
             var id = packages.SamanthaPackageItemV2.Value.First().Package.Id;
-            packages.NavigateToGamePageWithPackageCommand.Execute(packages.SamanthaPackageItemV2.Value.First().Package);
-            AppHost.ShownModel<MessageBoxPageModel>(30).OKCommand.Execute();
+            AppHost.Tap(packages.NavigateToGamePageWithPackageCommand, packages.SamanthaPackageItemV2.Value.First().Package);
+            AppHost.Tap(AppHost.ShownModel<MessageBoxPageModel>(30).OKCommand);
             var player = ServerState.FindByToken(AppConstants.EvroTroApiToken);
             Assert.Contains(id, new MyPackagesData().LoadPackages().Select(p => p.Id));
             Assert.Contains(id, player.Library);
@@ -225,12 +223,12 @@ namespace EvroTro.Tests
             var delete = (DeleteMyPackagePageModel)popup.BindingContext;
             delete.DeletePackage = new PackagesData().LoadPackage(id);
             PopupNavigation.Instance.PushAsync(popup).Wait();
-            delete.OkCommand.Execute();
-            AppHost.WaitUntil(() => PopupNavigation.Instance.PopupStack.Count == 0);
+            AppHost.Tap(delete.OkCommand);
 
-            Assert.DoesNotContain(id, new MyPackagesData().LoadPackages().Select(p => p.Id));
-            Assert.DoesNotContain(id, player.Library);
-            Assert.False(new PackagesData().LoadPackage(id).Downloaded);
+            AppHost.WaitUntil(() => !new MyPackagesData().LoadPackages().Any(p => p.Id == id));
+            AppHost.WaitUntil(() => { lock (ServerState.Gate) return !player.Library.Contains(id); });
+            AppHost.WaitUntil(() => !new PackagesData().LoadPackage(id).Downloaded);
+            AppHost.WaitUntil(() => PopupNavigation.Instance.PopupStack.Count == 0);
         }
 
         static int[] Wrong(int[] digits) => digits.Select((d, i) => i == 0 ? d % 9 + 1 : d).ToArray();
@@ -240,7 +238,7 @@ namespace EvroTro.Tests
             foreach (var digit in digits)
             {
                 AppHost.WaitUntil(() => gate.VerificationCommand.CanExecute());
-                gate.VerificationCommand.Execute(digit.ToString());
+                AppHost.Tap(gate.VerificationCommand, digit.ToString());
             }
         }
 
@@ -248,7 +246,7 @@ namespace EvroTro.Tests
         {
             var agreement = AppHost.ShownModel<AgreementPopupBasePageModel>();
             AppHost.ShownPage.FindByName<CheckBox>("checkNoticeAgreement").IsChecked = true;
-            agreement.AgreeCommand.Execute();
+            AppHost.Tap(agreement.AgreeCommand);
             return AppHost.ShownModel<ChooseBindAccountPageModel>();
         }
 
@@ -256,10 +254,10 @@ namespace EvroTro.Tests
         static void BindWeChat(HomePageModel3 home)
         {
             Settings.IsChineseMarket = true;
-            home.BindAccountCommand.Execute(null);
+            AppHost.Tap(home.BindAccountCommand, null);
             var choice = TickAndAgree();
             Assert.True(choice.showBindWechat.Value);
-            choice.BindWechatCommand.Execute(AppHost.ShownPage.FindByName<CachedImage>("BindImage"));
+            AppHost.Tap(choice.BindWechatCommand, AppHost.ShownPage.FindByName<CachedImage>("BindImage"));
             AppHost.WaitUntil(() => PopupNavigation.Instance.PopupStack.Count == 0, 20);
         }
     }

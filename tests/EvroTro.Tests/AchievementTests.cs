@@ -40,7 +40,7 @@ namespace EvroTro.Tests
             Assert.Equal("30", popup.BadgeGoal.Value);
             Assert.Equal(1f, popup.progressValue.Value);
             AppHost.WaitUntil(() => popup.progressBar.Progress == 1);
-            popup.OKCommand.Execute();
+            AppHost.Tap(popup.OKCommand);
             AppHost.WaitUntil(() => AppHost.ShownPage is HomePage3);
 
             // The goal passed, the next one is the next step of the ladder.
@@ -60,9 +60,10 @@ namespace EvroTro.Tests
             var dialogs = (UserDialogs)UserDialogs.Instance;
             var confirms = dialogs.Confirms.Count;
 
-            OpenProgressPopup().OKCommand.Execute();
+            AppHost.Tap(OpenProgressPopup().OKCommand);
             AppHost.WaitUntil(() => AppHost.ShownPage is HomePage3);
-            OpenProgressPopup().OKCommand.Execute();
+            AppHost.WaitUntil(() => dialogs.Confirms.Count == confirms + 1);
+            AppHost.Tap(OpenProgressPopup().OKCommand);
             AppHost.WaitUntil(() => AppHost.ShownPage is HomePage3);
 
             Assert.Equal(new[] { AppResources.EnjoytheApp }, dialogs.Confirms.Skip(confirms));
@@ -84,7 +85,7 @@ namespace EvroTro.Tests
             Assert.True(wall.isAnimationVisible.Value);
             Assert.True(wall.isPlayLottieUserAchievement.Value);
 
-            wall.UserAchievementAnimationOnFinishCommand.Execute();
+            AppHost.Tap(wall.UserAchievementAnimationOnFinishCommand);
             AppHost.WaitUntil(() => !wall.isAnimationVisible.Value);
             AppHost.WaitUntil(() => wall.badgeToAnimate.Rotation != 0);
             AppHost.WaitUntil(() => !wall.badgeToAnimate.AnimationIsRunning("TranslateAndBounce"));
@@ -103,7 +104,7 @@ namespace EvroTro.Tests
             var sharing = (AchievementSharingPageModel)page.BindingContext;
             sharing.Badge.Value = "img_earned_achievement_en";
             PopupNavigation.Instance.PushAsync(page).Wait();
-            sharing.ShareAchievement.Execute(null);
+            AppHost.Tap(sharing.ShareAchievement, null);
 
             AppHost.WaitUntil(() => Android.App.ActivityHost.OtherIntents.Any(i => i.Action == Android.Content.Intent.ActionChooser));
             var chooser = Android.App.ActivityHost.OtherIntents.Last(i => i.Action == Android.Content.Intent.ActionChooser);
@@ -113,7 +114,7 @@ namespace EvroTro.Tests
             Assert.EndsWith(AppConstants.TempBadgeFileName, image);
             Assert.Equal(0x89, File.ReadAllBytes(image)[0]);
 
-            sharing.CloseBadges.Execute(null);
+            AppHost.Tap(sharing.CloseBadges, null);
             AppHost.WaitUntil(() => AppHost.ShownPage is HomePage3);
         }
 

@@ -37,17 +37,18 @@ namespace EvroTro.Tests
             var menu = (MenuPageModel)((MasterDetailPage)Xamarin.Forms.Application.Current.MainPage).Master.BindingContext;
 
             menu.SelectedMenuItem.Value = menu.MenuItems.Single(e => e.Title.Value == AppResources.SHARETHISAPP);
-            Assert.Contains(ActivityHost.OtherIntents, e => e.Action == Android.Content.Intent.ActionChooser);
+            AppHost.WaitUntil(() => ActivityHost.OtherIntents.Any(e => e.Action == Android.Content.Intent.ActionChooser));
 
             // The logout question dismissed keeps the user signed in.
-            menu.SelectedMenuItem.Value = menu.MenuItems.Single(e => e.Title.Value == AppResources.LOGOUT);
-            System.Threading.Thread.Sleep(500);
+            var logout = menu.MenuItems.Single(e => e.Title.Value == AppResources.LOGOUT);
+            menu.SelectedMenuItem.Value = logout;
+            AppHost.WaitUntil(() => logout.Command.CanExecute());
             Assert.Same(home, AppHost.ShownPage.BindingContext);
             Assert.Equal(token, new UserData().LoadProfile().AccessToken);
 
             using (AnswerAlertsYes(main))
             {
-                menu.SelectedMenuItem.Value = menu.MenuItems.Single(e => e.Title.Value == AppResources.LOGOUT);
+                menu.SelectedMenuItem.Value = logout;
                 AppHost.WaitUntil(() => AppHost.ShownPage is WelcomePage2);
             }
             Assert.True(string.IsNullOrEmpty(new UserData().LoadProfile().AccessToken));
@@ -67,7 +68,7 @@ namespace EvroTro.Tests
             AppHost.WaitUntil(() => home.LanguageLevelPackageItem.Value?.Any() == true);
             Assert.All(home.LanguageLevelPackageItem.Value, e => Assert.Equal(1, e.LanguageId.Value));
 
-            home.SelectChineseLearningLanguageCommand.Execute(EnumLanguage.chinese);
+            AppHost.Tap(home.SelectChineseLearningLanguageCommand, EnumLanguage.chinese);
 
             AppHost.WaitUntil(() => home.LanguageLevelPackageItem.Value?.All(e => e.LanguageId.Value == 3) == true);
             Assert.Equal(3, Settings.SelectedLearningLanguageId);
@@ -87,13 +88,13 @@ namespace EvroTro.Tests
             AppHost.WaitUntil(() => home.LanguageLevelPackageItem.Value?.Any() == true);
             OpenMe(home);
 
-            home.ResetAllWordsStarCommand.Execute(null);
-            AppHost.ShownModel<ResetStarPageModel>().OkCommand.Execute();
+            AppHost.Tap(home.ResetAllWordsStarCommand, null);
+            AppHost.Tap(AppHost.ShownModel<ResetStarPageModel>().OkCommand);
 
             AppHost.WaitUntil(() => AppHost.ShownPage is HomePage3);
-            var stars = FreshIOC.Container.Resolve<IPackagesData>().LoadWordStarCount();
-            Assert.DoesNotContain(stars, e => e.PackageId == 100101);
-            Assert.Contains(stars, e => e.PackageId == 100301);
+            var data = FreshIOC.Container.Resolve<IPackagesData>();
+            AppHost.WaitUntil(() => !data.LoadWordStarCount().Any(e => e.PackageId == 100101));
+            Assert.Contains(data.LoadWordStarCount(), e => e.PackageId == 100301);
         }
 
         [Fact]
@@ -109,14 +110,17 @@ namespace EvroTro.Tests
             view.FindByName<Slider>("slider").Value = 0.37;
             view.FindByName<Switch>("notificationSwitch").IsToggled = false;
             AppHost.WaitUntil(() => Plugin.SimpleAudioPlayer.CrossSimpleAudioPlayer.Current.Volume == 0.37);
-            Assert.Empty(Reminders());
+            AppHost.WaitUntil(() => !Reminders().Any());
 
+            // A later start (not the first launch) tells the server it opened, after it decided on the reminder.
+            Settings.IsFirstLaunch = false;
+            var opened = OpenAppNotifications();
             AppHost.Start();
             home = AppHost.ShownModel<HomePageModel3>();
             view = Descendants((Page)home.CurrentPage).OfType<UserNameView>().Single();
             Assert.False(view.FindByName<Switch>("notificationSwitch").IsToggled);
             Assert.Equal(0.37, view.FindByName<Slider>("slider").Value);
-            System.Threading.Thread.Sleep(500);
+            AppHost.WaitUntil(() => OpenAppNotifications() == opened + 1);
             Assert.Empty(Reminders());
         }
 
@@ -139,10 +143,10 @@ namespace EvroTro.Tests
                     ServerState.Catalogue.ContentVersion = version + 1;
                 }
 
-                home.RefreshCommand.Execute(null);
+                AppHost.Tap(home.RefreshCommand, null);
 
                 AppHost.WaitUntil(() => Settings.ContentVersionNo == version + 1);
-                Assert.Contains(packages.LoadPackages(), e => e.Id == 100199 && e.Level == 2);
+                AppHost.WaitUntil(() => packages.LoadPackages().Any(e => e.Id == 100199 && e.Level == 2));
             }
             finally
             {
@@ -157,7 +161,7 @@ namespace EvroTro.Tests
         // Passes the parental gate through the Me tab.
         static void OpenMe(HomePageModel3 home)
         {
-            home.ParentCommand.Execute();
+            AppHost.Tap(home.ParentCommand);
             AppHost.AnswerParentGate(AppHost.ShownModel<ParentVerificationPageModel>());
             AppHost.WaitUntil(() => home.IsMeActive.Value && AppHost.ShownPage is HomePage3);
         }
@@ -178,6 +182,16 @@ namespace EvroTro.Tests
             public Unsubscriber(object person) => this.person = person;
 
             public void Dispose() => MessagingCenter.Unsubscribe<Page, AlertArguments>(person, Page.AlertSignalName);
+        }
+
+        // How often the signed-in player's app has told the server it opened.
+        static int OpenAppNotifications()
+        {
+            var player = ServerState.FindByToken(new UserData().LoadProfile().AccessToken);
+            lock (ServerState.Gate)
+            {
+                return ServerState.Notifications.Count(n => n.PlayerId == player.Id && n.TypeId == (int)EvroTro.Services.Network.Models.NotifyServerType.OpenApp);
+            }
         }
 
         // The weekly reminder alarms scheduled on the device.

@@ -34,11 +34,6 @@ namespace EvroTro.Tests
             var learn = OpenLearn(out _, out _);
             var data = FreshIOC.Container.Resolve<IPackagesData>();
             var cat = data.LoadPackage(100101).Words.Single(e => e.Id == Cat);
-            int samples;
-            using (var reader = new NVorbis.VorbisReader(data.LoadFile(cat.OggAudioPath, "ogg"), true))
-            {
-                samples = (int)reader.TotalSamples * reader.Channels;
-            }
 
             // Opening shows the first word and plays it.
             Assert.Equal("cat", learn.Phrase.Value);
@@ -49,10 +44,10 @@ namespace EvroTro.Tests
             AppHost.WaitUntil(() => { lock (ServerState.Gate) return player.Stars.ContainsKey(Cat); });
 
             var before = Android.Media.AudioTrack.TotalSamplesWritten;
-            learn.PlayAudioCommand.Execute(learn.ListenCachedImage);
+            AppHost.Tap(learn.PlayAudioCommand, learn.ListenCachedImage);
             WaitIdle(learn);
 
-            Assert.Equal(samples, Android.Media.AudioTrack.TotalSamplesWritten - before);
+            Assert.Equal(Samples(cat), Android.Media.AudioTrack.TotalSamplesWritten - before);
             Assert.Single(data.LoadWordStarCount(), e => e.WordsId == Cat);
             Assert.DoesNotContain(data.LoadWordStarCount(), e => e.WordsId == Dog);
         }
@@ -62,26 +57,26 @@ namespace EvroTro.Tests
         {
             var learn = OpenLearn(out _, out _);
 
-            learn.PreviousWordCommand.Execute(learn.PrevCachedImage);
+            AppHost.Tap(learn.PreviousWordCommand, learn.PrevCachedImage);
             WaitIdle(learn);
             Assert.Equal("1/3", learn.WordCountText.Value);
 
-            learn.NextWordCommand.Execute(learn.NextCachedImage);
+            AppHost.Tap(learn.NextWordCommand, learn.NextCachedImage);
             WaitIdle(learn);
             Assert.Equal("dog", learn.Phrase.Value);
-            learn.NextWordCommand.Execute(learn.NextCachedImage);
+            AppHost.Tap(learn.NextWordCommand, learn.NextCachedImage);
             WaitIdle(learn);
             Assert.Equal("fish", learn.Phrase.Value);
             Assert.False(learn.IsNextWordAvailable.Value);
-            learn.PreviousWordCommand.Execute(learn.PrevCachedImage);
+            AppHost.Tap(learn.PreviousWordCommand, learn.PrevCachedImage);
             WaitIdle(learn);
             Assert.Equal("2/3", learn.WordCountText.Value);
-            learn.NextWordCommand.Execute(learn.NextCachedImage);
+            AppHost.Tap(learn.NextWordCommand, learn.NextCachedImage);
             WaitIdle(learn);
 
             // Next on the last word leaves Learn; every word is learned, so the package is marked for its
             // finish popup (FinishPackagePage's hidden values keep the popup itself from loading).
-            learn.NextWordCommand.Execute(learn.NextCachedImage);
+            AppHost.Tap(learn.NextWordCommand, learn.NextCachedImage);
             AppHost.WaitUntil(() => AppHost.ShownPage is CreatorPackagesPage3);
             var data = FreshIOC.Container.Resolve<IPackagesData>();
             Assert.Equal(3, data.LoadWordStarCount().Count(e => e.PackageId == 100101 && e.IsWordLearnCompleted));
@@ -93,22 +88,25 @@ namespace EvroTro.Tests
         {
             var learn = OpenLearn(out _, out _);
 
-            learn.ChangeAutoplayStateCommand.Execute();
+            AppHost.Tap(learn.ChangeAutoplayStateCommand);
             foreach (var count in new[] { "2/3", "3/3", "1/3" })
             {
                 AppHost.WaitUntil(() => learn.WordCountText.Value == count);
             }
-            learn.ChangeAutoplayStateCommand.Execute();
+            AppHost.Tap(learn.ChangeAutoplayStateCommand);
             Assert.False(learn.IsAutoplayOn.Value);
             WaitIdle(learn);
-            Thread.Sleep(1200);
+
+            // Stopped: the shown word, played by hand (a second and more), plays once and stays shown.
             var shown = learn.WordCountText.Value;
             var samples = Android.Media.AudioTrack.TotalSamplesWritten;
-            Thread.Sleep(3000);
-
+            AppHost.Tap(learn.PlayAudioCommand, learn.ListenCachedImage);
+            WaitIdle(learn);
+            var data = FreshIOC.Container.Resolve<IPackagesData>();
+            var word = data.LoadPackage(100101).Words.OrderBy(w => w.DialogSequence).ElementAt(int.Parse(shown.Split('/')[0]) - 1);
             Assert.Equal(shown, learn.WordCountText.Value);
-            Assert.Equal(samples, Android.Media.AudioTrack.TotalSamplesWritten);
-            Assert.Equal(3, FreshIOC.Container.Resolve<IPackagesData>().LoadWordStarCount().Count(e => e.PackageId == 100101));
+            Assert.Equal(Samples(word), Android.Media.AudioTrack.TotalSamplesWritten - samples);
+            Assert.Equal(3, data.LoadWordStarCount().Count(e => e.PackageId == 100101));
         }
 
         [Fact]
@@ -119,7 +117,7 @@ namespace EvroTro.Tests
             var original = Shown(learn);
             var photo = Path.Combine(Catalogue.SeedFolder, "media", "images", "avatar.png");
 
-            learn.ParentCommand.Execute((CachedImage)page.FindByName("ParentButton"));
+            AppHost.Tap(learn.ParentCommand, (CachedImage)page.FindByName("ParentButton"));
             AppHost.AnswerParentGate(AppHost.ShownModel<ParentVerificationPageModel>());
             AppHost.WaitUntil(() => learn.IsParentPopUpVisible.Value);
             var add = (CachedImage)page.FindByName("WordImageAddButton");
@@ -127,7 +125,7 @@ namespace EvroTro.Tests
 
             // A cancelled pick keeps the image.
             Environment.SetEnvironmentVariable("EVROTRO_PICK_PHOTO", null);
-            learn.WordImageAddCommand.Execute(add);
+            AppHost.Tap(learn.WordImageAddCommand, add);
             AppHost.WaitUntil(() => learn.WordImageAddCommand.CanExecute());
             Assert.Null(data.LoadPackage(100101).Words.Single(e => e.Id == Cat).UploadImagePath);
             Assert.Equal(original, Shown(learn));
@@ -135,7 +133,7 @@ namespace EvroTro.Tests
             try
             {
                 Environment.SetEnvironmentVariable("EVROTRO_PICK_PHOTO", photo);
-                learn.WordImageAddCommand.Execute(add);
+                AppHost.Tap(learn.WordImageAddCommand, add);
                 AppHost.WaitUntil(() => learn.WordImageAddCommand.CanExecute());
             }
             finally
@@ -147,7 +145,7 @@ namespace EvroTro.Tests
             Assert.Equal(File.ReadAllBytes(photo), Shown(learn));
 
             // The revert question dismissed keeps the photo; confirmed brings the original back.
-            learn.WordImageRevertCommand.Execute(revert);
+            AppHost.Tap(learn.WordImageRevertCommand, revert);
             AppHost.WaitUntil(() => learn.WordImageRevertCommand.CanExecute());
             Assert.Equal(stored, data.LoadPackage(100101).Words.Single(e => e.Id == Cat).UploadImagePath);
             Assert.Equal(File.ReadAllBytes(photo), Shown(learn));
@@ -158,7 +156,7 @@ namespace EvroTro.Tests
             MessagingCenter.Subscribe<Page, AlertArguments>(person, Page.AlertSignalName, (sender, alert) => alert.SetResult(true));
             try
             {
-                learn.WordImageRevertCommand.Execute(revert);
+                AppHost.Tap(learn.WordImageRevertCommand, revert);
                 AppHost.WaitUntil(() => learn.WordImageRevertCommand.CanExecute());
             }
             finally
@@ -181,18 +179,19 @@ namespace EvroTro.Tests
             }
             var asked = dialogs.Confirms.Count;
 
-            // 99 learned words: no prompt.
-            learn.NavigateBackCommand.Execute((CachedImage)page.FindByName("BackButton"));
+            // 99 learned words: leaving asks nothing, as seen once Learn is open again (still 99).
+            AppHost.Tap(learn.NavigateBackCommand, (CachedImage)page.FindByName("BackButton"));
             AppHost.WaitUntil(() => AppHost.ShownPage is CreatorPackagesPage3);
-            Thread.Sleep(1000);
-            Assert.Equal(asked, dialogs.Confirms.Count);
-
-            data.SaveWordStarCount(new WordStarCount { WordsId = 900098, PackageId = 999, IsWordLearnCompleted = true });
             var list = (CreatorPackagesPageModel3)AppHost.ShownPage.BindingContext;
-            list.NavigateToGamePageWithPackageCommand.Execute(list.SamanthaPackageItemV2.Value.First().Package);
+            AppHost.Tap(list.NavigateToGamePageWithPackageCommand, list.SamanthaPackageItemV2.Value.First().Package);
             learn = AppHost.ShownModel<LearnPageModel>();
             AppHost.WaitUntil(() => !learn.isInit, 30);
-            learn.NavigateBackCommand.Execute((CachedImage)AppHost.ShownPage.FindByName("BackButton"));
+            Assert.Equal(asked, dialogs.Confirms.Count);
+
+            // The next word is the 100th learned: leaving asks once.
+            AppHost.Tap(learn.NextWordCommand, learn.NextCachedImage);
+            WaitIdle(learn);
+            AppHost.Tap(learn.NavigateBackCommand, (CachedImage)AppHost.ShownPage.FindByName("BackButton"));
 
             AppHost.WaitUntil(() => dialogs.Confirms.Count == asked + 1);
             Assert.Equal(AppResources.EnjoytheApp, dialogs.Confirms.Last());
@@ -206,13 +205,13 @@ namespace EvroTro.Tests
             main = AppHost.Start();
             var home = AppHost.ShownModel<HomePageModel3>();
             AppHost.WaitUntil(() => home.LanguageLevelPackageItem.Value != null);
-            home.NavigateToLanguagePackagesCommand.Execute(home.LanguageLevelPackageItem.Value.First(e => e.Level.Value == 1));
+            AppHost.Tap(home.NavigateToLanguagePackagesCommand, home.LanguageLevelPackageItem.Value.First(e => e.Level.Value == 1));
             var list = AppHost.ShownModel<CreatorPackagesPageModel3>(30);
             AppHost.WaitUntil(() => list.SamanthaPackageItemV2.Value?.Any() == true);
-            list.NavigateToGamePageWithPackageCommand.Execute(list.SamanthaPackageItemV2.Value.First().Package);
-            AppHost.ShownModel<MessageBoxPageModel>(30).OKCommand.Execute();
+            AppHost.Tap(list.NavigateToGamePageWithPackageCommand, list.SamanthaPackageItemV2.Value.First().Package);
+            AppHost.Tap(AppHost.ShownModel<MessageBoxPageModel>(30).OKCommand);
             AppHost.WaitUntil(() => list.NavigateToGamePageWithPackageCommand.CanExecute() && list.SamanthaPackageItemV2.Value.First().Package.Downloaded);
-            list.NavigateToGamePageWithPackageCommand.Execute(list.SamanthaPackageItemV2.Value.First().Package);
+            AppHost.Tap(list.NavigateToGamePageWithPackageCommand, list.SamanthaPackageItemV2.Value.First().Package);
             var learn = AppHost.ShownModel<LearnPageModel>();
             page = AppHost.ShownPage;
             AppHost.WaitUntil(() => !learn.isInit, 30);
@@ -223,6 +222,15 @@ namespace EvroTro.Tests
         {
             AppHost.WaitUntil(() => learn.PlayAudioCommand.CanExecute() && learn.NextWordCommand.CanExecute()
                 && learn.PreviousWordCommand.CanExecute() && !learn.isListening && !learn.isNext && !learn.isPrevious, 30);
+        }
+
+        // The samples a word's audio decodes to, as the speaker is given them.
+        static int Samples(PackageWord word)
+        {
+            using (var reader = new NVorbis.VorbisReader(FreshIOC.Container.Resolve<IPackagesData>().LoadFile(word.OggAudioPath, "ogg"), true))
+            {
+                return (int)reader.TotalSamples * reader.Channels;
+            }
         }
 
         static byte[] Shown(LearnPageModel learn) =>

@@ -34,10 +34,10 @@ namespace EvroTro.Tests
             Assert.All(list.SamanthaPackageItemV2.Value, e => Assert.False(e.Downloaded.Value));
 
             // The phonics level opens the IPA level list, whose level opens the IPA packages.
-            home.NavigateToLanguagePackagesCommand.Execute(home.LanguageLevelPackageItem.Value.Single(e => e.IsIPA.Value));
+            AppHost.Tap(home.NavigateToLanguagePackagesCommand, home.LanguageLevelPackageItem.Value.Single(e => e.IsIPA.Value));
             var ipaMain = AppHost.ShownModel<IPAMainPageModel>();
             AppHost.WaitUntil(() => ipaMain.LanguageLevelPackageItem.Value != null);
-            ipaMain.NavigateToLanguagePackagesCommand.Execute(ipaMain.LanguageLevelPackageItem.Value.First(e => e.Level.Value == 100));
+            AppHost.Tap(ipaMain.NavigateToLanguagePackagesCommand, ipaMain.LanguageLevelPackageItem.Value.First(e => e.Level.Value == 100));
             var ipa = AppHost.ShownModel<IPAPackagePageModel>();
             AppHost.WaitUntil(() => ipa.IPAPackageItem.Value != null);
             Assert.Equal(new[] { 100104 }, ipa.IPAPackageItem.Value.Select(e => e.Package.Id));
@@ -48,14 +48,14 @@ namespace EvroTro.Tests
         {
             var home = StartHome();
 
-            home.NavigateToLanguagePackagesCommand.Execute(home.LanguageLevelPackageItem.Value.First(e => e.Level.Value == 3));
+            AppHost.Tap(home.NavigateToLanguagePackagesCommand, home.LanguageLevelPackageItem.Value.First(e => e.Level.Value == 3));
 
             var box = AppHost.ShownModel<MessageBoxPageModel>();
             Assert.Equal(AppResources.packagenotfound, box.Message.Value);
-            box.OKCommand.Execute();
+            AppHost.Tap(box.OKCommand);
             var list = AppHost.ShownModel<CreatorPackagesPageModel3>();
-            AppHost.WaitUntil(() => list.SamanthaPackageItemV2.Value != null);
-            Assert.True(list.IsEmpty.Value);
+            AppHost.WaitUntil(() => list.IsEmpty.Value);
+            Assert.Empty(list.SamanthaPackageItemV2.Value);
         }
 
         [Fact]
@@ -81,9 +81,10 @@ namespace EvroTro.Tests
             }
             Assert.NotNull(new MyPackagesData().LoadPackage(100101));
 
-            // Tapped again, the downloaded package opens Learn (the practice tab) on the home stack.
-            list.NavigateToGamePageWithPackageCommand.Execute(package);
-            AppHost.WaitUntil(() => ((Xamarin.Forms.MasterDetailPage)Xamarin.Forms.Application.Current.MainPage).Detail is Xamarin.Forms.NavigationPage stack && stack.CurrentPage.BindingContext is LearnPageModel, 30);
+            // Tapped again once listed as downloaded, the package opens Learn (the practice tab) on the home stack.
+            AppHost.WaitUntil(() => list.SamanthaPackageItemV2.Value.Single(e => e.Package.Id == 100101).Downloaded.Value);
+            AppHost.Tap(list.NavigateToGamePageWithPackageCommand, list.SamanthaPackageItemV2.Value.Single(e => e.Package.Id == 100101).Package);
+            AppHost.WaitUntil(() => ((Xamarin.Forms.MasterDetailPage)Xamarin.Forms.Application.Current.MainPage).Detail is Xamarin.Forms.NavigationPage stack && stack.CurrentPage.BindingContext is LearnPageModel learn && !learn.isInit, 30);
         }
 
         [Fact]
@@ -96,7 +97,7 @@ namespace EvroTro.Tests
             {
                 var home = StartHome();
 
-                home.NavigateToLanguagePackagesCommand.Execute(home.LanguageLevelPackageItem.Value.First(e => e.Level.Value == 2));
+                AppHost.Tap(home.NavigateToLanguagePackagesCommand, home.LanguageLevelPackageItem.Value.First(e => e.Level.Value == 2));
 
                 Assert.IsType<PurchasePage>(AppHost.ShownPage);
 
@@ -107,7 +108,7 @@ namespace EvroTro.Tests
                 userData.SaveProfile(profile);
                 Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopAllAsync(false).Wait();
                 Assert.IsType<HomePage3>(AppHost.ShownPage);
-                home.NavigateToLanguagePackagesCommand.Execute(home.LanguageLevelPackageItem.Value.First(e => e.Level.Value == 2));
+                AppHost.Tap(home.NavigateToLanguagePackagesCommand, home.LanguageLevelPackageItem.Value.First(e => e.Level.Value == 2));
                 var list = AppHost.ShownModel<CreatorPackagesPageModel3>();
                 AppHost.WaitUntil(() => list.SamanthaPackageItemV2.Value != null);
                 Assert.Equal(new[] { 100103 }, list.SamanthaPackageItemV2.Value.Select(e => e.Package.Id));
@@ -128,7 +129,7 @@ namespace EvroTro.Tests
             var words = new PackagesData().LoadPackage(100102).Words.OrderBy(w => w.DialogSequence).ToList();
             FreshMvvm.FreshIOC.Container.Resolve<IPackagesData>().SaveWordStarCount(new WordStarCount { PackageId = 100102, Level = 1, WordsId = words[1].Id, StarCount = StarCount.Star3 });
 
-            list.NavigateToPackageDetailsCommand.Execute(package);
+            AppHost.Tap(list.NavigateToPackageDetailsCommand, package);
 
             var details = AppHost.ShownModel<MyPackageDetailsPageModel2>();
             AppHost.WaitUntil(() => details.MyPackageWords.Value != null);
@@ -137,8 +138,9 @@ namespace EvroTro.Tests
             Assert.All(details.MyPackageWords.Value, w => Assert.NotNull(w.PackageDetailWordImage));
 
             // A word opens Learn on the practice tab.
-            details.NavigateToGameWithIdCommand.Execute(words[2].Id);
-            AppHost.ShownModel<LearnPageModel>();
+            AppHost.Tap(details.NavigateToGameWithIdCommand, words[2].Id);
+            var learn = AppHost.ShownModel<LearnPageModel>();
+            AppHost.WaitUntil(() => !learn.isInit, 30);
         }
 
         static HomePageModel3 StartHome()
@@ -152,7 +154,7 @@ namespace EvroTro.Tests
 
         static CreatorPackagesPageModel3 TapLevel(HomePageModel3 home, int level)
         {
-            home.NavigateToLanguagePackagesCommand.Execute(home.LanguageLevelPackageItem.Value.First(e => e.Level.Value == level));
+            AppHost.Tap(home.NavigateToLanguagePackagesCommand, home.LanguageLevelPackageItem.Value.First(e => e.Level.Value == level));
             var list = AppHost.ShownModel<CreatorPackagesPageModel3>();
             AppHost.WaitUntil(() => list.SamanthaPackageItemV2.Value != null);
             return list;
@@ -160,10 +162,10 @@ namespace EvroTro.Tests
 
         static void Download(CreatorPackagesPageModel3 list, Package package)
         {
-            list.NavigateToGamePageWithPackageCommand.Execute(package);
+            AppHost.Tap(list.NavigateToGamePageWithPackageCommand, package);
             var box = AppHost.ShownModel<MessageBoxPageModel>(30);
             Assert.Equal(AppResources.msgDownloadComplete, box.Message.Value);
-            box.OKCommand.Execute();
+            AppHost.Tap(box.OKCommand);
             AppHost.WaitUntil(() => !(AppHost.ShownPage.BindingContext is MessageBoxPageModel));
         }
 

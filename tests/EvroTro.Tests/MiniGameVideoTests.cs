@@ -50,7 +50,7 @@ namespace EvroTro.Tests
             Assert.StartsWith($"{AppConstants.MinigameBaseUrl}?game_type=guess_the_word&learning_language_id=english&native_language_code=pt&auth_api_token={AppConstants.EvroTroApiToken}&landscape=true&sku=", url);
             Assert.NotEqual(Sku(AppConstants.VIPAccountProductId), url.Substring(url.LastIndexOf("&sku=") + 5));
             Assert.Equal(url, webView.Uri);
-            Assert.Equal(0, CrossSimpleAudioPlayer.Current.Volume);
+            AppHost.WaitUntil(() => CrossSimpleAudioPlayer.Current.Volume == 0);
 
             // A page inside the game: the spinner runs while it loads, and close steps back in the game.
             var source = new UrlWebViewSource { Url = url + "#level2" };
@@ -61,16 +61,16 @@ namespace EvroTro.Tests
             AppHost.WaitUntil(() => !game.IsActivityIndicatorRunning.Value);
             var backs = 0;
             webView.GoBackRequested += (sender, e) => backs++;
-            game.CloseWebViewCommand.Execute();
+            AppHost.Tap(game.CloseWebViewCommand);
             Assert.Equal(1, backs);
             Assert.Same(page, AppHost.ShownPage);
 
             ((IWebViewController)webView).CanGoBack = false;
-            game.CloseWebViewCommand.Execute();
+            AppHost.Tap(game.CloseWebViewCommand);
             AppHost.WaitUntil(() => AppHost.ShownPage is HomePage3);
             AppHost.WaitUntil(() => Notified(NotifyServerType.CloseWebView).Any(n => n.Contains("guess_the_word_")));
             Assert.Contains(Notified(NotifyServerType.Minigame), n => n.Contains("guess_the_word_"));
-            Assert.Equal(1, CrossSimpleAudioPlayer.Current.Volume);
+            AppHost.WaitUntil(() => CrossSimpleAudioPlayer.Current.Volume == 1);
             Assert.Equal(10, Settings.UserOpenMiniGameCount);
             AppHost.WaitUntil(() => ((UserDialogs)UserDialogs.Instance).Confirms.Skip(confirms).Contains(AppResources.EnjoytheApp));
         }
@@ -95,8 +95,8 @@ namespace EvroTro.Tests
             AppHost.Start();
             var home = AppHost.ShownModel<HomePageModel3>();
 
-            home.VideoLibraryCommand.Execute();
-            home.GoToVideoCategoryViewCommand.Execute(((int)EnumVideoLibraryCategory.Song).ToString());
+            AppHost.Tap(home.VideoLibraryCommand);
+            AppHost.Tap(home.GoToVideoCategoryViewCommand, ((int)EnumVideoLibraryCategory.Song).ToString());
             var category = AppHost.ShownModel<VideoLibraryCategoryViewPageModel>();
             AppHost.WaitUntil(() => category.VideoLibraryCategoryDataItem.Value != null);
             var videos = category.VideoLibraryCategoryDataItem.Value.ToList();
@@ -105,12 +105,12 @@ namespace EvroTro.Tests
             Assert.Equal(videos.OrderBy(v => v.Sequence), videos);
             Assert.Equal("OT43Dh6U6T4", videos[0].VideoID);
 
-            category.OpenVideoUrlCommand.Execute(videos[0]);
+            AppHost.Tap(category.OpenVideoUrlCommand, videos[0]);
             var player = AppHost.ShownModel<VideoLibraryWebPlayerPageModel>();
             Assert.Equal("https://www.youtube.com/embed/OT43Dh6U6T4", player.videoUrl.Value);
             Assert.Equal(player.videoUrl.Value, AppHost.ShownPage.FindByName<NativeWebView>("webView").Uri);
 
-            player.CloseWebViewCommand.Execute();
+            AppHost.Tap(player.CloseWebViewCommand);
             AppHost.WaitUntil(() => AppHost.ShownPage is VideoLibraryCategoryViewPage);
             AppHost.WaitUntil(() => Notified(NotifyServerType.Video).Any(n => n.Contains("\"videoid\":\"OT43Dh6U6T4\"")));
         }
@@ -118,9 +118,9 @@ namespace EvroTro.Tests
         // Mini-game tab, then the game with this log name, as a tap on its card does.
         static MiniGamePageModel OpenMiniGame(HomePageModel3 home, string logName)
         {
-            home.MiniGameCommand.Execute();
+            AppHost.Tap(home.MiniGameCommand);
             AppHost.WaitUntil(() => home.MinigameList.Value != null);
-            home.NavigateToMiniGameCommand.Execute(home.MinigameList.Value.First(g => g.Log_name == logName));
+            AppHost.Tap(home.NavigateToMiniGameCommand, home.MinigameList.Value.First(g => g.Log_name == logName));
             return AppHost.ShownModel<MiniGamePageModel>();
         }
 
@@ -134,9 +134,9 @@ namespace EvroTro.Tests
             Settings.IsChineseMarket = true;
             try
             {
-                home.RestorePurchase.Execute(null);
+                AppHost.Tap(home.RestorePurchase, null);
                 AppHost.WaitUntil(() => userData.LoadProfile().IsUserVip);
-                AppHost.ShownModel<MessageBoxPageModel>().OKCommand.Execute();
+                AppHost.Tap(AppHost.ShownModel<MessageBoxPageModel>().OKCommand);
                 AppHost.WaitUntil(() => AppHost.ShownPage is HomePage3);
             }
             finally

@@ -45,7 +45,7 @@ namespace EvroTro.Tests
             try
             {
                 ConnectivityImplementation.IsConnectedOverride = false;
-                welcome.GuestLoginCommand.Execute(new CachedImage());
+                AppHost.Tap(welcome.GuestLoginCommand, new CachedImage());
                 AppHost.WaitUntil(() => welcome.GuestLoginCommand.CanExecute());
                 Assert.Equal(new[] { AppResources.pleasecheckyourinternetconnection }, alerts);
                 Assert.Equal(players, ServerState.Players.Count);
@@ -57,10 +57,10 @@ namespace EvroTro.Tests
                 MessagingCenter.Unsubscribe<Page, Xamarin.Forms.Internals.AlertArguments>(alerts, Page.AlertSignalName);
             }
 
-            welcome.GuestLoginCommand.Execute(new CachedImage());
+            AppHost.Tap(welcome.GuestLoginCommand, new CachedImage());
             var choose = AppHost.ShownModel<ChooseLearningLanguagePageModel>();
-            choose.SelectLearningLanguageCommand.Execute(EnumLanguage.chinese);
-            choose.OkCommnad.Execute(new CachedImage());
+            AppHost.Tap(choose.SelectLearningLanguageCommand, EnumLanguage.chinese);
+            AppHost.Tap(choose.OkCommnad, new CachedImage());
 
             AppHost.WaitUntil(() => Xamarin.Forms.Application.Current.MainPage is FreshMasterDetailNavigationContainer);
             var profile = new UserData().LoadProfile();
@@ -92,32 +92,32 @@ namespace EvroTro.Tests
             var agreement = AppHost.ShownModel<AgreementPopupBasePageModel>();
             Assert.Equal(new[] { AppResources.msgPrivacyPolicyCN }, agreement.agreementTextList.Value);
             Assert.False(agreement.ShowCloseButton.Value);
-            agreement.DisagreeCommand.Execute();
+            AppHost.Tap(agreement.DisagreeCommand);
             Assert.True(agreement.ShowDisagreeAgreementTextPopup.Value);
             Assert.False(agreement.ShowAgreementTextPopup.Value);
-            agreement.DisagreeCommand.Execute();
+            AppHost.Tap(agreement.DisagreeCommand);
             Assert.True(agreement.ShowAgreementTextPopup.Value);
 
-            agreement.OpenTosCommand.Execute(null);
+            AppHost.Tap(agreement.OpenTosCommand, null);
             var terms = AppHost.ShownModel<AgreementPopupBasePageModel>();
             AppHost.WaitUntil(() => (terms = AppHost.ShownModel<AgreementPopupBasePageModel>()) != agreement);
             Assert.Equal(new[] { AppResources.msgTermOfServiceCN }, terms.agreementTextList.Value);
-            terms.ClosePopUpCommand.Execute();
+            AppHost.Tap(terms.ClosePopUpCommand);
 
-            agreement.AgreeCommand.Execute();
+            AppHost.Tap(agreement.AgreeCommand);
             var welcome = AppHost.ShownModel<WelcomePageModel2>();
             Assert.True(UMConfigure.IsInit);
             Assert.True(welcome.IsShowAgreementCheckBox.Value);
 
             var players = ServerState.Players.Count;
-            welcome.GuestLoginCommand.Execute(new CachedImage());
+            AppHost.Tap(welcome.GuestLoginCommand, new CachedImage());
             AppHost.WaitUntil(() => welcome.GuestLoginCommand.CanExecute());
             Assert.True(welcome.ShowNoticeUserAgreePolicy.Value);
             Assert.Equal(players, ServerState.Players.Count);
 
             welcome.agreeCheckBox.IsChecked = true;
             Assert.False(welcome.ShowNoticeUserAgreePolicy.Value);
-            welcome.GuestLoginCommand.Execute(new CachedImage());
+            AppHost.Tap(welcome.GuestLoginCommand, new CachedImage());
             AppHost.ShownModel<ChooseLearningLanguagePageModel>();
             Assert.Equal(players + 1, ServerState.Players.Count);
         }

@@ -44,7 +44,7 @@ namespace EvroTro.Tests
             }
             Assert.False(string.IsNullOrEmpty(message.Message.Value));
             Assert.False(new UserData().LoadProfile().IsUserVip);
-            message.OKCommand.Execute();
+            AppHost.Tap(message.OKCommand);
             AppHost.WaitUntil(() => AppHost.ShownPage is HomePage3);
         }
 
@@ -62,10 +62,10 @@ namespace EvroTro.Tests
                 AppHost.WaitUntil(() => purchase.IsShowBottomSheet.Value);
                 Assert.Equal(AppConstants.ProductChinesePrice, purchase.ProductPrice.Value);
 
-                purchase.AlipayCommand.Execute((Xamarin.Forms.View)purchase.CurrentPage.FindByName("FirstPaymentButton"));
+                AppHost.Tap(purchase.AlipayCommand, (Xamarin.Forms.View)purchase.CurrentPage.FindByName("FirstPaymentButton"));
 
                 AppHost.WaitUntil(() => AppHost.ShownModel<MessageBoxPageModel>().Message.Value == AppResources.msgPurchaseSuccess);
-                Assert.True(new UserData().LoadProfile().IsUserVip);
+                AppHost.WaitUntil(() => new UserData().LoadProfile().IsUserVip);
             }
             finally
             {
@@ -91,7 +91,7 @@ namespace EvroTro.Tests
                     Assert.DoesNotContain(ServerState.Orders.Values, o => o.PlayerId == player.Id);
                 }
                 agreement.CurrentPage.FindByName<Xamarin.Forms.CheckBox>("checkNoticeAgreement").IsChecked = true;
-                agreement.AgreeCommand.Execute();
+                AppHost.Tap(agreement.AgreeCommand);
                 AppHost.ShownModel<ChooseBindAccountPageModel>();
             }
             finally
@@ -111,13 +111,13 @@ namespace EvroTro.Tests
             try
             {
                 ServerState.RecordPurchase(AppConstants.EvroTroApiToken, AppConstants.GoogleProductId1Month, null);
-                home.RestorePurchase.Execute(null);
-                AppHost.ShownModel<MessageBoxPageModel>().OKCommand.Execute();
+                AppHost.Tap(home.RestorePurchase, null);
+                AppHost.Tap(AppHost.ShownModel<MessageBoxPageModel>().OKCommand);
                 Assert.False(new UserData().LoadProfile().IsUserVip);
 
                 ServerState.RecordPurchase(AppConstants.EvroTroApiToken, AppConstants.VIPAccountProductId, null);
                 AppHost.WaitUntil(() => AppHost.ShownPage is HomePage3);
-                home.RestorePurchase.Execute(null);
+                AppHost.Tap(home.RestorePurchase, null);
                 AppHost.WaitUntil(() => new UserData().LoadProfile().IsUserVip);
             }
             finally
@@ -129,10 +129,10 @@ namespace EvroTro.Tests
         // Me area → buy VIP → Buy → the parent gate answered right; returns the purchase page's model.
         static PurchasePageModel OpenPurchasePageAndBuy()
         {
-            AppHost.ShownModel<HomePageModel3>().PurchaseVIPCommand.Execute();
+            AppHost.Tap(AppHost.ShownModel<HomePageModel3>().PurchaseVIPCommand);
             var purchase = AppHost.ShownModel<PurchasePageModel>();
             AppHost.WaitUntil(() => purchase.ProductPrice.Value != null);
-            purchase.ProcessPurchaseCommand.Execute(purchase.CurrentPage.FindByName<CachedImage>("BuyButton"));
+            AppHost.Tap(purchase.ProcessPurchaseCommand, purchase.CurrentPage.FindByName<CachedImage>("BuyButton"));
             AppHost.AnswerParentGate(AppHost.ShownModel<ParentVerificationPageModel>());
             return purchase;
         }

@@ -37,13 +37,13 @@ namespace EvroTro.Tests
             var profile = new UserData().LoadProfile();
 
             var written = Android.Media.AudioTrack.TotalSamplesWritten;
-            game.PlayAudioCommand.Execute(game.ListenCachedImage);
+            AppHost.Tap(game.PlayAudioCommand, game.ListenCachedImage);
             AppHost.WaitUntil(() => game.isListening, 5);
             AppHost.WaitUntil(() => !game.isListening, 20);
             Assert.True(Android.Media.AudioTrack.TotalSamplesWritten > written);
 
             Environment.SetEnvironmentVariable("EVROTRO_MIC_WAV", null);
-            game.UserSpeakCommand.Execute(game.SpeakCachedImage);
+            AppHost.Tap(game.UserSpeakCommand, game.SpeakCachedImage);
             AppHost.WaitUntil(() => game.ShowResultPopup.Value, 30);
             Assert.Equal(AppResources.img_result_0star, game.ResultImages.Value);
             Assert.DoesNotContain(new PackagesData().LoadWordStarCount(), s => s.WordsId == word.Id);
@@ -52,7 +52,7 @@ namespace EvroTro.Tests
             Environment.SetEnvironmentVariable("EVROTRO_MIC_WAV", Wav());
             try
             {
-                game.UserSpeakCommand.Execute(game.TryagainCachedImage);
+                AppHost.Tap(game.UserSpeakCommand, game.TryagainCachedImage);
                 AppHost.WaitUntil(() => !game.ShowResultPopup.Value, 5);
                 AppHost.WaitUntil(() => game.ShowResultPopup.Value, 30);
             }
@@ -61,11 +61,11 @@ namespace EvroTro.Tests
                 Environment.SetEnvironmentVariable("EVROTRO_MIC_WAV", null);
             }
             Assert.Equal(AppResources.img_result_3star, game.ResultImages.Value);
-            Assert.Equal(StarCount.Star3, new PackagesData().LoadWordStarCount().Single(s => s.WordsId == word.Id).StarCount);
-            Assert.Equal(3, TotalStars());
+            AppHost.WaitUntil(() => new PackagesData().LoadWordStarCount().SingleOrDefault(s => s.WordsId == word.Id)?.StarCount == StarCount.Star3);
+            AppHost.WaitUntil(() => TotalStars() == 3);
             AppHost.WaitUntil(() => ServerState.FindByToken(profile.AccessToken).Stars.TryGetValue(word.Id, out var stars) && stars == 3);
 
-            game.NavigateBackCommand.Execute(new FFImageLoading.Forms.CachedImage());
+            AppHost.Tap(game.NavigateBackCommand, new FFImageLoading.Forms.CachedImage());
             var progress = AppHost.ShownModel<AchievementProgressPageModel>(10);
             Assert.Equal("3", progress.CurrentStarCount.Value);
         }
@@ -108,19 +108,19 @@ namespace EvroTro.Tests
             AppHost.NewSignedInDevice(1);
             AppHost.Start();
             var home = AppHost.ShownModel<HomePageModel3>();
-            home.GameCommand.Execute();
+            AppHost.Tap(home.GameCommand);
             AppHost.WaitUntil(() => home.LanguageLevelPackageItem.Value?.Any() == true);
-            home.NavigateToLanguagePackagesCommand.Execute(home.LanguageLevelPackageItem.Value.First(l => l.Level.Value == 1));
+            AppHost.Tap(home.NavigateToLanguagePackagesCommand, home.LanguageLevelPackageItem.Value.First(l => l.Level.Value == 1));
             var creators = AppHost.ShownModel<CreatorPackagesPageModel3>(60);
             AppHost.WaitUntil(() => creators.SamanthaPackageItemV2.Value?.Any() == true && creators.NavigateToGamePageWithPackageCommand.CanExecute());
             var id = creators.SamanthaPackageItemV2.Value.First().Package.Id;
-            creators.NavigateToGamePageWithPackageCommand.Execute(creators.SamanthaPackageItemV2.Value.First().Package);
+            AppHost.Tap(creators.NavigateToGamePageWithPackageCommand, creators.SamanthaPackageItemV2.Value.First().Package);
             AppHost.WaitUntil(() => AppHost.ShownPage.BindingContext is MainGamePageModel4 || AppHost.ShownPage.BindingContext is MessageBoxPageModel, 60);
             if (AppHost.ShownPage.BindingContext is MessageBoxPageModel downloaded)
             {
-                downloaded.OKCommand.Execute();
+                AppHost.Tap(downloaded.OKCommand);
                 AppHost.WaitUntil(() => creators.NavigateToGamePageWithPackageCommand.CanExecute() && creators.SamanthaPackageItemV2.Value.Single(i => i.Package.Id == id).Package.Downloaded);
-                creators.NavigateToGamePageWithPackageCommand.Execute(creators.SamanthaPackageItemV2.Value.Single(i => i.Package.Id == id).Package);
+                AppHost.Tap(creators.NavigateToGamePageWithPackageCommand, creators.SamanthaPackageItemV2.Value.Single(i => i.Package.Id == id).Package);
             }
             var game = AppHost.ShownModel<MainGamePageModel4>(30);
             word = new PackagesData().LoadPackage(id).Words.OrderBy(w => w.DialogSequence).First();

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using EvroTro.Core;
 using Xunit;
 
@@ -44,8 +45,11 @@ namespace EvroTro.Tests
     /// </summary>
     public static class AppHost
     {
+        static DeviceContext device;
+
         public static string NewDevice()
         {
+            NewProcess();
             var home = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "evrotro-tests", Guid.NewGuid().ToString("N"));
             var documents = System.IO.Path.Combine(home, "Documents");
             Directory.CreateDirectory(documents);
@@ -57,10 +61,7 @@ namespace EvroTro.Tests
 
         public static EvroTro.Droid.MainActivity Start()
         {
-            if (Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopupStack.Count > 0)
-            {
-                Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopAllAsync(false).Wait();
-            }
+            System.Threading.SynchronizationContext.SetSynchronizationContext(device);
             ActivityHost.Reset();
             ActivityHost.LaunchMain(typeof(EvroTro.Droid.MainActivity).Assembly);
             var main = ActivityHost.WaitFor<EvroTro.Droid.MainActivity>(TimeSpan.FromSeconds(30));
@@ -97,7 +98,7 @@ namespace EvroTro.Tests
         {
             foreach (var digit in ParentGateDigits(gate))
             {
-                gate.VerificationCommand.Execute(digit.ToString());
+                AppHost.Tap(gate.VerificationCommand, digit.ToString());
             }
         }
 
@@ -116,14 +117,93 @@ namespace EvroTro.Tests
         }
 
         /// <summary>
+        /// What a new process of the app starts from: the earlier device's work ended, no popup, no MessagingCenter
+        /// subscriber of an earlier app, and the app's static page-model state as first loaded. The test then
+        /// runs on the new device's context.
+        /// </summary>
+        static void NewProcess()
+        {
+            device?.End();
+            if (Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopupStack.Count > 0)
+            {
+                Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopAllAsync(false).Wait();
+            }
+            device = new DeviceContext();
+            System.Threading.SynchronizationContext.SetSynchronizationContext(device);
+            var subscriptions = (System.Collections.IDictionary)typeof(Xamarin.Forms.MessagingCenter).GetField("_subscriptions", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Xamarin.Forms.MessagingCenter.Instance);
+            subscriptions.Clear();
+            SetStatic(typeof(EvroTro.ViewModels.PageModelBase), "currentPresentedTab", new Reactive.Bindings.ReactiveProperty<EvroTro.Enums.HomePage2Tab>());
+            SetStatic(typeof(EvroTro.Pages.GamePage.LearnPageModel), "ImageUploaded", false);
+            SetStatic(typeof(EvroTro.Pages.GamePage.MainGamePageModel4), "fromLoadedStage", false);
+            SetStatic(typeof(EvroTro.Pages.GamePage.MainGamePageModel4), "isListenFinished", false);
+            SetStatic(typeof(EvroTro.Pages.PurchasePage.PurchasePageModel), "destinationToPosition", 0d);
+            EvroTro.Pages.AuthPages.MeChat.WeChatAuthPageModel.isExistAccount = false;
+        }
+
+        static void SetStatic(Type type, string field, object value) =>
+            type.GetField(field, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, value);
+
+        /// <summary>
+        /// The app's work on one device. What a tap starts goes on on the thread pool, where the example runs
+        /// it, with no xunit context: that one would make a test wait, once done, for every async void the app
+        /// started (an AsyncReactiveCommand's Execute, a message box nobody answers ...). The next device ends
+        /// it as a new process would: it lets the work under way finish and drops what is posted after, so an
+        /// earlier test's app never reaches the next test's data or screen.
+        /// </summary>
+        sealed class DeviceContext : System.Threading.SynchronizationContext
+        {
+            int ended;
+            int running;
+
+            public void End()
+            {
+                System.Threading.Interlocked.Exchange(ref ended, 1);
+                WaitUntil(() => System.Threading.Volatile.Read(ref running) == 0, 30);
+            }
+
+            public override void Post(System.Threading.SendOrPostCallback callback, object state)
+            {
+                System.Threading.ThreadPool.QueueUserWorkItem(_ =>
+                {
+                    System.Threading.Interlocked.Increment(ref running);
+                    try
+                    {
+                        if (System.Threading.Volatile.Read(ref ended) == 0)
+                        {
+                            SetSynchronizationContext(this);
+                            callback(state);
+                        }
+                    }
+                    finally
+                    {
+                        SetSynchronizationContext(null);
+                        System.Threading.Interlocked.Decrement(ref running);
+                    }
+                });
+            }
+
+            public override System.Threading.SynchronizationContext CreateCopy() => this;
+        }
+
+        /// <summary>
+        /// Taps a button: waits until its command can execute (a busy or disabled button takes no tap), then
+        /// executes it.
+        /// </summary>
+        public static void Tap(System.Windows.Input.ICommand command, object parameter = null)
+        {
+            WaitUntil(() => command.CanExecute(parameter));
+            command.Execute(parameter);
+        }
+
+        /// <summary>
         /// Waits until the condition holds (the app works on timers and background tasks).
         /// </summary>
-        public static void WaitUntil(Func<bool> condition, int seconds = 15)
+        public static void WaitUntil(Func<bool> condition, int seconds = 15, Func<string> seen = null)
         {
             var deadline = DateTime.UtcNow.AddSeconds(seconds);
             while (!condition())
             {
-                Assert.True(DateTime.UtcNow < deadline, "timed out waiting");
+                Assert.True(DateTime.UtcNow < deadline, "timed out waiting" + (seen == null ? "" : "; " + seen()));
                 System.Threading.Thread.Sleep(20);
             }
         }
@@ -160,7 +240,7 @@ namespace EvroTro.Tests
         public static T ShownModel<T>(int seconds = 15) where T : class
         {
             T model = null;
-            WaitUntil(() => (model = ShownPage?.BindingContext as T) != null, seconds);
+            WaitUntil(() => (model = ShownPage?.BindingContext as T) != null, seconds, () => "shown: " + ShownPage?.GetType().FullName);
             return model;
         }
     }
