@@ -62,7 +62,7 @@ namespace EvroTro.Tests
             var backs = 0;
             webView.GoBackRequested += (sender, e) => backs++;
             AppHost.Tap(game.CloseWebViewCommand);
-            Assert.Equal(1, backs);
+            AppHost.WaitUntil(() => backs == 1);
             Assert.Same(page, AppHost.ShownPage);
 
             ((IWebViewController)webView).CanGoBack = false;
