@@ -114,13 +114,13 @@ namespace EvroTro.Tests
 
             // A later start (not the first launch) tells the server it opened, after it decided on the reminder.
             Settings.IsFirstLaunch = false;
-            var opened = OpenAppNotifications();
+            var opened = AppHost.Notified(EvroTro.Services.Network.Models.NotifyServerType.OpenApp).Length;
             AppHost.Start();
             home = AppHost.ShownModel<HomePageModel3>();
             view = Descendants((Page)home.CurrentPage).OfType<UserNameView>().Single();
             Assert.False(view.FindByName<Switch>("notificationSwitch").IsToggled);
             Assert.Equal(0.37, view.FindByName<Slider>("slider").Value);
-            AppHost.WaitUntil(() => OpenAppNotifications() == opened + 1);
+            AppHost.WaitUntil(() => AppHost.Notified(EvroTro.Services.Network.Models.NotifyServerType.OpenApp).Length == opened + 1);
             Assert.Empty(Reminders());
         }
 
@@ -182,16 +182,6 @@ namespace EvroTro.Tests
             public Unsubscriber(object person) => this.person = person;
 
             public void Dispose() => MessagingCenter.Unsubscribe<Page, AlertArguments>(person, Page.AlertSignalName);
-        }
-
-        // How often the signed-in player's app has told the server it opened.
-        static int OpenAppNotifications()
-        {
-            var player = ServerState.FindByToken(new UserData().LoadProfile().AccessToken);
-            lock (ServerState.Gate)
-            {
-                return ServerState.Notifications.Count(n => n.PlayerId == player.Id && n.TypeId == (int)EvroTro.Services.Network.Models.NotifyServerType.OpenApp);
-            }
         }
 
         // The weekly reminder alarms scheduled on the device.

@@ -68,8 +68,8 @@ namespace EvroTro.Tests
             ((IWebViewController)webView).CanGoBack = false;
             AppHost.Tap(game.CloseWebViewCommand);
             AppHost.WaitUntil(() => AppHost.ShownPage is HomePage3);
-            AppHost.WaitUntil(() => Notified(NotifyServerType.CloseWebView).Any(n => n.Contains("guess_the_word_")));
-            Assert.Contains(Notified(NotifyServerType.Minigame), n => n.Contains("guess_the_word_"));
+            AppHost.WaitUntil(() => AppHost.Notified(NotifyServerType.CloseWebView).Any(n => n.Contains("guess_the_word_")));
+            Assert.Contains(AppHost.Notified(NotifyServerType.Minigame), n => n.Contains("guess_the_word_"));
             AppHost.WaitUntil(() => CrossSimpleAudioPlayer.Current.Volume == 1);
             Assert.Equal(10, Settings.UserOpenMiniGameCount);
             AppHost.WaitUntil(() => ((UserDialogs)UserDialogs.Instance).Confirms.Skip(confirms).Contains(AppResources.EnjoytheApp));
@@ -112,7 +112,7 @@ namespace EvroTro.Tests
 
             AppHost.Tap(player.CloseWebViewCommand);
             AppHost.WaitUntil(() => AppHost.ShownPage is VideoLibraryCategoryViewPage);
-            AppHost.WaitUntil(() => Notified(NotifyServerType.Video).Any(n => n.Contains("\"videoid\":\"OT43Dh6U6T4\"")));
+            AppHost.WaitUntil(() => AppHost.Notified(NotifyServerType.Video).Any(n => n.Contains("\"videoid\":\"OT43Dh6U6T4\"")));
         }
 
         // Mini-game tab, then the game with this log name, as a tap on its card does.
@@ -149,15 +149,6 @@ namespace EvroTro.Tests
         static string Sku(string text)
         {
             return Convert.ToHexString(SHA384.HashData(Encoding.UTF8.GetBytes(text))).ToLowerInvariant();
-        }
-
-        static string[] Notified(NotifyServerType type)
-        {
-            var player = ServerState.FindByToken(AppConstants.EvroTroApiToken);
-            lock (ServerState.Gate)
-            {
-                return ServerState.Notifications.Where(n => n.PlayerId == player.Id && n.TypeId == (int)type).Select(n => n.Info).ToArray();
-            }
         }
     }
 }

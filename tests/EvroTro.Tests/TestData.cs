@@ -61,7 +61,6 @@ namespace EvroTro.Tests
 
         public static EvroTro.Droid.MainActivity Start()
         {
-            System.Threading.SynchronizationContext.SetSynchronizationContext(device);
             ActivityHost.Reset();
             ActivityHost.LaunchMain(typeof(EvroTro.Droid.MainActivity).Assembly);
             var main = ActivityHost.WaitFor<EvroTro.Droid.MainActivity>(TimeSpan.FromSeconds(30));
@@ -183,6 +182,18 @@ namespace EvroTro.Tests
             }
 
             public override System.Threading.SynchronizationContext CreateCopy() => this;
+        }
+
+        /// <summary>
+        /// What the signed-in player's app has told the server of this type, in order.
+        /// </summary>
+        public static string[] Notified(EvroTro.Services.Network.Models.NotifyServerType type)
+        {
+            var player = EvroTroServer.ServerState.FindByToken(AppConstants.EvroTroApiToken);
+            lock (EvroTroServer.ServerState.Gate)
+            {
+                return EvroTroServer.ServerState.Notifications.Where(n => n.PlayerId == player.Id && n.TypeId == (int)type).Select(n => n.Info).ToArray();
+            }
         }
 
         /// <summary>
