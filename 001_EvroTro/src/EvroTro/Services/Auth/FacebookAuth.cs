@@ -74,6 +74,10 @@ namespace EvroTro.Services.Auth
             // Cancelling makes the awaiting Authorize return null.
             _authorisingTask?.TrySetCanceled();
             _authorisingTask = null;
+            if (_authContainer != null)
+            {
+                _authContainer.Content = _oldView;
+            }
         }
 
         private void OnNavigated(object sender, WebNavigatedEventArgs e)
@@ -101,9 +105,11 @@ namespace EvroTro.Services.Auth
         {
             var uri = new Uri(url);
             string fragment = uri.Fragment;
-            if (fragment.Contains("&access_token="))
+            int marker = fragment.IndexOf("#access_token=");
+            if (marker < 0) { marker = fragment.IndexOf("&access_token="); }
+            if (marker >= 0)
             {
-                int start = fragment.IndexOf("&access_token=") + 13;
+                int start = marker + 14;
                 int end = fragment.IndexOf('&', start);
                 // With no later '&' the token runs to the end of the fragment.
                 int length = (end > start ? end : fragment.Length) - start;
@@ -112,7 +118,7 @@ namespace EvroTro.Services.Auth
             }
             else
             {
-                // Returns empty when access_token is not preceded by '&' in the fragment, which
+                // Returns empty when access_token is not preceded by '#' or '&' in the fragment, which
                 // OnNavigated reports as a failed sign-in.
                 return string.Empty;
             }
