@@ -32,6 +32,7 @@ namespace EvroTro.Services.Auth
         {
             _authViewContainer = authViewContainer ?? throw new ArgumentNullException();
 
+            _webView.Navigated -= OnNavigation;
             _webView.Navigated += OnNavigation;
             // Kept so the caller's original content can be put back after navigation.
             _currentView = authViewContainer.Content;
@@ -39,17 +40,27 @@ namespace EvroTro.Services.Auth
             // Only one sign-in is tracked at a time, so an earlier pending request is cancelled
             // rather than left awaiting forever.
             _taskCompletion?.TrySetCanceled();
-            _taskCompletion = new TaskCompletionSource<AuthResult>();
+            var taskCompletion = new TaskCompletionSource<AuthResult>();
+            _taskCompletion = taskCompletion;
             
             authViewContainer.Content = _webView;
 
-			var result = await _taskCompletion.Task;
-
-            // The handler is detached after completion so a later Authorize does not attach it
-            // twice.
-            _currentView = null;
-            _authViewContainer = null;
-			_webView.Navigated -= OnNavigation;
+			AuthResult result;
+            try
+            {
+                result = await taskCompletion.Task;
+            }
+            finally
+            {
+                // The handler is detached after completion so a later Authorize does not attach it
+                // twice.
+                if (_taskCompletion == null || _taskCompletion == taskCompletion)
+                {
+                    _currentView = null;
+                    _authViewContainer = null;
+                    _webView.Navigated -= OnNavigation;
+                }
+            }
 
             return result;
         }
@@ -62,18 +73,26 @@ namespace EvroTro.Services.Auth
         }
 
         /// <summary>
-        /// Runs on every navigation of the web view, and any navigation ends the sign-in. A URL
+        /// Runs on every navigation of the web view, and a navigation to the redirect URL ends the sign-in. A URL
         /// without the code phrase yields a failed result. Being async void, exceptions here do not
         /// reach the awaiter in Authorize.
         /// </summary>
         private async void OnNavigation(object sender, WebNavigatedEventArgs e)
         {
+            if (e.Url == null || !e.Url.StartsWith(AppConstants.GoogleRedirectUrl, StringComparison.OrdinalIgnoreCase))
+            {
+                return;
+            }
+
             string accessToken = await RequestAccessToken(e.Url);
             // The original content is restored before the result is set, so it is back in place
             // when Authorize resumes.
-            _authViewContainer.Content = _currentView;
+            if (_authViewContainer != null)
+            {
+                _authViewContainer.Content = _currentView;
+            }
 
-            _taskCompletion.TrySetResult(!string.IsNullOrWhiteSpace(accessToken) ? new AuthResult(true, accessToken) : new AuthResult(false, null));
+            _taskCompletion?.TrySetResult(!string.IsNullOrWhiteSpace(accessToken) ? new AuthResult(true, accessToken) : new AuthResult(false, null));
         }
 
         private async Task<string> RequestAccessToken(string url)
