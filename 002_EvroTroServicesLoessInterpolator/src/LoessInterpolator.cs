@@ -60,7 +60,7 @@ public class LoessInterpolator
     TimeSpan time;
     int k;
     // Window size is truncated: bandwidth 0.3 over 10 readings gives 3 points.
-    int bandwidthInPoints = (int)(Bandwidth * num);
+    int bandwidthInPoints = Math.Max(2, (int)(Bandwidth * num));
     double[] array = new double[num];
     double[] array2 = new double[num];
     double[] array3 = new double[num];

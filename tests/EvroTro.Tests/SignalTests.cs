@@ -27,6 +27,14 @@ namespace EvroTro.Tests
         }
 
         [Fact]
+        public void LoessSmoothsThreeReadings()
+        {
+            var points = new[] { 200, 210, 220 }.Select((f, i) => new WavePoint { Time = TimeSpan.FromSeconds(i * 0.1), Frequency = f }).ToList();
+
+            Assert.InRange(new LoessInterpolator().smooth(points), 200, 220);
+        }
+
+        [Fact]
         public async System.Threading.Tasks.Task FrequencyResolverFindsPitchOfSineTone()
         {
             var resolver = new FrequencyResolver();
