@@ -124,6 +124,8 @@ namespace EvroTro.Services.Data
             using (var db = new LiteRepository(PackageConnection))
             {
                 var fullPackage = LoadPackage(packageId);
+                if (fullPackage == null)
+                    return true;
                 var words = fullPackage.Package.Words;
                 for (var i = 0; i < words.Length; i++)
                 {

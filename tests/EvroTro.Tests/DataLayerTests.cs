@@ -42,6 +42,14 @@ namespace EvroTro.Tests
         }
 
         [Fact]
+        public void RemovingAPackageThatIsNotStoredReturnsFalse()
+        {
+            using var folder = new TempDataFolder();
+
+            Assert.False(new MyPackagesData().RemovePackage(100330));
+        }
+
+        [Fact]
         public void UpgradeMovesVersionOneProfileToV2()
         {
             using var folder = new TempDataFolder();
