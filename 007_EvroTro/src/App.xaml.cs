@@ -193,10 +193,25 @@ namespace EvroTro
 
         private bool IsVersionNewer()
         {
-            var longCurrent = long.Parse(Settings.LastVersion.Replace(".", String.Empty));
-            var longNew = long.Parse(appVersion.Replace(".", String.Empty));
+            if (string.IsNullOrWhiteSpace(Settings.LastVersion))
+            {
+                return true;
+            }
 
-            return longNew > longCurrent;
+            var current = Settings.LastVersion.Split('.');
+            var next = appVersion.Split('.');
+            for (var i = 0; i < Math.Max(current.Length, next.Length); i++)
+            {
+                long longCurrent = 0, longNew = 0;
+                if (i < current.Length) long.TryParse(current[i], out longCurrent);
+                if (i < next.Length) long.TryParse(next[i], out longNew);
+                if (longNew != longCurrent)
+                {
+                    return longNew > longCurrent;
+                }
+            }
+
+            return false;
         }
 
         protected override void OnStart()
