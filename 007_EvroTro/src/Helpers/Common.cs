@@ -180,14 +180,13 @@ namespace EvroTro.Helpers
                 catch (TException)
                 {
                     // After the last allowed attempt, the original exception is rethrown with its
-                    // stack. For example, times = 3 runs at most three times, with waits of 30 s
-                    // and 120 s between them.
+                    // stack. For example, times = 3 runs at most three times, waiting the given
+                    // delay between them.
                     if (attempts == times)
                         throw;
 
-                    // The wait depends only on the attempt number: attempt 1 waits 30 s, 2 waits
-                    // 120 s, 3 waits 600 s, and 4 or later waits 1800 s.
-                    await Task.Delay(TimeSpan.FromSeconds(GetExponentialBackOffTime(attempts)));
+                    // Each wait lasts the delay passed by the caller.
+                    await Task.Delay(delay);
                 }
             } while (true);
         }
