@@ -60,7 +60,7 @@ namespace EvroTro.Helpers
         public static string DeserializeObject(string JsonObj, string language)
         {          
             JObject jsonResult = (JObject)Newtonsoft.Json.JsonConvert.DeserializeObject(JsonObj);
-            string result = jsonResult[language].Value<string>(); 
+            string result = jsonResult[language]?.Value<string>(); 
             return result;
         }
         
