@@ -86,7 +86,10 @@ namespace EvroTro.Pages.AchievementPage
             // straight to the tier grid.
             Device.BeginInvokeOnMainThread(async () =>
             {
-                await scrollViewInAllAchievement.ScrollToAsync(achievementGridView, ScrollToPosition.Start, false);
+                if (achievementGridView != null)
+                {
+                    await scrollViewInAllAchievement.ScrollToAsync(achievementGridView, ScrollToPosition.Start, false);
+                }
             });
             isAnimationVisible.Value = true;
             isPlayLottieUserAchievement.Value = true;
