@@ -27,8 +27,8 @@ namespace EvroTro.Pages.AuthPages
                 // keeps its own name and e-mail.
                 if (string.IsNullOrWhiteSpace(evroTroProfile.FullName))
                 {
-                    if (!string.IsNullOrWhiteSpace(evroTroProfile.Email) &&
-                        StringExtensions.IsValidEmail(evroTroProfile.Email)) ;
+                    if (string.IsNullOrWhiteSpace(evroTroProfile.Email) ||
+                        !StringExtensions.IsValidEmail(evroTroProfile.Email))
                     evroTroProfile.Email = facebookProfile.Email;
 
                     evroTroProfile.FullName = facebookProfile.Name;
