@@ -59,6 +59,21 @@ namespace EvroTro.Pages.CreatorPackagesPage {
             return speakerAnimation;
         }
 
+        protected override void OnParentSet() {
+            base.OnParentSet();
+            if (Parent == null)
+                this.AbortAnimation("speakerAnimation");
+            else if (!this.AnimationIsRunning("speakerAnimation"))
+                CreateAnimation();
+        }
+
+        bool IsAttachedToApplication() {
+            Element element = this;
+            while (element.Parent != null)
+                element = element.Parent;
+            return element is Application;
+        }
+
         void AfterAnimaiton(double value, bool x) {
             
             // The next build reads Scale as its base. Resetting it to 1 keeps the pulses from
@@ -68,7 +83,8 @@ namespace EvroTro.Pages.CreatorPackagesPage {
             // calling this method again, so the cycle repeats.
             var aTask = Task.Run(async () => {
                 await Task.Delay(5000);
-                CreateAnimation();                 
+                if (!x && IsAttachedToApplication() && !this.AnimationIsRunning("speakerAnimation"))
+                    CreateAnimation();                 
             });
         }
     }
