@@ -8,10 +8,22 @@ namespace EvroTro.Pages.CreatorPackagesPage
 	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class StarAnimation : ContentView
 	{
+		private bool stopped;
+
 		public StarAnimation ()
 		{
 			InitializeComponent ();
 			GetAnimation ();
+		}
+
+		protected override void OnParentSet()
+		{
+			base.OnParentSet ();
+			if (Parent != null && stopped)
+			{
+				stopped = false;
+				GetAnimation ();
+			}
 		}
 
 		private Animation GetGrowAnimation()
@@ -59,10 +71,18 @@ namespace EvroTro.Pages.CreatorPackagesPage
 				// Reset so the next build reads a base scale of 1, not whatever the last frame
 				// left.
 				image.Scale = 1;
-				// Waits 5 s, then commits a fresh sequence, so the cycle repeats with no end.
+				// Waits 5 s, then commits a fresh sequence, so the cycle repeats while the view is on screen.
 				Task.Run(async()=>{
 					await Task.Delay(5000);
-					GetAnimation();
+					Device.BeginInvokeOnMainThread(() =>
+					{
+						if (Parent == null)
+						{
+							stopped = true;
+							return;
+						}
+						GetAnimation();
+					});
 				});
 			});
 			
