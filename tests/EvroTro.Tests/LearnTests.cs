@@ -110,6 +110,21 @@ namespace EvroTro.Tests
         }
 
         [Fact]
+        public void AutoplayOnAOneWordPackagePlaysItsWordAgain()
+        {
+            var learn = OpenLearn(out _, out _, 1);
+            var word = FreshIOC.Container.Resolve<IPackagesData>().LoadPackage(100101).Words.Single();
+            var before = Android.Media.AudioTrack.TotalSamplesWritten;
+
+            // The tap returns once the loop waits on the word's audio; the page keeps answering.
+            var tap = System.Threading.Tasks.Task.Run(() => AppHost.Tap(learn.ChangeAutoplayStateCommand));
+            AppHost.WaitUntil(() => tap.IsCompleted && Android.Media.AudioTrack.TotalSamplesWritten - before >= Samples(word));
+            Assert.Equal("1/1", learn.WordCountText.Value);
+            AppHost.Tap(learn.ChangeAutoplayStateCommand);
+            Assert.False(learn.IsAutoplayOn.Value);
+        }
+
+        [Fact]
         public void ParentReplacesTheImageWithAPhotoThenRevertsIt()
         {
             var learn = OpenLearn(out var main, out var page);
@@ -199,7 +214,7 @@ namespace EvroTro.Tests
         }
 
         // A signed-in device learning English: level 1 -> Animals downloaded -> Learn, after its first word played.
-        static LearnPageModel OpenLearn(out Android.App.Activity main, out Page page)
+        static LearnPageModel OpenLearn(out Android.App.Activity main, out Page page, int words = 0)
         {
             AppHost.NewSignedInDevice(1);
             main = AppHost.Start();
@@ -211,6 +226,14 @@ namespace EvroTro.Tests
             AppHost.Tap(list.NavigateToGamePageWithPackageCommand, list.SamanthaPackageItemV2.Value.First().Package);
             AppHost.Tap(AppHost.ShownModel<MessageBoxPageModel>(30).OKCommand);
             AppHost.WaitUntil(() => list.NavigateToGamePageWithPackageCommand.CanExecute() && list.SamanthaPackageItemV2.Value.First().Package.Downloaded);
+            if (words > 0)
+            {
+                // The stored package keeps only its first words.
+                var data = FreshIOC.Container.Resolve<IPackagesData>();
+                var package = data.LoadPackage(100101);
+                package.Words = package.Words.Take(words).ToArray();
+                data.SavePackage(package);
+            }
             AppHost.Tap(list.NavigateToGamePageWithPackageCommand, list.SamanthaPackageItemV2.Value.First().Package);
             var learn = AppHost.ShownModel<LearnPageModel>();
             page = AppHost.ShownPage;

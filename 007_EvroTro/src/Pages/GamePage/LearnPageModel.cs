@@ -299,6 +299,7 @@ namespace EvroTro.Pages.GamePage
         public string uploadImgPath;
         public bool IsCurrentPagePop = false;
         bool isAllowToPlaySound = false;
+        bool isAutoplayRunning = false;
         public bool isListening = false, isNext = false, isPrevious = false;
         #endregion
 
@@ -928,15 +929,18 @@ namespace EvroTro.Pages.GamePage
 
         /// <summary>
         /// Runs until autoplay is switched off and cycles forward without stopping. With 5 words
-        /// and currentIndex 3, the first pass plays indexes 4, 0, 1, 2, and the next pass resumes
-        /// at 3.
+        /// and currentIndex 3, the first pass plays indexes 4 and 0, and the next pass goes on at 1.
+        /// A package of one word plays that word on every pass.
         /// </summary>
         async Task AutoPlay()
         {
+            if (isAutoplayRunning)
+                return;
+            isAutoplayRunning = true;
             while (IsAutoplayOn.Value)
             {
                 for (var index = currentIndex + 1;
-                    index < CurrentSelectedPackage.Words.Length + currentIndex; index++)
+                    index <= CurrentSelectedPackage.Words.Length + currentIndex; index++)
                 {
                     if (IsAutoplayOn.Value)
                     {
@@ -953,6 +957,7 @@ namespace EvroTro.Pages.GamePage
                         break;
                 }
             }
+            isAutoplayRunning = false;
         }
         #endregion
     }
