@@ -101,9 +101,12 @@ namespace EvroTro.Pages.GamePage
             }
             catch (Exception e)
             {
-                // Every exception is caught and only its message is read, so a failure ends the
-                // attempt without any report to the player.
+                // Every exception is caught. The attempt ends, the error is written to the debug
+                // output, the running flag is cleared and the image is restored.
                 var msg = e.Message;
+                System.Diagnostics.Debug.WriteLine(e);
+                this.isRunning = false;
+                await Image.FadeTo(1, 100);
             }
         }
 
@@ -235,8 +238,7 @@ namespace EvroTro.Pages.GamePage
             if (Device.RuntimePlatform == Device.Android)
             {
                 // On Android the result handling is turned off while the picker is open. It is
-                // turned back on only on the success and size-warning paths; denied permission and
-                // a cancelled pick return with it still off.
+                // turned back on before the method returns on every path.
                 MainGamePageModel4.fromLoadedStage = false;
             }
 
@@ -247,6 +249,8 @@ namespace EvroTro.Pages.GamePage
             if (!await this.StorageRuntimePermission())
             {
                 await this.CoreMethods.DisplayAlert(AppResources.Garvovia, AppResources.PermissionForAccessAlbum, AppResources.okay);
+
+                MainGamePageModel4.fromLoadedStage = true;
 
                 await Task.WhenAll(new Task<bool>[]
                 {
@@ -286,6 +290,8 @@ namespace EvroTro.Pages.GamePage
                 }
                 else
                 {
+                    MainGamePageModel4.fromLoadedStage = true;
+
                     await Task.WhenAll(new Task<bool>[]
                     {
                         Image.FadeTo(1, 100),
