@@ -61,6 +61,7 @@ namespace EvroTro.Pages.GamePage
                 if (!await StorageRuntimePermission())
                 {
                     await CoreMethods.DisplayAlert(AppResources.Garvovia, AppResources.PermissionForPlayBack, AppResources.okay);
+                    EndAction(GamePageAction.Playback);
                     return;
                 }
             }
