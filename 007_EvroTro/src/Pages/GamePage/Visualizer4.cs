@@ -453,7 +453,7 @@ namespace EvroTro.Pages.GamePage
 									var recTime = rect.Time;
 									var recFreq = rect.Frequence;
 
-									for (int count = timeList.Count(), k = 0; k < count; k++)
+									for (int count = timeList?.Count() ?? 0, k = 0; k < count; k++)
 									{
 										// Compares times by value, so any point whose time equals
 										// the last point's time is skipped. This also keeps
@@ -653,7 +653,7 @@ namespace EvroTro.Pages.GamePage
                             var recTime = rect.Time;
                             var recFreq = rect.Frequence;
 
-                            for (int count = timeList.Count(), i = 0; i < count; i++)
+                            for (int count = timeList?.Count() ?? 0, i = 0; i < count; i++)
                             {
                                 isConnected = false;
 
@@ -921,10 +921,9 @@ namespace EvroTro.Pages.GamePage
 					// make creator block point in this area.
 					int count = correctPath.Count / 2;
 
-					List<int> chunkPointList = new List<int>
-					{
-						count
-					};
+					List<int> chunkPointList = new List<int>();
+					if (correctPath.Count > 0)
+						chunkPointList.Add(count);
 
 					List<WaveRectangle> selectedblocks = new List<WaveRectangle>();
 					existedBlock = chunkPointList.Count;
