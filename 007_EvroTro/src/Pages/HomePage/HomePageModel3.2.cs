@@ -391,9 +391,9 @@ namespace EvroTro.Pages.HomePage
             {
                 if (!Settings.IsMoveToProfile)
                 {
-                    // The move runs only while the move flag is still false. It runs on a
-                    // background task that this method does not await.
-                    Task.Run(() => MoveGuestBasicUserData());
+                    // The move runs only while the move flag is still false. It completes
+                    // before the profile is read below.
+                    MoveGuestBasicUserData();
                 }
 
                 this.Profile.Value = this._userData.LoadProfile();
