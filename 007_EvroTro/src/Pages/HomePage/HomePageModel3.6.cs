@@ -131,7 +131,7 @@ namespace EvroTro.Pages.HomePage
                     VideoLibraryAlphabetDataItem.Value = VideoLibraryDataItem.Value.Where(e => e.CategoryId == EnumVideoLibraryCategory.Alphabet);
                     IsSectionVideoAlphabetVisible.Value = VideoLibraryAlphabetDataItem.Value.Count() > 0;
 
-                    VideoLibraryPinyinDataItem.Value = VideoLibraryDataItem.Value.Where(e => e.CategoryId == EnumVideoLibraryCategory.Phonics);
+                    VideoLibraryPinyinDataItem.Value = VideoLibraryDataItem.Value.Where(e => e.CategoryId == EnumVideoLibraryCategory.Pinyin);
                     IsSectionVideoPinyinVisible.Value = VideoLibraryPinyinDataItem.Value.Count() > 0;
 
                     VideoLibrarySongDataItem.Value = VideoLibraryDataItem.Value.Where(e => e.CategoryId == EnumVideoLibraryCategory.Song);
