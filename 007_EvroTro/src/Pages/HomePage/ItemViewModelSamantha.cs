@@ -48,6 +48,10 @@ namespace EvroTro.Pages.HomePage
                 {
                     _title = new ReactiveProperty<string>(EvroTro.Helpers.TranslateExtension.DeserializeObject(title, "ja-JP"));
                 }
+                else
+                {
+                    _title = new ReactiveProperty<string>(EvroTro.Helpers.TranslateExtension.DeserializeObject(title, "Title"));
+                }
 
             //TranslationTitle 
                 if (Helpers.Settings.ApplicationCulture == "zh-CHS")
