@@ -109,6 +109,8 @@ namespace EvroTro.Pages.SplashScreenPage
                 Device.BeginInvokeOnMainThread(async () =>
                 {
                     await CoreMethods.DisplayAlert(AppResources.Garvovia, AppResources.serverissuemessage, AppResources.okay);
+                    isPlayLottieDownloadAnimation.Value = false;
+                    await CoreMethods.PopPageModel(false, true);
                 });
             }
         }
