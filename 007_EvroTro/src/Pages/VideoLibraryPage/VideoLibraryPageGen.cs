@@ -28,9 +28,9 @@ namespace EvroTro.Pages.VideoLibraryPage {
             grid.RowDefinitions.Add(new RowDefinition { Height = (GridLength)new GridLengthTypeConverter().ConvertFromInvariantString("auto") });
 
             var column = new ColumnDefinition();
-            // Phones and Android tablets get an auto column; only iOS tablets get "0.2, *", and on
+            // Phones and Android tablets get an auto column; only iOS tablets get "0.2*", and on
             // other idioms or platforms the helpers return null so the default width stays.
-            string columnWidth = IdiomValue("auto", PlatformValue("auto", "0.2, *"));
+            string columnWidth = IdiomValue("auto", PlatformValue("auto", "0.2*"));
             if (columnWidth != null)
                 column.Width = (GridLength)new GridLengthTypeConverter().ConvertFromInvariantString(columnWidth);
             grid.ColumnDefinitions.Add(column);
