@@ -77,7 +77,7 @@ namespace EvroTro.ViewModels
 
             // The screen is left unchanged unless packages changed or the server asks to override
             // them.
-            if (model.UpdatedPackages == null && model.OverridePackages == false)
+            if (model == null || (model.UpdatedPackages == null && model.OverridePackages == false))
             {
                 return;
             }
