@@ -104,6 +104,9 @@ namespace EvroTro.ViewModels
             }
             catch (Exception ex)
             {
+                ProgressValue.Value = 0;
+                ProgressPercentage.Value = "0%";
+                IsShowProgressRing.Value = false;
                 Device.BeginInvokeOnMainThread(() => {
                     this.CoreMethods.DisplayAlert("Error", ex.Message, "OK");
                 });
