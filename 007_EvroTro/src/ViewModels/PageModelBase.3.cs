@@ -44,9 +44,11 @@ namespace EvroTro.ViewModels
 
                 foreach (var userPackage in userPackages)
                 {
-                    // Throws if a previously downloaded package is absent from the reloaded store
-                    // list, since First has no fallback.
-                    await SaveStorePackagesDetails(new PackageItemViewModel(packages.First(p => p.Id == userPackage.PackageId), DownloadState.NotDownloaded, false));
+                    // Details are skipped if a previously downloaded package is absent from the
+                    // reloaded store list.
+                    var reloadedPackage = packages.FirstOrDefault(p => p.Id == userPackage.PackageId);
+                    if (reloadedPackage != null)
+                        await SaveStorePackagesDetails(new PackageItemViewModel(reloadedPackage, DownloadState.NotDownloaded, false));
 
                     var starCounts = wordStarCounts.Where(w => w.PackageId == userPackage.PackageId);
                     if (starCounts.Any())
