@@ -359,6 +359,9 @@ namespace EvroTro.ViewModels
             }
             catch (Exception e)
             {
+                ProgressValue.Value = 0;
+                ProgressPercentage.Value = "0%";
+                IsShowProgressRing.Value = false;
                 Device.BeginInvokeOnMainThread(() =>
                 {
                     UserDialogs.Instance.Toast($"{AppResources.somethingwentwrong}");
