@@ -391,10 +391,10 @@ namespace EvroTro.ViewModels
                         urlEncoded));
                     if (result != null && result != string.Empty)
                     {
-                        // The raw search response is shown as the message box text, and its result
-                        // is returned.
-                        return await ShowMessageBox(result,
-                            AppResources.Search);
+                        // The search response is parsed and its creator details are filled in, as
+                        // for the page request above.
+                        var val = Newtonsoft.Json.JsonConvert.DeserializeObject<EvroTroApiResponse<StorePackage[]>>(result);
+                        return val != null && await this.FillPackagesCreator(val.Data);
                     }
                     else
                         return false;
