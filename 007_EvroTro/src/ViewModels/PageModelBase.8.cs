@@ -102,7 +102,9 @@ namespace EvroTro.ViewModels
                     WordsNumber = e.WordsNumber,
                     CreatedAt = e.CreatedAt,
                     DetectedCreator = e.DetectedCreator,
-                    Words = PackageWordsForAllPackages[e.PackageId]
+                    Words = PackageWordsForAllPackages.TryGetValue(e.PackageId, out var packageWords)
+                            ? packageWords
+                            : Enumerable.Empty<EvroTro.Services.Data.Models.PackageWord>()
                 });
 
                 // save packages.
