@@ -113,7 +113,7 @@ namespace EvroTro.ViewModels
                 // SavePackages.
                 foreach (var item in creatorsData)
                 {
-                    item.Packages = packages.Where(e => e.Creator.Id == item.Id).ToList();
+                    item.Packages = packages.Where(e => e.Creator != null && e.Creator.Id == item.Id).ToList();
                 }
 
                 //save creators

@@ -22,10 +22,10 @@ namespace EvroTro.Pages.HomePage
         /// </summary>
         public MyPackagesItemViewModel(MyPackage myPackage, bool isNew, PlayStatus playerStatus)
             : base(myPackage.Package.Title, myPackage.Package.TanslationTitle, myPackage.Package.Description,
-                   myPackage.Package.Words.Length, myPackage.Package.Creator.Id, myPackage.Package.Creator.Name,
-                   myPackage.Package.Creator.AvatarUrl, myPackage.Package.Creator.Bio,
-                   myPackage.Package.Creator.ImgBackground, myPackage.Package.Creator.SupportedLanguageTranslation,
-                   myPackage.Package.Creator.SupportedLanguage, myPackage.Package.Creator.NameTranslation)
+                   myPackage.Package.Words.Length, myPackage.Package.Creator?.Id ?? 0, myPackage.Package.Creator?.Name,
+                   myPackage.Package.Creator?.AvatarUrl, myPackage.Package.Creator?.Bio,
+                   myPackage.Package.Creator?.ImgBackground, myPackage.Package.Creator?.SupportedLanguageTranslation,
+                   myPackage.Package.Creator?.SupportedLanguage, myPackage.Package.Creator?.NameTranslation)
         {
             this.package = myPackage.Package;
             this.myPackage = myPackage;
