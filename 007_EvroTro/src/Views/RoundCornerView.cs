@@ -77,14 +77,14 @@ namespace EvroTro.Views
                 // Fill is drawn before the border so the border stays on top of the fill's edge.
                 paint.Style = SkiaSharp.SKPaintStyle.Fill;
                 paint.Color = BackgroundColor.ToSKColor();
-                canvas.DrawRoundRect(new SkiaSharp.SKRect(0, 0, (float)Width, (float)Height), cornerRadius, cornerRadius, paint);
+                canvas.DrawRoundRect(new SkiaSharp.SKRect(0, 0, info.Width, info.Height), cornerRadius, cornerRadius, paint);
             }
             if (BorderColor != Color.Transparent)
             {
                 //Border
                 paint.Style = SkiaSharp.SKPaintStyle.Stroke;
                 paint.Color = BorderColor.ToSKColor();
-                canvas.DrawRoundRect(new SkiaSharp.SKRect(0, 0, (float)Width, (float)Height), cornerRadius, cornerRadius, paint);
+                canvas.DrawRoundRect(new SkiaSharp.SKRect(0, 0, info.Width, info.Height), cornerRadius, cornerRadius, paint);
             }
 
             paint.Dispose();
