@@ -349,7 +349,7 @@ namespace EvroTro.Views
 
             // This filters against the window as it stands now. Boxes are not refiltered when a
             // new point moves the window.
-            _Rectangles = RectanglesSource?.Where(wr => wr.Time.From >= _TimeRange.From || wr.Time.To <= _TimeRange.To)
+            _Rectangles = RectanglesSource?.Where(wr => wr.Time.To >= _TimeRange.From && wr.Time.From <= _TimeRange.To)
                 .ToArray();
         }
 
