@@ -54,7 +54,7 @@ namespace EvroTro.Droid.Effects
                 handler.PostDelayed(ExecuteCommand, LongPressedEffect.GetLongPressDuration(Element) * 1000);
 
             }
-            else if (e.Event.Action == MotionEventActions.Up)
+            else if (e.Event.Action == MotionEventActions.Up || e.Event.Action == MotionEventActions.Cancel)
             {
                 LongPressedEffect.SetCloseFrameVisible(Element, true);
                 // Letting go before the delay ends cancels the pending command, so a short tap
