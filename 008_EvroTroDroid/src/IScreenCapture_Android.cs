@@ -24,7 +24,7 @@ namespace EvroTro.Droid
         {
             string filepath = string.Empty;
             try {
-                filepath = System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyPictures);
+                filepath = System.IO.Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyPictures), "screencapture.png");
 
                 // This depends on Forms.Context being the live Activity. The window's decor view
                 // covers the whole screen, including the system bars.
