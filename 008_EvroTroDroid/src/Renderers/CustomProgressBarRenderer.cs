@@ -21,9 +21,9 @@ namespace EvroTro.Droid.Renderers
             {
                 var progress = (CustomProgressBar)Element;
 
-                // TintColor is applied both as a PorterDuff SrcOut filter on the progress drawable
+                // TintColor is applied both as a PorterDuff SrcIn filter on the progress drawable
                 // and as the progress tint list.
-                Control.ProgressDrawable.SetColorFilter(Xamarin.Forms.Platform.Android.ColorExtensions.ToAndroid(progress.TintColor), Android.Graphics.PorterDuff.Mode.SrcOut);
+                Control.ProgressDrawable.SetColorFilter(Xamarin.Forms.Platform.Android.ColorExtensions.ToAndroid(progress.TintColor), Android.Graphics.PorterDuff.Mode.SrcIn);
                 Control.ProgressTintList = Android.Content.Res.ColorStateList.ValueOf(Xamarin.Forms.Platform.Android.ColorExtensions.ToAndroid(progress.TintColor));
 
                 // BackgroundColor sets both the view background tint and the track behind the
