@@ -18,7 +18,10 @@ namespace EvroTro.Droid.Renderers
         /// </summary>
         protected override void Dispose(bool disposing)
         {
-            Control.CheckedChange -= OnCheckedChange;
+            if (Control != null)
+            {
+                Control.CheckedChange -= OnCheckedChange;
+            }
             base.Dispose(disposing);
         }
 
