@@ -70,6 +70,7 @@ namespace EvroTro.Droid.Renderers
         }
         private void HandleTouch(object sender, TouchEventArgs e)
         {
+            e.Handled = false;
         }
 
 
