@@ -36,7 +36,7 @@ namespace EvroTro.Services.VoiceSpeaker.Android
             audioTrack = new AudioTrack(Stream.Music,
                 sampleSize, ChannelOut.Mono, Encoding.Pcm16bit,
                 minBufferSize, AudioTrackMode.Stream);
-            // Two bytes per 16-bit sample, so one Play call holds at most sampleSize samples.
+            // Two bytes per 16-bit sample; Play grows the buffer for batches longer than sampleSize samples.
             tempBuffer = new byte[sampleSize * 2];
         }
 
@@ -47,6 +47,9 @@ namespace EvroTro.Services.VoiceSpeaker.Android
                 return;
 
             Start();
+            var count = samples.Count();
+            if (count * 2 > tempBuffer.Length)
+                tempBuffer = new byte[count * 2];
             var offset = 0;
             foreach (var sample in samples)
             {
@@ -83,10 +86,11 @@ namespace EvroTro.Services.VoiceSpeaker.Android
             mp.Start();
 
             // Each player releases itself when playback finishes.
-            mp.Completion += (sender, e) =>
+            var player = mp;
+            player.Completion += (sender, e) =>
             {
-                mp.Release();
-                mp.Dispose();
+                player.Release();
+                player.Dispose();
             };
         }
 
@@ -176,11 +180,12 @@ namespace EvroTro.Services.VoiceSpeaker.Android
                 
             int resID = Application.Context.Resources.GetIdentifier(filename, "raw", Application.Context.PackageName);
             mp = MediaPlayer.Create(Application.Context, resID);
-            mp.Start();
-            mp.Completion += (sender, e) =>
+            var player = mp;
+            player.Start();
+            player.Completion += (sender, e) =>
             {                
-                mp.Release();
-                mp.Dispose();
+                player.Release();
+                player.Dispose();
 
             };
 
