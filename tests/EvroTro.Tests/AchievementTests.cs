@@ -1,4 +1,4 @@
-// Issue 12: the achievement popup, the achievement wall and badge sharing, from the home shell. Stars are
+// The achievement popup, the achievement wall and badge sharing, from the home shell. Stars are
 // stored the way the speak game stores them. Nothing in the app opens the wall or the sharing popup (see
 // the README), so the tests open them through the app's navigation as a caller would.
 using System;

@@ -1,4 +1,4 @@
-// Issue 8: the home shell's jobs (side menu, home tabs and learning language, the Me area's settings), run from
+// The home shell's jobs (side menu, home tabs and learning language, the Me area's settings), run from
 // a signed-in device through MainActivity and driven by the page models' commands, as taps would.
 using System;
 using System.Collections.Generic;

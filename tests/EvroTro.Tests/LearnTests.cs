@@ -1,4 +1,4 @@
-// Issue 10: the Learn screen (LearnPageModel on LearnPage), opened from a package downloaded through the app
+// The Learn screen (LearnPageModel on LearnPage), opened from a package downloaded through the app
 // (level 1 -> CreatorPackagesPage3 -> tap: download, tap again: Learn), driven by the page model's commands.
 using System;
 using System.IO;

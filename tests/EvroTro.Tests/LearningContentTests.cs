@@ -1,4 +1,4 @@
-// Issue 9: level card -> packages from the server -> download, and package details, through the real start.
+// Level card -> packages from the server -> download, and package details, through the real start.
 using System.IO;
 using System.Linq;
 using EvroTro.Core;

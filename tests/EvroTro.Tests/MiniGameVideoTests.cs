@@ -1,4 +1,4 @@
-// Issue 13: web mini-games and the video library, run from the home shell. No renderer is created
+// Web mini-games and the video library, run from the home shell. No renderer is created
 // headlessly (nothing asks the platform to render a page), so NativeWebViewRenderer never runs: the tests
 // read the URL the page model hands to the page's NativeWebView and raise the web view's navigation
 // events the way the renderer would.

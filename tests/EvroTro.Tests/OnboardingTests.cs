@@ -1,4 +1,4 @@
-// Onboarding jobs (issue 7) from the real start: guest sign-up, the Chinese-market agreement, the first
+// Onboarding jobs from the real start: guest sign-up, the Chinese-market agreement, the first
 // start's version check and splash download, the weekly reminder and NotifyServer.
 using System;
 using System.Collections.Generic;
