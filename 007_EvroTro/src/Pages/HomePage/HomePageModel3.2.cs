@@ -46,21 +46,21 @@ namespace EvroTro.Pages.HomePage
     {
         #region - Observable Properties -
 
-        public ReactiveProperty<bool> IsEnglishLearningLanguageSelected => _isCommunityPageVisible;
+        public ReactiveProperty<bool> IsEnglishLearningLanguageSelected => _isEnglishLearningLanguageSelected;
 
-        public ReactiveProperty<bool> IsVipActivated => _isMiniGameTabSelected;
+        public ReactiveProperty<bool> IsVipActivated => _isVipActivated;
 
-        public ReactiveProperty<bool> IsBindAccount => _isGameTabSelected;
+        public ReactiveProperty<bool> IsBindAccount => _isBindAccount;
 
         public ReactiveProperty<bool> IsEnableParentCommand => _isEnableParentCommand;
 
         public AsyncReactiveCommand MainTabCommand => _mainTabCommand;
-        public AsyncReactiveCommand ParentCommand => _meTabCommand;
+        public AsyncReactiveCommand ParentCommand => _parentCommand;
 
-        public AsyncReactiveCommand GameCommand => _gameTabCommand;
-        public AsyncReactiveCommand VideoLibraryCommand => _videoLibraryTabCommand;
-        public AsyncReactiveCommand MiniGameCommand => _miniGameTabCommand;
-        public AsyncReactiveCommand PurchaseVIPCommand => _onRefreshingCommand;
+        public AsyncReactiveCommand GameCommand => _gameCommand;
+        public AsyncReactiveCommand VideoLibraryCommand => _videoLibraryCommand;
+        public AsyncReactiveCommand MiniGameCommand => _miniGameCommand;
+        public AsyncReactiveCommand PurchaseVIPCommand => _purchaseVIPCommand;
 
         public ReactiveProperty<bool> IsPracticePageVisible => _isPracticePageVisible;
 
@@ -79,23 +79,23 @@ namespace EvroTro.Pages.HomePage
         public AsyncReactiveCommand<string> NavigateToMiniGameMainPageCommand => _navigateToMiniGameMainPageCommand;
 
 
-        public ReactiveProperty<IEnumerable<LanguageLevelPackageViewModel>> LanguageLevelPackageItem => _packages;
+        public ReactiveProperty<IEnumerable<LanguageLevelPackageViewModel>> LanguageLevelPackageItem => _languageLevelPackageItem;
 
         private ReactiveProperty<PracticeActiveTab> GetPracticeActiveTab() => _currentPresentedTab;
 
-        public ReactiveProperty<string> Name => _btnChineseLanguageTabBarIcon;
+        public ReactiveProperty<string> Name => _name;
 
-        public ReactiveProperty<string> BindAccountTitle => _btnEnglishLanguageTabBarIcon;
+        public ReactiveProperty<string> BindAccountTitle => _bindAccountTitle;
 
-        public ReactiveProperty<string> BindAccountImage => _btnKoreanLanguageTabBarIcon;
+        public ReactiveProperty<string> BindAccountImage => _bindAccountImage;
 
-        public ReactiveProperty<string> BindAccountUsername => _txtChineseLanguageLearningSummaryText;
+        public ReactiveProperty<string> BindAccountUsername => _bindAccountUsername;
 
-        public ReactiveProperty<string> VersionInfo => _txtEnglishLanguageLearningSummaryText;
+        public ReactiveProperty<string> VersionInfo => _versionInfo;
 
         public ReactiveProperty<string> btnChineseLanguageImageSource => _btnChineseLanguageImageSource;
 
-        public ReactiveProperty<string> LabelVipStatus => _txtGameSummaryText;
+        public ReactiveProperty<string> LabelVipStatus => _labelVipStatus;
 
         #endregion
 

@@ -52,18 +52,18 @@ namespace EvroTro.Pages.HomePage
 
 
 
-        public ReactiveProperty<IEnumerable<VideoLibrary>> VideoLibraryDataItem => _filteredVideoLibrary1;
-        public ReactiveProperty<IEnumerable<VideoLibrary>> VideoLibraryPhonicsDataItem => _filteredVideoLibrary2;
-        public ReactiveProperty<IEnumerable<VideoLibrary>> VideoLibraryNumbersDataItem => _filteredVideoLibrary3;
-        public ReactiveProperty<IEnumerable<VideoLibrary>> VideoLibraryAlphabetDataItem => _filteredShortsVideoLibrary;
-        public ReactiveProperty<IEnumerable<VideoLibrary>> VideoLibraryPinyinDataItem => _travelVideoLibrary;
-        public ReactiveProperty<IEnumerable<VideoLibrary>> VideoLibrarySongDataItem => _songForEnglishLesson;
-        public ReactiveProperty<IEnumerable<VideoLibrary>> VideoLibraryRoadSafetyDataItem => _personalAdvancement;
-        public ReactiveProperty<IEnumerable<VideoLibrary>> VideoLibraryAlphaBlockDataItem => _course;
-        public ReactiveProperty<IEnumerable<VideoLibrary>> VideoLibraryCocoMelonDataItem => _englishVoiceActingVideoLibrary;
-        public ReactiveProperty<IEnumerable<VideoLibrary>> VideoLibraryPinkFongDataItem => _englishGrammar;
-        public ReactiveProperty<IEnumerable<VideoLibrary>> VideoLibraryBabyBusDataItem => _englishPronunciation;
-        public ReactiveProperty<IEnumerable<VideoLibrary>> VideoLibraryBedTimeStoryDataItem => _learnFromMovie;
+        public ReactiveProperty<IEnumerable<VideoLibrary>> VideoLibraryDataItem => _videoLibraryDataItem;
+        public ReactiveProperty<IEnumerable<VideoLibrary>> VideoLibraryPhonicsDataItem => _videoLibraryPhonicsDataItem;
+        public ReactiveProperty<IEnumerable<VideoLibrary>> VideoLibraryNumbersDataItem => _videoLibraryNumbersDataItem;
+        public ReactiveProperty<IEnumerable<VideoLibrary>> VideoLibraryAlphabetDataItem => _videoLibraryAlphabetDataItem;
+        public ReactiveProperty<IEnumerable<VideoLibrary>> VideoLibraryPinyinDataItem => _videoLibraryPinyinDataItem;
+        public ReactiveProperty<IEnumerable<VideoLibrary>> VideoLibrarySongDataItem => _videoLibrarySongDataItem;
+        public ReactiveProperty<IEnumerable<VideoLibrary>> VideoLibraryRoadSafetyDataItem => _videoLibraryRoadSafetyDataItem;
+        public ReactiveProperty<IEnumerable<VideoLibrary>> VideoLibraryAlphaBlockDataItem => _videoLibraryAlphaBlockDataItem;
+        public ReactiveProperty<IEnumerable<VideoLibrary>> VideoLibraryCocoMelonDataItem => _videoLibraryCocoMelonDataItem;
+        public ReactiveProperty<IEnumerable<VideoLibrary>> VideoLibraryPinkFongDataItem => _videoLibraryPinkFongDataItem;
+        public ReactiveProperty<IEnumerable<VideoLibrary>> VideoLibraryBabyBusDataItem => _videoLibraryBabyBusDataItem;
+        public ReactiveProperty<IEnumerable<VideoLibrary>> VideoLibraryBedTimeStoryDataItem => _videoLibraryBedTimeStoryDataItem;
 
         public AsyncReactiveCommand<VideoLibrary> OpenVideoUrlCommand => _openVideoUrlCommand;
 
@@ -72,17 +72,17 @@ namespace EvroTro.Pages.HomePage
         public AsyncReactiveCommand<string> GoToVideoCategoryViewCommand => _goToVideoCategoryViewCommand;
 
 
-        public ReactiveProperty<bool> IsSectionVideoPhonicsVisible => _isChineseFunctionSetVisible;
-        public ReactiveProperty<bool> IsSectionVideoNumbersVisible => _isEnglishFunctionSetVisible;
-        public ReactiveProperty<bool> IsSectionVideoAlphabetVisible => _isKoreanFunctionSetVisible;
-        public ReactiveProperty<bool> IsSectionVideoPinyinVisible => _isGameFunctionSetVisible;
-        public ReactiveProperty<bool> IsSectionVideoSongVisible => _isTreatmentVisible;
-        public ReactiveProperty<bool> IsSectionVideoRoadSafetyVisible => _isChildProtectionVisible;
-        public ReactiveProperty<bool> IsSectionVideoAlphaBlocksVisible => _isCBTVisible;
-        public ReactiveProperty<bool> IsSectionVideoCocoMelonVisible => _isHolisticViewOfMentalHealthVisible;
-        public ReactiveProperty<bool> IsSectionVideoPinkFongVisible => _isStressAndHealthEffectVisible;
-        public ReactiveProperty<bool> IsSectionVideoBabyBusVisible => _isMeSelected;
-        public ReactiveProperty<bool> IsSectionVideoBedTimeStoryVisible => _isVideoLibraryTabSelected;
+        public ReactiveProperty<bool> IsSectionVideoPhonicsVisible => _isSectionVideoPhonicsVisible;
+        public ReactiveProperty<bool> IsSectionVideoNumbersVisible => _isSectionVideoNumbersVisible;
+        public ReactiveProperty<bool> IsSectionVideoAlphabetVisible => _isSectionVideoAlphabetVisible;
+        public ReactiveProperty<bool> IsSectionVideoPinyinVisible => _isSectionVideoPinyinVisible;
+        public ReactiveProperty<bool> IsSectionVideoSongVisible => _isSectionVideoSongVisible;
+        public ReactiveProperty<bool> IsSectionVideoRoadSafetyVisible => _isSectionVideoRoadSafetyVisible;
+        public ReactiveProperty<bool> IsSectionVideoAlphaBlocksVisible => _isSectionVideoAlphaBlocksVisible;
+        public ReactiveProperty<bool> IsSectionVideoCocoMelonVisible => _isSectionVideoCocoMelonVisible;
+        public ReactiveProperty<bool> IsSectionVideoPinkFongVisible => _isSectionVideoPinkFongVisible;
+        public ReactiveProperty<bool> IsSectionVideoBabyBusVisible => _isSectionVideoBabyBusVisible;
+        public ReactiveProperty<bool> IsSectionVideoBedTimeStoryVisible => _isSectionVideoBedTimeStoryVisible;
 
         public async Task DisplayVideoLibraryList()
         {
@@ -106,11 +106,11 @@ namespace EvroTro.Pages.HomePage
             await AnnouncementItemTappedHandler(dataItem);
         }
 
-        public ReactiveProperty<IEnumerable<Minigame>> MinigameList => _newlyDevelopedMiniGames;
+        public ReactiveProperty<IEnumerable<Minigame>> MinigameList => _minigameList;
 
-        public ReactiveProperty<IEnumerable<Minigame>> NewMinigameList => _excellentPracticeGames;
+        public ReactiveProperty<IEnumerable<Minigame>> NewMinigameList => _newMinigameList;
 
-        public ReactiveProperty<bool> isShowNewMinigameList => _isWizardTipsVisible;
+        public ReactiveProperty<bool> isShowNewMinigameList => _isShowNewMinigameList;
 
         private async Task InitMiniGameList()
         {

@@ -42,7 +42,7 @@ namespace EvroTro.Pages.HomePage
         private readonly ReactiveProperty<bool> _isPracticePageVisible =
             new ReactiveProperty<bool>(initialValue: false, mode: ReactivePropertyMode.DistinctUntilChanged | ReactivePropertyMode.RaiseLatestValueOnSubscribe);
 
-        private readonly ReactiveProperty<bool> _isCommunityPageVisible =
+        private readonly ReactiveProperty<bool> _isEnglishLearningLanguageSelected =
             new ReactiveProperty<bool>(initialValue: false, mode: ReactivePropertyMode.DistinctUntilChanged | ReactivePropertyMode.RaiseLatestValueOnSubscribe);
 
         private readonly ReactiveProperty<bool> _isCompactMainPageVisible =
@@ -52,11 +52,11 @@ namespace EvroTro.Pages.HomePage
         /// These default-constructed properties start false. Only the explicitly configured ones
         /// above state their mode.
         /// </summary>
-        private readonly ReactiveProperty<bool> _isMiniGameTabSelected = new ReactiveProperty<bool>();
-        private readonly ReactiveProperty<bool> _isGameTabSelected = new ReactiveProperty<bool>();
-        private readonly ReactiveProperty<bool> _isMeSelected = new ReactiveProperty<bool>();
-        private readonly ReactiveProperty<bool> _isVideoLibraryTabSelected = new ReactiveProperty<bool>();
-        private readonly AsyncReactiveCommand _onRefreshingCommand = new AsyncReactiveCommand();
+        private readonly ReactiveProperty<bool> _isVipActivated = new ReactiveProperty<bool>();
+        private readonly ReactiveProperty<bool> _isBindAccount = new ReactiveProperty<bool>();
+        private readonly ReactiveProperty<bool> _isSectionVideoBabyBusVisible = new ReactiveProperty<bool>();
+        private readonly ReactiveProperty<bool> _isSectionVideoBedTimeStoryVisible = new ReactiveProperty<bool>();
+        private readonly AsyncReactiveCommand _purchaseVIPCommand = new AsyncReactiveCommand();
         private readonly ReactiveProperty<bool> _isEnableParentCommand = new ReactiveProperty<bool>(initialValue: false, mode: ReactivePropertyMode.DistinctUntilChanged | ReactivePropertyMode.RaiseLatestValueOnSubscribe);
         private readonly ReactiveProperty<bool> _isChineseLearningLanguageSelected = new ReactiveProperty<bool>();
         private readonly AsyncReactiveCommand<EnumLanguage> _selectEnglishLearningLanguageCommand = new AsyncReactiveCommand<EnumLanguage>();
@@ -68,7 +68,7 @@ namespace EvroTro.Pages.HomePage
         private readonly AsyncReactiveCommand<string> _navigateToMiniGameMainPageCommand =
             new AsyncReactiveCommand<string>();
 
-        private readonly ReactiveProperty<IEnumerable<LanguageLevelPackageViewModel>> _packages = new ReactiveProperty<IEnumerable<LanguageLevelPackageViewModel>>();
+        private readonly ReactiveProperty<IEnumerable<LanguageLevelPackageViewModel>> _languageLevelPackageItem = new ReactiveProperty<IEnumerable<LanguageLevelPackageViewModel>>();
         /// <summary>
         /// This PracticeActiveTab state is kept apart from the HomePage2Tab value in
         /// CurrentPresentedTab. It starts at Main, so IsPracticeMainActive is true until it
@@ -77,53 +77,53 @@ namespace EvroTro.Pages.HomePage
         private readonly ReactiveProperty<PracticeActiveTab> _currentPresentedTab = new ReactiveProperty<PracticeActiveTab>(initialValue: PracticeActiveTab.Main, mode: ReactivePropertyMode.DistinctUntilChanged | ReactivePropertyMode.RaiseLatestValueOnSubscribe);
         private readonly ReactiveProperty<string> _btnChineseLanguageImageSource = new ReactiveProperty<string>();
 
-        private readonly ReactiveProperty<string> _btnChineseLanguageTabBarIcon =
+        private readonly ReactiveProperty<string> _name =
             new ReactiveProperty<string>();
 
-        private readonly ReactiveProperty<string> _btnEnglishLanguageTabBarIcon =
+        private readonly ReactiveProperty<string> _bindAccountTitle =
             new ReactiveProperty<string>();
 
-        private readonly ReactiveProperty<string> _btnKoreanLanguageTabBarIcon =
+        private readonly ReactiveProperty<string> _bindAccountImage =
             new ReactiveProperty<string>();
 
-        private readonly ReactiveProperty<string> _txtChineseLanguageLearningSummaryText = new ReactiveProperty<string>();
-        private readonly ReactiveProperty<string> _txtEnglishLanguageLearningSummaryText = new ReactiveProperty<string>();
-        private readonly ReactiveProperty<string> _txtGameSummaryText = new ReactiveProperty<string>();
+        private readonly ReactiveProperty<string> _bindAccountUsername = new ReactiveProperty<string>();
+        private readonly ReactiveProperty<string> _versionInfo = new ReactiveProperty<string>();
+        private readonly ReactiveProperty<string> _labelVipStatus = new ReactiveProperty<string>();
 
-        private readonly ReactiveProperty<IEnumerable<VideoLibrary>> _filteredVideoLibrary1 =
+        private readonly ReactiveProperty<IEnumerable<VideoLibrary>> _videoLibraryDataItem =
             new ReactiveProperty<IEnumerable<VideoLibrary>>();
 
-        private readonly ReactiveProperty<IEnumerable<VideoLibrary>> _filteredVideoLibrary2 =
+        private readonly ReactiveProperty<IEnumerable<VideoLibrary>> _videoLibraryPhonicsDataItem =
             new ReactiveProperty<IEnumerable<VideoLibrary>>();
 
-        private readonly ReactiveProperty<IEnumerable<VideoLibrary>> _filteredVideoLibrary3 =
+        private readonly ReactiveProperty<IEnumerable<VideoLibrary>> _videoLibraryNumbersDataItem =
             new ReactiveProperty<IEnumerable<VideoLibrary>>();
 
-        private readonly ReactiveProperty<IEnumerable<VideoLibrary>> _filteredShortsVideoLibrary =
+        private readonly ReactiveProperty<IEnumerable<VideoLibrary>> _videoLibraryAlphabetDataItem =
             new ReactiveProperty<IEnumerable<VideoLibrary>>();
 
-        private readonly ReactiveProperty<IEnumerable<VideoLibrary>> _travelVideoLibrary =
+        private readonly ReactiveProperty<IEnumerable<VideoLibrary>> _videoLibraryPinyinDataItem =
             new ReactiveProperty<IEnumerable<VideoLibrary>>();
 
-        private readonly ReactiveProperty<IEnumerable<VideoLibrary>> _songForEnglishLesson =
+        private readonly ReactiveProperty<IEnumerable<VideoLibrary>> _videoLibrarySongDataItem =
             new ReactiveProperty<IEnumerable<VideoLibrary>>();
 
-        private readonly ReactiveProperty<IEnumerable<VideoLibrary>> _personalAdvancement =
+        private readonly ReactiveProperty<IEnumerable<VideoLibrary>> _videoLibraryRoadSafetyDataItem =
             new ReactiveProperty<IEnumerable<VideoLibrary>>();
 
-        private readonly ReactiveProperty<IEnumerable<VideoLibrary>> _course =
+        private readonly ReactiveProperty<IEnumerable<VideoLibrary>> _videoLibraryAlphaBlockDataItem =
             new ReactiveProperty<IEnumerable<VideoLibrary>>();
 
-        private readonly ReactiveProperty<IEnumerable<VideoLibrary>> _englishVoiceActingVideoLibrary =
+        private readonly ReactiveProperty<IEnumerable<VideoLibrary>> _videoLibraryCocoMelonDataItem =
             new ReactiveProperty<IEnumerable<VideoLibrary>>();
 
-        private readonly ReactiveProperty<IEnumerable<VideoLibrary>> _englishGrammar =
+        private readonly ReactiveProperty<IEnumerable<VideoLibrary>> _videoLibraryPinkFongDataItem =
             new ReactiveProperty<IEnumerable<VideoLibrary>>();
 
-        private readonly ReactiveProperty<IEnumerable<VideoLibrary>> _englishPronunciation =
+        private readonly ReactiveProperty<IEnumerable<VideoLibrary>> _videoLibraryBabyBusDataItem =
             new ReactiveProperty<IEnumerable<VideoLibrary>>();
 
-        private readonly ReactiveProperty<IEnumerable<VideoLibrary>> _learnFromMovie =
+        private readonly ReactiveProperty<IEnumerable<VideoLibrary>> _videoLibraryBedTimeStoryDataItem =
             new ReactiveProperty<IEnumerable<VideoLibrary>>();
 
         private readonly AsyncReactiveCommand<VideoLibrary> _openVideoUrlCommand = new AsyncReactiveCommand<VideoLibrary>();
@@ -133,31 +133,31 @@ namespace EvroTro.Pages.HomePage
 
         private readonly AsyncReactiveCommand<string> _goToVideoCategoryViewCommand = new AsyncReactiveCommand<string>();
 
-        private readonly ReactiveProperty<bool> _isChineseFunctionSetVisible =
+        private readonly ReactiveProperty<bool> _isSectionVideoPhonicsVisible =
             new ReactiveProperty<bool>(initialValue: false, mode: ReactivePropertyMode.DistinctUntilChanged | ReactivePropertyMode.RaiseLatestValueOnSubscribe);
 
-        private readonly ReactiveProperty<bool> _isEnglishFunctionSetVisible =
+        private readonly ReactiveProperty<bool> _isSectionVideoNumbersVisible =
             new ReactiveProperty<bool>(initialValue: false, mode: ReactivePropertyMode.DistinctUntilChanged | ReactivePropertyMode.RaiseLatestValueOnSubscribe);
 
-        private readonly ReactiveProperty<bool> _isKoreanFunctionSetVisible =
+        private readonly ReactiveProperty<bool> _isSectionVideoAlphabetVisible =
             new ReactiveProperty<bool>(initialValue: false, mode: ReactivePropertyMode.DistinctUntilChanged | ReactivePropertyMode.RaiseLatestValueOnSubscribe);
 
-        private readonly ReactiveProperty<bool> _isGameFunctionSetVisible =
+        private readonly ReactiveProperty<bool> _isSectionVideoPinyinVisible =
             new ReactiveProperty<bool>(initialValue: false, mode: ReactivePropertyMode.DistinctUntilChanged | ReactivePropertyMode.RaiseLatestValueOnSubscribe);
 
-        private readonly ReactiveProperty<bool> _isTreatmentVisible =
+        private readonly ReactiveProperty<bool> _isSectionVideoSongVisible =
             new ReactiveProperty<bool>(initialValue: false, mode: ReactivePropertyMode.DistinctUntilChanged | ReactivePropertyMode.RaiseLatestValueOnSubscribe);
 
-        private readonly ReactiveProperty<bool> _isChildProtectionVisible =
+        private readonly ReactiveProperty<bool> _isSectionVideoRoadSafetyVisible =
             new ReactiveProperty<bool>(initialValue: false, mode: ReactivePropertyMode.DistinctUntilChanged | ReactivePropertyMode.RaiseLatestValueOnSubscribe);
 
-        private readonly ReactiveProperty<bool> _isCBTVisible =
+        private readonly ReactiveProperty<bool> _isSectionVideoAlphaBlocksVisible =
             new ReactiveProperty<bool>(initialValue: false, mode: ReactivePropertyMode.DistinctUntilChanged | ReactivePropertyMode.RaiseLatestValueOnSubscribe);
 
-        private readonly ReactiveProperty<bool> _isHolisticViewOfMentalHealthVisible =
+        private readonly ReactiveProperty<bool> _isSectionVideoCocoMelonVisible =
             new ReactiveProperty<bool>(initialValue: false, mode: ReactivePropertyMode.DistinctUntilChanged | ReactivePropertyMode.RaiseLatestValueOnSubscribe);
 
-        private readonly ReactiveProperty<bool> _isStressAndHealthEffectVisible =
+        private readonly ReactiveProperty<bool> _isSectionVideoPinkFongVisible =
             new ReactiveProperty<bool>(initialValue: false, mode: ReactivePropertyMode.DistinctUntilChanged | ReactivePropertyMode.RaiseLatestValueOnSubscribe);
 
         /// <summary>
@@ -166,13 +166,13 @@ namespace EvroTro.Pages.HomePage
         /// </summary>
         private VideoLibraryPageFunction _videoLibraryPageFunction = new VideoLibraryPageFunction();
 
-        private readonly ReactiveProperty<IEnumerable<Minigame>> _newlyDevelopedMiniGames =
+        private readonly ReactiveProperty<IEnumerable<Minigame>> _minigameList =
             new ReactiveProperty<IEnumerable<Minigame>>();
 
-        private readonly ReactiveProperty<IEnumerable<Minigame>> _excellentPracticeGames =
+        private readonly ReactiveProperty<IEnumerable<Minigame>> _newMinigameList =
             new ReactiveProperty<IEnumerable<Minigame>>();
 
-        private readonly ReactiveProperty<bool> _isWizardTipsVisible = new ReactiveProperty<bool>();
+        private readonly ReactiveProperty<bool> _isShowNewMinigameList = new ReactiveProperty<bool>();
 
         private readonly AsyncReactiveCommand<string> _navigateToGamePageWithPackageMainPageCommand =
             new AsyncReactiveCommand<string>();
@@ -204,10 +204,10 @@ namespace EvroTro.Pages.HomePage
         private readonly ReadOnlyReactiveProperty<bool> _isVideoLibraryTabActive;
 
         private readonly AsyncReactiveCommand _mainTabCommand;
-        private readonly AsyncReactiveCommand _meTabCommand;
-        private readonly AsyncReactiveCommand _gameTabCommand;
-        private readonly AsyncReactiveCommand _videoLibraryTabCommand;
-        private readonly AsyncReactiveCommand _miniGameTabCommand;
+        private readonly AsyncReactiveCommand _parentCommand;
+        private readonly AsyncReactiveCommand _gameCommand;
+        private readonly AsyncReactiveCommand _videoLibraryCommand;
+        private readonly AsyncReactiveCommand _miniGameCommand;
 
         public ReadOnlyReactiveProperty<bool> IsPracticeMainActive
         {
@@ -330,13 +330,13 @@ namespace EvroTro.Pages.HomePage
             _mainTabCommand = new AsyncReactiveCommand(
                 IsMainTabActive.Inverse());
 
-            _meTabCommand = new AsyncReactiveCommand(IsMeActive.Inverse());
+            _parentCommand = new AsyncReactiveCommand(IsMeActive.Inverse());
 
-            _gameTabCommand = new AsyncReactiveCommand(IsGameTabActive.Inverse());
+            _gameCommand = new AsyncReactiveCommand(IsGameTabActive.Inverse());
 
-            _videoLibraryTabCommand = new AsyncReactiveCommand(IsVideoLibraryTabActive.Inverse());
+            _videoLibraryCommand = new AsyncReactiveCommand(IsVideoLibraryTabActive.Inverse());
 
-            _miniGameTabCommand = new AsyncReactiveCommand(IsMiniGameTabActive.Inverse());
+            _miniGameCommand = new AsyncReactiveCommand(IsMiniGameTabActive.Inverse());
 
             // The English, Chinese and Korean commands all share one handler. The EnumLanguage
             // parameter, not the command used, tells it which language was picked.
