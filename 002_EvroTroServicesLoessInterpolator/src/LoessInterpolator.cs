@@ -37,166 +37,134 @@ public class LoessInterpolator
 
   public double smooth(IList<WavePoint> seq)
   {
-    int num = seq.Count;
-    if (num == 0)
+    int n = seq.Count;
+    if (n == 0)
     {
       throw new Exception("seq is empty");
     }
-    int i;
-    WavePoint wavePoint;
     // With one or two readings no fit is made, and the last reading's frequency is returned.
-    if (num == 1)
+    if (n == 1)
     {
-      wavePoint = seq[0];
-      return wavePoint.Frequency;
+      return seq[0].Frequency;
     }
-    if (num == 2)
+    if (n == 2)
     {
-      wavePoint = seq[1];
-      return wavePoint.Frequency;
+      return seq[1].Frequency;
     }
-    int j;
-    double num2;
-    TimeSpan time;
-    int k;
     // Window size is truncated: bandwidth 0.3 over 10 readings gives 3 points.
-    int bandwidthInPoints = Math.Max(2, (int)(Bandwidth * num));
-    double[] array = new double[num];
-    double[] array2 = new double[num];
-    double[] array3 = new double[num];
-    double[] array4 = new double[num];
-    for (int i1 = 0; i1 < array4.Length; i1++)
+    int bandwidthInPoints = Math.Max(2, (int)(Bandwidth * n));
+    double[] fitted = new double[n];
+    double[] residuals = new double[n];
+    double[] sortedResiduals = new double[n];
+    double[] robustnessWeights = new double[n];
+    for (int i = 0; i < robustnessWeights.Length; i++)
     {
       // Every reading starts with full robustness weight.
-      array4[i1] = 1.0;
-      continue;
+      robustnessWeights[i] = 1.0;
     }
-    int robustnessIterations;
     // Runs RobustnessIterations + 1 fits; zero means one fit with plain distance weights.
-    for (robustnessIterations = 0; robustnessIterations <= RobustnessIterations; robustnessIterations++)
+    for (int iteration = 0; iteration <= RobustnessIterations; iteration++)
     {
       // The window restarts at the first bandwidthInPoints readings on every pass and slides
       // forward as i advances.
-      int[] array5 = new int[2] { 0, bandwidthInPoints - 1 };
-      for (i = 0; i < num; i++)
+      int[] bounds = new int[2] { 0, bandwidthInPoints - 1 };
+      for (int i = 0; i < n; i++)
       {
-        wavePoint = seq[i];
-        time = wavePoint.Time;
-        double totalSeconds = time.TotalSeconds;
-        updateBounds(seq, i, array5);
-        int num4 = array5[0];
-        int num5 = array5[1];
-        wavePoint = seq[i];
-        time = wavePoint.Time;
-        double totalSeconds2 = time.TotalSeconds;
-        wavePoint = seq[num4];
-        time = wavePoint.Time;
-        double num6 = totalSeconds2 - time.TotalSeconds;
-        wavePoint = seq[num5];
-        time = wavePoint.Time;
-        double totalSeconds3 = time.TotalSeconds;
-        wavePoint = seq[i];
-        time = wavePoint.Time;
-        int num7;
-        if (num6 > totalSeconds3 - time.TotalSeconds)
+        double x = seq[i].Time.TotalSeconds;
+        updateBounds(seq, i, bounds);
+        int left = bounds[0];
+        int right = bounds[1];
+        double leftDistance = seq[i].Time.TotalSeconds - seq[left].Time.TotalSeconds;
+        int farthest;
+        if (leftDistance > seq[right].Time.TotalSeconds - seq[i].Time.TotalSeconds)
         {
-          num7 = num4;
+          farthest = left;
         }
         else
         {
-          num7 = num5;
+          farthest = right;
         }
-        num2 = 0.0;
-        double num8 = 0.0;
-        double num9 = 0.0;
-        double num10 = 0.0;
-        double num11 = 0.0;
-        double num12 = 1.0;
-        wavePoint = seq[num7];
-        time = wavePoint.Time;
+        double sumWeights = 0.0;
+        double sumWeightedX = 0.0;
+        double sumWeightedXSquared = 0.0;
+        double sumWeightedY = 0.0;
+        double sumWeightedXY = 0.0;
         // Inverse distance to the farther window edge. Distances then scale to at most 1, so the
         // farthest reading in the window gets tricube weight 0.
-        double value = num12 / (time.TotalSeconds - totalSeconds);
-        value = Math.Abs(value);
-        for (j = num4; j <= num5; j++)
+        double distanceScale = Math.Abs(1.0 / (seq[farthest].Time.TotalSeconds - x));
+        for (int j = left; j <= right; j++)
         {
-          wavePoint = seq[j];
-          time = wavePoint.Time;
-          double totalSeconds4 = time.TotalSeconds;
-          wavePoint = seq[j];
-          int frequency = wavePoint.Frequency;
-          double value2;
+          double xj = seq[j].Time.TotalSeconds;
+          int frequency = seq[j].Frequency;
+          double distance;
           if (j < i)
           {
-            value2 = totalSeconds - totalSeconds4;
+            distance = x - xj;
           }
           else
           {
-            value2 = totalSeconds4 - totalSeconds;
+            distance = xj - x;
           }
-          double num13 = tricubic(value2 * value) * array4[j];
-          double num14 = totalSeconds4 * num13;
-          num2 += num13;
-          num8 += num14;
-          num9 += totalSeconds4 * num14;
-          num10 += frequency * num13;
-          num11 += frequency * num14;
+          double weight = tricubic(distance * distanceScale) * robustnessWeights[j];
+          double weightedX = xj * weight;
+          sumWeights += weight;
+          sumWeightedX += weightedX;
+          sumWeightedXSquared += xj * weightedX;
+          sumWeightedY += frequency * weight;
+          sumWeightedXY += frequency * weightedX;
         }
-        double num15 = num8 / num2;
-        double num16 = num10 / num2;
-        double num17 = num11 / num2;
-        double num18 = num9 / num2;
-        double num19;
+        double meanX = sumWeightedX / sumWeights;
+        double meanY = sumWeightedY / sumWeights;
+        double meanXY = sumWeightedXY / sumWeights;
+        double meanXSquared = sumWeightedXSquared / sumWeights;
+        double slope;
         // When the weighted variance of time is zero, no slope can be fitted. A slope of 0 makes
         // the fit the weighted mean frequency.
-        if (num18 == num15 * num15)
+        if (meanXSquared == meanX * meanX)
         {
-          num19 = 0.0;
+          slope = 0.0;
         }
         else
         {
-          num19 = (num17 - num15 * num16) / (num18 - num15 * num15);
+          slope = (meanXY - meanX * meanY) / (meanXSquared - meanX * meanX);
         }
-        double num20 = num16 - num19 * num15;
-        array[i] = num19 * totalSeconds + num20;
-        double[] array6 = array2;
-        int num21 = i;
-        wavePoint = seq[i];
-        array6[num21] = Math.Abs(wavePoint.Frequency - array[i]);
+        double intercept = meanY - slope * meanX;
+        fitted[i] = slope * x + intercept;
+        residuals[i] = Math.Abs(seq[i].Frequency - fitted[i]);
       }
       // The last pass only needs the fit, so robustness weights are not recomputed.
-      if (robustnessIterations == RobustnessIterations)
+      if (iteration == RobustnessIterations)
       {
         break;
       }
-      Array.Copy(array2, array3, num);
-      Array.Sort(array3);
+      Array.Copy(residuals, sortedResiduals, n);
+      Array.Sort(sortedResiduals);
       // Median residual, the upper middle one for an even count. If it is zero, at least half the
       // readings fit exactly, and reweighting would divide by zero.
-      double num22 = array3[num / 2];
-      if (num22 == 0.0)
+      double medianResidual = sortedResiduals[n / 2];
+      if (medianResidual == 0.0)
       {
         break;
       }
-      for (k = 0; k < num; k++)
+      for (int i = 0; i < n; i++)
       {
         // Bisquare robustness weight: a residual of six median residuals or more gets weight 0.
         // Example: median 2 and residual 6 give 6/12 = 0.5, so the weight is (1 - 0.25)^2 =
         // 0.5625.
-        double num23 = array2[k] / (6.0 * num22);
-        if (num23 >= 1.0)
+        double scaledResidual = residuals[i] / (6.0 * medianResidual);
+        if (scaledResidual >= 1.0)
         {
-          array4[k] = 0.0;
+          robustnessWeights[i] = 0.0;
         }
         else
         {
-          array4[k] = Math.Pow(1.0 - num23 * num23, 2.0);
+          robustnessWeights[i] = Math.Pow(1.0 - scaledResidual * scaledResidual, 2.0);
         }
       }
     }
     // Every reading is fitted to get the residuals, but only the latest smoothed value is
     // returned.
-    return Enumerable.Last(array);
+    return Enumerable.Last(fitted);
   }
 
   /// <summary>
@@ -204,41 +172,23 @@ public class LoessInterpolator
   /// </summary>
   private static void updateBounds(IList<WavePoint> xval, int index, int[] bounds)
   {
-    int i = bounds[0];
-    int j = bounds[1];
-    if (i != 0)
+    int left = bounds[0];
+    int right = bounds[1];
+    if (left != 0)
     {
-      WavePoint wavePoint = xval[index];
-      TimeSpan time = wavePoint.Time;
-      double totalSeconds = time.TotalSeconds;
-      WavePoint wavePoint2 = xval[i - 1];
-      time = wavePoint2.Time;
-      double num = totalSeconds - time.TotalSeconds;
-      WavePoint wavePoint3 = xval[j];
-      time = wavePoint3.Time;
-      double totalSeconds2 = time.TotalSeconds;
-      WavePoint wavePoint4 = xval[index];
-      time = wavePoint4.Time;
-      if (num < totalSeconds2 - time.TotalSeconds)
+      double distanceBeforeLeft = xval[index].Time.TotalSeconds - xval[left - 1].Time.TotalSeconds;
+      if (distanceBeforeLeft < xval[right].Time.TotalSeconds - xval[index].Time.TotalSeconds)
       {
         bounds[0]++;
         bounds[1]++;
         return;
       }
     }
-    if (j < xval.Count - 1)
+    if (right < xval.Count - 1)
     {
-      WavePoint wavePoint5 = xval[j + 1];
-      TimeSpan time2 = wavePoint5.Time;
-      double totalSeconds3 = time2.TotalSeconds;
-      WavePoint wavePoint6 = xval[index];
-      time2 = wavePoint6.Time;
-      double totalSeconds4 = time2.TotalSeconds;
-      WavePoint wavePoint7 = xval[i];
-      double num2 = totalSeconds4 - wavePoint7.Time.TotalSeconds;
-      WavePoint wavePoint8 = xval[index];
-      time2 = wavePoint8.Time;
-      if (totalSeconds3 - time2.TotalSeconds < num2)
+      double afterRightTime = xval[right + 1].Time.TotalSeconds;
+      double distanceToLeft = xval[index].Time.TotalSeconds - xval[left].Time.TotalSeconds;
+      if (afterRightTime - xval[index].Time.TotalSeconds < distanceToLeft)
       {
         bounds[0]++;
         bounds[1]++;
@@ -248,20 +198,20 @@ public class LoessInterpolator
 
   private static double tricubic(double x)
   {
-    double val = Math.Abs(x);
-    val = 1.0 - val * val * val;
+    double absX = Math.Abs(x);
+    double oneMinusCube = 1.0 - absX * absX * absX;
     // Tricube weight (1 - |x|^3)^3 is 1 at 0 and 0 at 1; x = 0.5 gives about 0.67.
-    return val * val * val;
+    return oneMinusCube * oneMinusCube * oneMinusCube;
   }
 
   private static void checkAllFiniteReal(double[] values, bool isForX)
   {
     for (int i = 0; i < values.Length; i++)
     {
-      double num = values[i];
-      if (double.IsInfinity(num) || double.IsNaN(num))
+      double value = values[i];
+      if (double.IsInfinity(value) || double.IsNaN(value))
       {
-        throw new Exception(String.Format(isForX ? "non-finite x value at {0:D}" : "non-finite y value at {0:D}", i, num));
+        throw new Exception(String.Format(isForX ? "non-finite x value at {0:D}" : "non-finite y value at {0:D}", i, value));
       }
     }
   }
