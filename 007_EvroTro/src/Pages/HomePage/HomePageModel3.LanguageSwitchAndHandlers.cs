@@ -157,7 +157,7 @@ namespace EvroTro.Pages.HomePage
             PlayBubbleSoundEffect();
             await CoreMethods.DisplayAlert(AppResources.Star, AppResources.WordStarAboutText, AppResources.TextOk);
         }
-#if EVROTRO_OTHER_VERSION // repeats of DisplayMainLevelList (.2) and DisplayVideoLibraryList (.3) and a feedback popup from another app version
+#if EVROTRO_OTHER_VERSION // repeats of DisplayMainLevelList (HomePageModel3.Initialization.cs) and DisplayVideoLibraryList (HomePageModel3.VideoAndMiniGameLists.cs) and a feedback popup from another app version
         async Task DisplayMainLevelList()
         {
             // Only the first pass runs, because the loop always breaks after it, so this always
