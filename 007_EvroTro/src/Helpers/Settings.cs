@@ -114,7 +114,7 @@ namespace EvroTro.Helpers
         public static string LastVersion
         {
             // Returns this fixed version string until a value has been stored.
-            get => AppSettings.GetValueOrDefault(LAST_VERSION, "1.3.2");
+            get => AppSettings.GetValueOrDefault(LAST_VERSION, "1.3.2(9)");
             set => AppSettings.AddOrUpdateValue(LAST_VERSION, value);
         }
 
