@@ -12,6 +12,11 @@ namespace EvroTro.Droid
     {
         public static Activity Activity { get; set; }
 
+        /// <summary>
+        /// The capture's file in the pictures folder, which the WeChat image share reads back.
+        /// </summary>
+        public const string CaptureFileName = "screencapture.png";
+
         public IScreenCapture_Android()
         {
         }
@@ -24,7 +29,7 @@ namespace EvroTro.Droid
         {
             string filepath = string.Empty;
             try {
-                filepath = System.IO.Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyPictures), "screencapture.png");
+                filepath = System.IO.Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyPictures), CaptureFileName);
 
                 // This depends on Forms.Context being the live Activity. The window's decor view
                 // covers the whole screen, including the system bars.

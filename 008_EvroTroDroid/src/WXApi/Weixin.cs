@@ -78,7 +78,7 @@ namespace EvroTro.Droid.WXApi
         {
             // The result is discarded, so sharing goes ahead whether or not WeChat is installed.
             CheckWeChatInstalled();
-            string filePath = System.IO.Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyPictures), "screencapture.png");
+            string filePath = System.IO.Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyPictures), IScreenCapture_Android.CaptureFileName);
 
             Android.Graphics.BitmapFactory.Options options = new Android.Graphics.BitmapFactory.Options();
             // Decodes at half width and half height, a quarter of the pixels.
