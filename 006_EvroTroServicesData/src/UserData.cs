@@ -45,10 +45,10 @@ namespace EvroTro.Services.Data
                 if (profile != null)
                 {
                     profileCollection.Upsert(profile);
-                    // Refreshes the cached profile so later LoadProfile calls return what was just
-                    // stored.
-                    ReloadUserProfile();
                 }
+                // Refreshes the cached profile so later LoadProfile calls return what was just
+                // stored, or null once the profile is cleared.
+                ReloadUserProfile();
             }
             // Sent even when profile is null, so listeners also hear about a cleared profile.
             MessagingCenter.Send<IUserData>(this, Constants.LocalDataUpdateMessage);
@@ -117,6 +117,8 @@ namespace EvroTro.Services.Data
                 if (_userAchievement == null)
                 {
                     UserAchievementV2 userAchievement = new UserAchievementV2();
+                    // The record keeps the requested language, so the reload after saving finds it.
+                    userAchievement.LanguageId = languageId;
                     if (languageId == EnumLanguage.english)
                     {
                         UserAchievementEnglishLanguage pUserAchievement = new UserAchievementEnglishLanguage();

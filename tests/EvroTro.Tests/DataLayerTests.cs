@@ -19,6 +19,20 @@ namespace EvroTro.Tests
 
             Assert.Equal("guest-1", loaded.GuestId);
             Assert.Equal("token-1", loaded.AccessToken);
+
+            // Once cleared, the profile no longer loads from the store that had it loaded.
+            var userData = new UserData();
+            userData.LoadProfile();
+            userData.SaveProfile(null);
+            Assert.Null(userData.LoadProfile());
+        }
+
+        [Fact]
+        public void AchievementOfALanguageWithoutDefaultDataIsStoredUnderThatLanguage()
+        {
+            using var folder = new TempDataFolder();
+
+            Assert.Equal(EnumLanguage.korean, new UserData().LoadUserAchievement(EnumLanguage.korean).LanguageId);
         }
 
         [Fact]
