@@ -55,12 +55,11 @@ namespace EvroTro.Services.Data
                         // handled here.
                         var userProfile = userProfileCol.FindOne(x => true);
 
-                        // The old collection is dropped before the converted profile is saved, so
-                        // a failure between the two leaves no profile stored and the version still
-                        // at 1.
-                        db.DropCollection(userProfileCol.Name);
+                        // The old collection is dropped only after the converted profile is saved,
+                        // so a failure in either leaves the old profile and the version at 1.
                         var userProfileV2 = ConvertToV2(userProfile);
                         _userData.SaveProfile(userProfileV2);
+                        db.DropCollection(userProfileCol.Name);
                         MessagingCenter.Send<string>("", "");
                         // The API token is refreshed from the converted profile so later calls in
                         // this session use the migrated value.
