@@ -108,8 +108,18 @@ namespace EvroTro.Tests
             AppHost.Tap(category.OpenVideoUrlCommand, videos[0]);
             var player = AppHost.ShownModel<VideoLibraryWebPlayerPageModel>();
             Assert.Equal("https://www.youtube.com/embed/OT43Dh6U6T4", player.videoUrl.Value);
-            Assert.Equal(player.videoUrl.Value, AppHost.ShownPage.FindByName<NativeWebView>("webView").Uri);
+            var webView = AppHost.ShownPage.FindByName<NativeWebView>("webView");
+            Assert.Equal(player.videoUrl.Value, webView.Uri);
 
+            // After browsing inside the player, close steps back in it.
+            var backs = 0;
+            webView.GoBackRequested += (sender, e) => backs++;
+            ((IWebViewController)webView).CanGoBack = true;
+            AppHost.Tap(player.CloseWebViewCommand);
+            AppHost.WaitUntil(() => backs == 1);
+            Assert.IsType<VideoLibraryWebPlayerPage>(AppHost.ShownPage);
+
+            ((IWebViewController)webView).CanGoBack = false;
             AppHost.Tap(player.CloseWebViewCommand);
             AppHost.WaitUntil(() => AppHost.ShownPage is VideoLibraryCategoryViewPage);
             AppHost.WaitUntil(() => AppHost.Notified(NotifyServerType.Video).Any(n => n.Contains("\"videoid\":\"OT43Dh6U6T4\"")));

@@ -59,6 +59,8 @@ namespace EvroTro.Pages.VideoLibraryPage
         public override void Init(object initData)
         {
 			base.Init(initData);
+			// Close steps back through the history of the web view on the page.
+			webView = CurrentPage.FindByName<WebView>("webView");
 
 			string url = "";
 			try
