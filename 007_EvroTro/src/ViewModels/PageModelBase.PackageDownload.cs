@@ -46,8 +46,8 @@ namespace EvroTro.ViewModels
             {
                 return false;
             }
-            // Marked as downloading before any network call. The catch block resets it to
-            // NotDownloaded if anything throws.
+            // Marked as downloading before any network call. Each failed return and the catch
+            // block reset it to NotDownloaded.
             packageViewModel.DownloadState.Value = DownloadState.Downloading;
 
             // Initialised so the Data check below reads an object even if no attempt assigns a
@@ -63,17 +63,20 @@ namespace EvroTro.ViewModels
                 {
                     if (await ShowMessageBoxPage(AppResources.PackageProblem))
                     {
+                        packageViewModel.DownloadState.Value = DownloadState.NotDownloaded;
                         return false;
                     }
                 }
                 var packageWordsError = await Common.ApiErrorHandler(packageWords);
                 if (packageWordsError == EvroTro.Enums.ApiErrorCode.TokenInvalid)
                 {
+                    packageViewModel.DownloadState.Value = DownloadState.NotDownloaded;
                     await LogOut();
                     return false;
                 }
                 if (packageWordsError == EvroTro.Enums.ApiErrorCode.ApiNull)
                 {
+                    packageViewModel.DownloadState.Value = DownloadState.NotDownloaded;
                     return false;
                 }
                 EvroTroApiResponse<WordsDetailsDownload> WordsApiResponse = new EvroTroApiResponse<WordsDetailsDownload>();
@@ -83,6 +86,7 @@ namespace EvroTro.ViewModels
                 {
                     if (await ShowMessageBoxPage(AppResources.PackageProblem))
                     {
+                        packageViewModel.DownloadState.Value = DownloadState.NotDownloaded;
                         return false;
                     }
 
@@ -98,6 +102,7 @@ namespace EvroTro.ViewModels
                 }
                 if (wordsError == EvroTro.Enums.ApiErrorCode.ApiNull)
                 {
+                    packageViewModel.DownloadState.Value = DownloadState.NotDownloaded;
                     return false;
                 }
 
