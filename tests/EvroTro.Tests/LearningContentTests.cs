@@ -32,6 +32,7 @@ namespace EvroTro.Tests
 
             Assert.Equal(new[] { 100101, 100102 }, list.SamanthaPackageItemV2.Value.Select(e => e.Package.Id));
             Assert.All(list.SamanthaPackageItemV2.Value, e => Assert.False(e.Downloaded.Value));
+            Assert.All(list.SamanthaPackageItemV2.Value, e => Assert.Equal(e.TranslationTitle != null, e.IsEnableTranslation.Value));
 
             // The phonics level opens the IPA level list, whose level opens the IPA packages.
             AppHost.Tap(home.NavigateToLanguagePackagesCommand, home.LanguageLevelPackageItem.Value.Single(e => e.IsIPA.Value));

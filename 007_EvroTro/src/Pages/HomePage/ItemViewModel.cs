@@ -88,9 +88,8 @@ namespace EvroTro.Pages.HomePage
             {
                 IsChineseLanguageSelected.Value = true;
             }
-            // Same creator set as the title branch above: true for any culture except zh-tw, and
-            // under zh-tw only for creators 5, 7, 10 and 15.
-            IsEnableTranslation.Value = Helpers.Settings.ApplicationCulture != "zh-tw" || (creatorId == 5 || creatorId == 7 || creatorId == 10 || creatorId == 15);
+            // Translation is enabled exactly when the title branch above gave a translated title.
+            IsEnableTranslation.Value = _translationTitle != null;
             
             // The stored value is three times the argument, e.g. 4 becomes 12.
             _totalStarCountInPackage = new ReactiveProperty<int>(totalStarCountInPackage*3);

@@ -113,9 +113,8 @@ namespace EvroTro.Pages.HomePage
                 IsChineseLanguageSelected.Value = true;
             }
 
-            // Translation stays enabled for every culture except ja-JP, where only creators 5, 7,
-            // 10 and 15 keep it.
-            if ((Helpers.Settings.ApplicationCulture == "ja-JP") && (!creatorId.Equals(5) && !creatorId.Equals(7) && !creatorId.Equals(10) && !creatorId.Equals(15)))
+            // Translation is enabled exactly when the branches above gave a translated title.
+            if (_translationTitle == null)
                 IsEnableTranslation.Value = false;
             else
                 IsEnableTranslation.Value = true;
