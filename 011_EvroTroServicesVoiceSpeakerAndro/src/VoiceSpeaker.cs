@@ -70,8 +70,9 @@ namespace EvroTro.Services.VoiceSpeaker.Android
 
         public void Play(byte[] audBuffer)
         {            
-            // Does not set started; audBuffer should be 16-bit mono PCM at the Init rate.
-            audioTrack.Play();            
+            // Start sets started, so Stop halts this track too; audBuffer should be 16-bit mono
+            // PCM at the Init rate.
+            Start();
             audioTrack.Write(audBuffer, 0, audBuffer.Length);
         }
 
