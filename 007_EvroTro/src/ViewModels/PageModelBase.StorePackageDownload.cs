@@ -61,7 +61,7 @@ namespace EvroTro.ViewModels
                 // Up to three attempts are made, and only an HttpRequestException triggers a
                 // retry.
                 await Common.RetryOnExceptionAsync<HttpRequestException>
-                     (3, _packageWordsApi, async () => storePackageWordsResponse = await _packageWordsApi.GetPackageWords());
+                     (3, _retryDelay, async () => storePackageWordsResponse = await _packageWordsApi.GetPackageWords());
 
                 var validationResult = await Common.ApiErrorHandler(storePackageWordsResponse);
 
